@@ -1,0 +1,87 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+[AddComponentMenu("Project/Network/WWW/Protocol/WWWReceiveGiftMessage")]
+public class WWWReceiveGiftMessage : WWWProtocolBase
+{
+	public long							m_KakaoID;
+	public long[]						m_MessageIDs;
+	
+	public System.Action<ReceiveGiftCBData>	m_CallBack	= null;
+	
+	//------------------------------------------------------------
+	
+	#region WWWProtocolBase
+	
+	protected override byte[] MakeSendingPacket()
+	{
+		m_HeaderID = 308;
+		
+		Dictionary<string, object> dataDict = new Dictionary<string, object>();
+		
+		dataDict.Add(PROTOCOLID_KEYSTRING, m_HeaderID);
+		dataDict.Add("kakaoid", m_KakaoID);
+
+		List<object> messageIDList = new List<object>();
+
+		foreach(long id in m_MessageIDs)
+		{
+			messageIDList.Add(id);
+		}
+		
+		dataDict.Add("messageid", messageIDList);
+		
+		byte[] byteData = JsonUtil.JsonObjectToByteArray(dataDict);
+		byteData = m_NetworkMgr.EncryptData(byteData);
+		
+		return byteData;
+	}
+	
+	protected override void ProcessResponse(WWW www)
+	{
+		byte[] byteData = www.bytes;
+		byteData = m_NetworkMgr.DecryptData(byteData);
+		
+		Dictionary<string, object> dataDict = JsonUtil.ByteArrayToJsonObject(byteData);
+		
+		if(dataDict == null)
+		{
+			ProcessServerError(new CommonCBData());
+			return;
+		}
+		
+		ReceiveGiftCBData cbData = new ReceiveGiftCBData();
+		cbData.Result.Code = JsonUtil.GetIntValue(dataDict, RESCODE_KEYSTRING);
+		
+		// 서버 처리 실패
+		if(cbData.Result.Code == 99)
+		{
+			cbData.Result.Message = JsonUtil.GetStringValue(dataDict, RESMSG_KEYSTRING);
+			ProcessServerError(cbData.Result);
+			return;
+		}
+
+		m_CallBack(cbData);
+	}
+
+	protected override void ProcessWWWError(WWW www)
+	{
+		ReceiveGiftCBData cbData = new ReceiveGiftCBData();
+
+		cbData.Result = m_NetworkMgr.ProcessWWWError(www);
+		
+		m_CallBack(cbData);
+	}
+	
+	#endregion
+	
+	//------------------------------------------------------------
+	
+	private void ProcessServerError(CommonCBData commonCBData)
+	{
+		ReceiveGiftCBData cbData = new ReceiveGiftCBData();
+		cbData.Result = m_NetworkMgr.ProcessServerError(commonCBData);
+		
+		m_CallBack(cbData);
+	}
+}

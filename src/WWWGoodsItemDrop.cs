@@ -1,0 +1,75 @@
+using UnityEngine;
+using System;
+using System.Collections.Generic;
+
+[AddComponentMenu("Project/Network/WWW/Protocol/WWWGoodsItemDrop")]
+public class WWWGoodsItemDrop : WWWProtocolBase
+{
+    public long m_KakaoID;
+    public GoodsEventData m_GoodsEventData;
+    public Action<GoodsItemDropCBData> m_CallBack;
+
+    protected override byte[] MakeSendingPacket()
+    {
+        m_HeaderID = 410;
+
+        // Add Values
+        Dictionary<string, object> jsonObject = new Dictionary<string, object>();
+        jsonObject.Add(PROTOCOLID_KEYSTRING, m_HeaderID);
+        jsonObject.Add("kakaoid", m_KakaoID);
+        jsonObject.Add("goodseventid", (long)m_GoodsEventData.Type);
+
+        byte[] packetBytes = JsonUtil.JsonObjectToByteArray(jsonObject);
+
+        packetBytes = m_NetworkMgr.EncryptData(packetBytes);
+
+        return packetBytes;
+    }
+
+    protected override void ProcessResponse(WWW www)
+    {
+        byte[] packetBytes = www.bytes;
+        packetBytes = m_NetworkMgr.DecryptData(packetBytes);
+
+        Dictionary<string, object> jsonObject = JsonUtil.ByteArrayToJsonObject(packetBytes);
+        if (jsonObject == null)
+        {
+            ProcessServerError(new CommonCBData());
+            return;
+        }
+
+        GoodsItemDropCBData cbData = new GoodsItemDropCBData();
+        cbData.Result.Code = JsonUtil.GetIntValue(jsonObject, RESCODE_KEYSTRING);
+        if (cbData.Result.Code == 99)
+        {
+            cbData.Result.Message = JsonUtil.GetStringValue(jsonObject, RESMSG_KEYSTRING);
+            ProcessServerError(cbData.Result);
+        }
+        else
+        {
+            // 이벤트 아이템 획득
+            cbData.IsItemDrop = JsonUtil.GetBoolValue(jsonObject, "itemdrop");
+            m_GoodsEventData.MyItemCount = JsonUtil.GetIntValue(jsonObject, "itemcount");
+            m_GoodsEventData.ItemMaxCount = JsonUtil.GetIntValue(jsonObject, "itemmaxcount");
+            m_GoodsEventData.GoodsLeftCount = JsonUtil.GetIntValue(jsonObject, "goodsleftcount");
+
+            m_CallBack(cbData);
+        }
+    }
+
+    protected override void ProcessWWWError(WWW www)
+    {
+        GoodsItemDropCBData cbData = new GoodsItemDropCBData();
+        cbData.Result = m_NetworkMgr.ProcessWWWError(www);
+
+        m_CallBack(cbData);
+    }
+
+    private void ProcessServerError(CommonCBData commonCBData)
+    {
+        GoodsItemDropCBData cbData = new GoodsItemDropCBData();
+        cbData.Result = m_NetworkMgr.ProcessServerError(commonCBData);
+
+        m_CallBack(cbData);
+    }
+}

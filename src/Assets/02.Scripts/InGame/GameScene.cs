@@ -893,6 +893,7 @@ public class GameScene : FadableScene
     public void ShowCollectionPopup()
     {
         CollectionPopup popup = GL.Inst.PopupMgr.ShowPopup( PopupType.Collection ) as CollectionPopup;
+        popup.SetUseDelegate( CollectionPopupDele );
     }
 
     public void ShowSettingPopup()
@@ -1063,6 +1064,7 @@ public class GameScene : FadableScene
     public void ShowMission()
     {
         MissionPopup popup = GL.Inst.PopupMgr.ShowPopup( PopupType.Mission ) as MissionPopup;
+        popup.m_MissionStr = m_MissionStr;
     }
 
     public void UpdateMissionFX( int idx, int cnt, int type, int giftcnt, int grade )

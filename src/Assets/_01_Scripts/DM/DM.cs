@@ -592,6 +592,7 @@ public class DM
         m_ThemeShopItemList = new Dictionary<ThemeType, Dictionary<int, ThemeShopItemData>>();
         m_EventList = new Dictionary<ChocoEventType, EventData>();
         m_GoodsEventList = new Dictionary<GoodsEventType, GoodsEventData>();
+        m_AdLatteItemList = new Dictionary<AdLatteType, List<AdLatteData>>();
         CreateShopItemListInst();
         m_LoginDataList = new List<LoginCBData>();
         
@@ -665,6 +666,7 @@ public class DM
     }
 
     public int UserDataState;
+    static string BackupServer => Environment.GetEnvironmentVariable("CHOCO_BACKUP_SERVER") ?? "http://203.0.113.10:80";
 
     public void BackUpUserSave()
     {
@@ -699,7 +701,7 @@ public class DM
         
         try
         {
-            HttpWebRequest WebReq = (HttpWebRequest)WebRequest.Create("http://203.0.113.10:80/backup_user/save");
+            HttpWebRequest WebReq = (HttpWebRequest)WebRequest.Create(BackupServer + "/backup_user/save");
             ASCIIEncoding byteEncoding = new ASCIIEncoding();
             byte[] postBytes = byteEncoding.GetBytes(postData);
 
@@ -761,7 +763,7 @@ public class DM
         string postData = "phone_number=" + resNum + "&market_id=" + marketId +  "&nation=" + nation;
 
         
-        HttpWebRequest WebReq = (HttpWebRequest)WebRequest.Create("http://203.0.113.10:80/backup_user/load");
+        HttpWebRequest WebReq = (HttpWebRequest)WebRequest.Create(BackupServer + "/backup_user/load");
         ASCIIEncoding byteEncoding = new ASCIIEncoding();
         byte[] postBytes = byteEncoding.GetBytes(postData);
 
@@ -835,7 +837,7 @@ public class DM
 
         string postData = "phone_number=" + resNum + "&market_id=" + marketId + "&nation=" + nation;
 
-        HttpWebRequest WebReq = (HttpWebRequest)WebRequest.Create("http://203.0.113.10:80/backup_user/user_level");
+        HttpWebRequest WebReq = (HttpWebRequest)WebRequest.Create(BackupServer + "/backup_user/user_level");
         ASCIIEncoding byteEncoding = new ASCIIEncoding();
         byte[] postBytes = byteEncoding.GetBytes(postData);
 

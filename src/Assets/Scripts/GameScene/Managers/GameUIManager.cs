@@ -332,6 +332,7 @@ public class GameUIManager : MonoBehaviour
 		m_HeartTimeUI.m_GameScene = m_GameScene ;
 		m_HelpUI.m_GameScene = m_GameScene ;
 		
+		CheckGoodsEvent();
 	}
 	#endregion
 	

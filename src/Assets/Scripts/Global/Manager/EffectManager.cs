@@ -38,7 +38,7 @@ public class EffectManager : MonoBehaviour
 		ShowEffect(type, null, 0f, false);
 	}
 	
-	public void ShowEffect(EffectType type, object[] param)
+	public void ShowEffect(EffectType type, params object[] param)
 	{
 		ShowEffect(type, param, 0f, false);
 	}

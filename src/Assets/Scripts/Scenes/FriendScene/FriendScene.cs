@@ -590,7 +590,7 @@ public class FriendScene : FadableScene
 		LoginCBData loginData = DM.Inst.LoginDataList[0];
 		DM.Inst.LoginDataList.RemoveAt(0);
 
-		if(loginData.TodayFirst == true && loginData.GiftType != GiftType.None)
+		if(loginData.TodayFirst == true && loginData.GiftType != RewardGiftType.None)
 		{
 			RewardPopup popup = GL.Inst.PopupMgr.ShowPopup(PopupType.Reward) as RewardPopup;
 			popup.MessageText = string.Format(FIRST_LOGIN_MESSAGE);

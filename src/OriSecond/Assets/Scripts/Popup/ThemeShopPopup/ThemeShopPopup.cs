@@ -178,13 +178,13 @@ public class ThemeShopPopup : MovablePopupBase
 			if(m_CurrCashType == ThemeCashType.Cacao)
 			{
 				DM.Inst.PlayerData.Cacao -= disPay;
-				m_GameScene.GameUIMgr.UpdateCoinUI();
-				m_GameScene.GameUIMgr.UpdateCacaoUI();
+				if(m_GameScene != null) m_GameScene.GameUIMgr.UpdateCoinUI();
+				if(m_GameScene != null) m_GameScene.GameUIMgr.UpdateCacaoUI();
 				DM.Inst.SavePlayerDataToFile();
 			}else{
 				DM.Inst.PlayerData.Coin -= m_CurrItemData.ChocoPaymentCount;
-				m_GameScene.GameUIMgr.UpdateCoinUI();
-				m_GameScene.GameUIMgr.UpdateCacaoUI();
+				if(m_GameScene != null) m_GameScene.GameUIMgr.UpdateCoinUI();
+				if(m_GameScene != null) m_GameScene.GameUIMgr.UpdateCacaoUI();
 				DM.Inst.SavePlayerDataToFile();
 			}
 

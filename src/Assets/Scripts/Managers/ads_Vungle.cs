@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[AddComponentMenu("Project/Scenes/GameScene/Managers/ads_Vungle")]
+public class ads_Vungle : MonoBehaviour
+{
+	public AdsManager	m_adsMgr;
+}

@@ -1,0 +1,3 @@
+namespace Project.Scripts.UI.Popup
+{
+}

@@ -1,0 +1,5 @@
+public enum ThemeEffectType
+{
+	DropSpecialCoin,
+	HeartTime,
+}

@@ -1,0 +1,13 @@
+// Stand-in for EZ GUI's UIProgressBar: holds its value (0..1) and text.
+using UnityEngine;
+
+public class UIProgressBar : AutoSpriteControlBase
+{
+	private float m_Value;
+
+	public float Value
+	{
+		get { return m_Value; }
+		set { m_Value = Mathf.Clamp01(value); }
+	}
+}

@@ -1,0 +1,52 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+
+// Runs the game as `dotnet run --project player` does, with typed lines on standard input and its own user data folder.
+public class PlayerRun
+{
+	public readonly string DataPath = Path.Combine(Path.GetTempPath(), "choco-test-" + Guid.NewGuid().ToString("N"));
+	public readonly Dictionary<string, string> Env = new Dictionary<string, string>();
+	public int ExitCode;
+
+	public string Run(params string[] lines)
+	{
+		var psi = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "ChocoDozerPlayer.dll"))
+		{
+			RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false,
+			WorkingDirectory = AppContext.BaseDirectory,
+		};
+		psi.Environment["UNITY_PERSISTENT_DATA_PATH"] = DataPath;
+		foreach (var kv in Env) psi.Environment[kv.Key] = kv.Value;
+		using (var p = Process.Start(psi))
+		{
+			var err = p.StandardError.ReadToEndAsync();
+			var output = p.StandardOutput.ReadToEndAsync();
+			foreach (string l in lines) p.StandardInput.WriteLine(l);
+			p.StandardInput.Close();
+			if (!p.WaitForExit(120000)) { p.Kill(true); throw new TimeoutException(output.Result); }
+			ExitCode = p.ExitCode;
+			return output.Result + err.Result;
+		}
+	}
+
+	public const string ProvisionAccept = "GUI Parent(Clone)/UI Manager/PopupAnim/ProvisionPopup(Clone)/Provision/BtnAccept";
+
+	// The typed lines that take a new player from the title to the friend lobby.
+	public static readonly string[] ToLobby =
+	{
+		"wait 3",
+		"tap " + ProvisionAccept,
+		"wait 1",
+		"tap GUI Parent(Clone)/UI Manager/StartSceneUI(Clone)/StartBtn",
+		"wait 8",
+	};
+
+	public static string[] Lines(string[] first, params string[] more)
+	{
+		var all = new List<string>(first);
+		all.AddRange(more);
+		return all.ToArray();
+	}
+}

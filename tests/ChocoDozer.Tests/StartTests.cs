@@ -1,0 +1,25 @@
+using Xunit;
+
+public class StartTests
+{
+	[Fact]
+	public void StartReachesTheLobbyThroughTheLogin()
+	{
+		var run = new PlayerRun();
+		string output = run.Run(PlayerRun.Lines(PlayerRun.ToLobby, "show", "quit"));
+		Assert.Contains("FriendSceneUI(Clone)/MyInfoUI/NickName: ", output);
+		Assert.Contains("FriendSceneUI(Clone)/TimeTextUI/TimeText: ", output);
+		Assert.Equal(0, run.ExitCode);
+	}
+
+	[Fact]
+	public void EscapeOnTheTitleAsksAndYesQuits()
+	{
+		var run = new PlayerRun();
+		string output = run.Run("wait 3", "tap " + PlayerRun.ProvisionAccept, "wait 1", "key Escape", "wait 1", "show",
+			"tap GUI Parent(Clone)/ConfirmPopup(Clone)/Popup/YesBtn", "wait 1", "show");
+		Assert.Contains("ConfirmPopup(Clone)/Popup/MessageText/Text: Exit Game?", output);
+		Assert.Equal(0, run.ExitCode);
+		Assert.DoesNotContain("unknown command", output);
+	}
+}

@@ -80,8 +80,6 @@ namespace UnityEngine
 			if (m_Bytes != null && m_Bytes.Length >= 4 && m_Bytes[0] == 0x89 && m_Bytes[1] == (byte)'P') return (byte[])m_Bytes.Clone();
 			return (byte[])s_TinyPng.Clone();
 		}
-
-		public void Apply() { }
 	}
 
 	public class Material : Object
@@ -105,15 +103,12 @@ namespace UnityEngine
 		}
 	}
 
-	public class MeshRenderer : Renderer { }
-
 	public sealed class Camera : Behaviour
 	{
 		Rect m_PixelRect = new Rect(0, 0, Screen.width, Screen.height);
 		public Rect pixelRect { get { return m_PixelRect; } set { m_PixelRect = value; } }
 		public float orthographicSize = 400f;
 		public float farClipPlane = 1000f;
-		public float nearClipPlane = 0.3f;
 
 		// A ray from the camera along its forward axis; pointer hits come from the Host (see Physics.Raycast).
 		public Ray ScreenPointToRay(Vector3 position)
@@ -141,8 +136,6 @@ namespace UnityEngine
 				return first;
 			}
 		}
-
-		public static Camera main { get { return mainCamera; } }
 	}
 
 	public sealed class AudioClip : Object { internal AudioClip() { } }
@@ -153,7 +146,6 @@ namespace UnityEngine
 	{
 		internal AssetBundle() { }
 		public Object Load(string name, Type type) { return Resources.Blank(type, name); }
-		public void Unload(bool unloadAllLoadedObjects) { }
 	}
 
 	public sealed class ParticleSystem : Component

@@ -99,7 +99,6 @@ namespace UnityEngine
 		internal Vector2 m_Position;
 		public TouchPhase phase { get { return m_Phase; } }
 		public Vector2 position { get { return m_Position; } }
-		public int fingerId { get { return 0; } }
 	}
 
 	public sealed class Input

@@ -1,6 +1,5 @@
-// Stand-in for UnityEngine's WWW and WWWForm (Unity 4): http(s) through HttpClient and file:// from disk, in the background; reading isDone (or yielding it) waits until the answer is in, so runs are repeatable.
+// Stand-in for UnityEngine's WWW (Unity 4): http(s) through HttpClient and file:// from disk, in the background; reading isDone (or yielding it) waits until the answer is in, so runs are repeatable.
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
 using System.Text;
@@ -19,7 +18,6 @@ namespace UnityEngine
 		Texture2D m_Texture;
 
 		public WWW(string url) : this(url, (byte[])null) { }
-		public WWW(string url, WWWForm form) : this(url, form == null ? null : form.data) { }
 		public WWW(string url, byte[] postData)
 		{
 			m_Url = url;
@@ -92,14 +90,5 @@ namespace UnityEngine
 		public AssetBundle assetBundle { get { WaitDone(); return m_Error == null ? new AssetBundle() : null; } }
 
 		public void Dispose() { }
-	}
-
-	public sealed class WWWForm
-	{
-		readonly List<string> m_Fields = new List<string>();
-
-		public void AddField(string fieldName, string value) { m_Fields.Add(Uri.EscapeDataString(fieldName) + "=" + Uri.EscapeDataString(value ?? "")); }
-		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
-		public byte[] data { get { return Encoding.UTF8.GetBytes(string.Join("&", m_Fields)); } }
 	}
 }

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 public class StartScene : FadableScene
 {
 	private const string SCENE_RES_PATH = "Prefabs/StartScene/";
-	private const string CONFIG_SERVER_URL = "";
+	private static readonly string CONFIG_SERVER_URL = Environment.GetEnvironmentVariable("CHOCO_CONFIG_SERVER_URL") ?? "";
 
 	private GameObject		m_UIManager;
 	private GameObject		m_StartSceneUI;
@@ -99,7 +99,10 @@ public class StartScene : FadableScene
 	{
 		if (m_IsStarting || m_DataLoaded) return;
 
-		GL.Inst.DoGuestLogin();
+		if (!GL.Inst.KakaoMgr.IsKakaoGuest())
+		{
+			GL.Inst.DoGuestLogin();
+		}
 		StartLogin(false);
 	}
 

@@ -1753,7 +1753,7 @@ public class DummyNetworkManager : MonoBehaviour, INetworkManager
         DM.Inst.PlayerData.Score = 0;
         DM.Inst.PlayerData.LastScore = 10;
         DM.Inst.PlayerData.TotalScore = 0;
-        DM.Inst.PlayerData.Coin = 0;
+        DM.Inst.PlayerData.Coin = 50;
         DM.Inst.PlayerData.Cacao = 0;
         DM.Inst.PlayerData.Shake = 3;// 쉐이크 아이템
         DM.Inst.PlayerData.ChocoBox = 0;

@@ -433,6 +433,7 @@ public class ThemeShopPopup : MovablePopupBase
 				continue;
 
 			itemObj = Instantiate (m_ListItemSrcObj)as GameObject;
+			itemObj.name = "Item" + i;
 			itemObj.transform.parent = listControl.transform;
 			itemObj.transform.localPosition = new Vector3(i *ITEM_WIDTH ,0f,0f);
 			listItem 					= itemObj.AddComponent<ThemeShopListItem>();

@@ -23,6 +23,10 @@ public class AndroidGoogleInAppManager : MonoBehaviour, IGoogleInAppManager
 		publicKey = "YOUR_GOOGLE_PLAY_PUBLIC_KEY";
 		
 		GoogleIAB.init(publicKey);
+
+		m_InAppObj = new GameObject(INAPP_GAMEOBJECT_NAME);
+		m_InAppObj.transform.parent = gameObject.transform;
+		m_AndroidIAB = m_InAppObj.AddComponent<AndroidIAB>();
     }
 	
 	/// <summary>

@@ -20,5 +20,11 @@ public class UIButton : AutoSpriteControlBase, IHostText
 		m_CtrlState = s;
 	}
 
+	// As in EZ GUI, a disabled button takes no input.
+	public override bool HostTap()
+	{
+		return m_CtrlState != CONTROL_STATE.DISABLED && base.HostTap();
+	}
+
 	public string HostText { get { return Text; } }
 }

@@ -7,11 +7,11 @@ public class PlatformTests
 	const string Alert = "AlertPopup(Clone)/Popup/MessageText/Text: ";
 	const string Cacao = "FriendSceneUI(Clone)/MyInfoUI/Cacao/CacaoText: ";
 
-	static string BuyCacaoOn(string platform, string[] toLobby)
+	static string BuyCacaoOn(string platform)
 	{
 		var run = new PlayerRun();
 		run.Env["UNITY_PLATFORM"] = platform;
-		string output = run.Run(PlayerRun.Lines(toLobby, "show", CacaoShop, "wait 2", BuyFirst, "wait 2", "show", "quit"));
+		string output = run.Run(PlayerRun.Lines(PlayerRun.ToLobby, CacaoShop, "wait 2", BuyFirst, "wait 2", "show", "quit"));
 		Assert.Equal(0, run.ExitCode);
 		return output;
 	}
@@ -25,7 +25,7 @@ public class PlatformTests
 	[Fact]
 	public void AndroidCacaoPurchaseIsRefusedUnpaid()
 	{
-		string output = BuyCacaoOn("Android", PlayerRun.ToLobby);
+		string output = BuyCacaoOn("Android");
 		Assert.Contains(Alert + "The purchase was cancelled or failed.", output);
 		Assert.Equal("0", LastCacao(output));
 	}
@@ -33,7 +33,7 @@ public class PlatformTests
 	[Fact]
 	public void IPhoneCacaoPurchaseIsRefusedUnpaid()
 	{
-		string output = BuyCacaoOn("IPhonePlayer", PlayerRun.ToLobby);
+		string output = BuyCacaoOn("IPhonePlayer");
 		Assert.Contains(Alert + "카카오 아이템 구매에 실패하였습니다.", output);
 		Assert.Equal("0", LastCacao(output));
 	}

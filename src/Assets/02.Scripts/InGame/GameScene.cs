@@ -407,6 +407,8 @@ public class GameScene : FadableScene
     public override void OnApplicationQuit()
     {
         DM.Inst.SavePlayerDataToFile();
+        m_GameMgr.SaveRuntimeData();
+        DM.Inst.SaveInGameDataToFile( DM.Inst.PlayerData.ID, DM.Inst.PlayerData.InGameData );
  
         // 앱의 종료에는 임시 코드로 푸시 메시지를 보낸다.
         if( GL.Inst.IsAndroid() )

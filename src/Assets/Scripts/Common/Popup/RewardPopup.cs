@@ -57,9 +57,19 @@ public class RewardPopup : MovablePopupBase {
 		base.LateLoadPopup();
 	}
 	
+	// the gift is credited however the popup closes (its buttons, Escape, or DestroyAllPopup of the game).
 	public override void DestroyPopup () {
+		if (this.m_GiftFlag == false) {
+			this.GiveReward();
+		}
+		
+		Action callBack = this.m_RewardCallBack;
 		this.m_RewardCallBack = null;
 		base.DestroyPopup();
+		
+		if (callBack != null) {
+			callBack();
+		}
 	}
 	
 	public void SetDelegate (Action dele) {
@@ -116,15 +126,6 @@ public class RewardPopup : MovablePopupBase {
 	}
 	
 	private void OnOkBtnClick () {
-		if (this.m_GiftFlag == false) {
-			this.GiveReward();
-		}
-		
-		Action callBack = this.m_RewardCallBack;
 		GL.Inst.PopupMgr.DestroyPopup(this);
-		
-		if (callBack != null) {
-			callBack();
-		}
 	}
 }

@@ -351,15 +351,7 @@ public class StartScene : FadableScene
 	{
 		LogStep("Restore");
 		DM.Inst.UserDataState = 2;
-		try
-		{
-			DM.Inst.GetUserLevel();
-		}
-		catch (Exception e)
-		{
-			GL.Inst.DebugLogWarning("StartScene::RestoreUserData(): " + e.Message);
-			ProcessErrorMessage(NTMSG.ERROR_NETWORK);
-		}
+		DM.Inst.GetUserLevel();
 	}
 
 	private void EventInfoCallBack(EventInfoCBData cbData)

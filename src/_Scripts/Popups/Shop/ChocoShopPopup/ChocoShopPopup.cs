@@ -1,161 +1,21 @@
 using UnityEngine;
-using System;
 using System.Collections.Generic;
 
-public class ChocoShopPopup : MovablePopupBase
+public class ChocoShopPopup : CacaoPaidShopPopup
 {
-	private const string LIST_ITEM_NAME = "Item{0}";
-	private const string CHOCO_COUNT_STRING = "X{0}";
-	private const float ITEM_HEIGHT = 12f;
-
-	private const string ALERT_BUY_OK = "Chocos {0} Purchase Success";
-	private const string ALERT_BUY_PROGRESS = "Buying the Chocos.\nPlease wait a moment.";
-	private const string CONFIRM_BUY_CACAO = "Not enough Cocoa to buy the Chocos.\nWould you like to buy Cocoa?";
-
 	public GameScene m_GameScene;
 
-	private GameObject m_ChocoShopPopup;
-	private GameObject m_CloseBtnObj;
-	private GameObject m_ListObj;
-	private GameObject m_ListItemSrcObj;
+	protected override ShopItemType ItemType { get { return ShopItemType.Choco; } }
 
-	private ShopItemData m_CurrItemData = null;
-	private int m_CurrPrice = 0;
+	protected override string ItemName { get { return "Choco"; } }
 
-	private Action m_BuyCallBack = null;
-	private Action m_CacaoShopCallBack = null;
-
-	public override void LateLoadPopup()
+	protected override void AddItems(int count)
 	{
-		base.LateLoadPopup();
-
-		SetItemList();
-	}
-
-	public void SetDelegate(Action dele)
-	{
-		m_BuyCallBack = dele;
-	}
-
-	public void SetCacaoShopDelegate(Action dele)
-	{
-		m_CacaoShopCallBack = dele;
-	}
-
-	protected override void FindGameObjects()
-	{
-		base.FindGameObjects();
-
-		m_ChocoShopPopup = Instantiate(Resources.Load("Prefabs/Popup/ChocoShopPopup")) as GameObject;
-		m_ChocoShopPopup.transform.parent = m_AnimBtnObj.transform;
-		m_ChocoShopPopup.transform.localPosition = Vector3.zero;
-
-		m_CloseBtnObj = m_ChocoShopPopup.transform.FindChild("CloseBtn").gameObject;
-		m_ListObj = m_ChocoShopPopup.transform.FindChild("List").gameObject;
-		m_ListItemSrcObj = m_ChocoShopPopup.transform.FindChild("ItemSrc").gameObject;
-		m_ListItemSrcObj.SetActiveRecursively(false);
-
-		m_CloseBtnObj.AddComponent<SimpleButtonDele>().m_OnButtonClick = OnCloseBtnClick;
-	}
-
-	private void SetItemList()
-	{
-		List<ShopItemData> itemList = DM.Inst.GetShopItemList(ShopItemType.Choco);
-
-		if (itemList == null)
-		{
-			return;
-		}
-
-		for (int i = 0; i < itemList.Count; i++)
-		{
-			ShopItemData itemData = itemList[i];
-
-			GameObject itemObj = Instantiate(m_ListItemSrcObj) as GameObject;
-			itemObj.name = string.Format(LIST_ITEM_NAME, i);
-			itemObj.transform.parent = m_ListObj.transform;
-			itemObj.transform.localPosition = new Vector3(0f, -i * ITEM_HEIGHT, 0f);
-			itemObj.SetActiveRecursively(true);
-
-			itemObj.transform.FindChild("Choco/Count").GetComponent<SpriteText>().Text = string.Format(CHOCO_COUNT_STRING, itemData.ItemCount);
-			itemObj.transform.FindChild("Cacao/Count").GetComponent<SpriteText>().Text = GetCacaoPrice(itemData).ToString();
-			itemObj.transform.FindChild("Buttons/Buy").gameObject.AddComponent<SimpleButtonDeleWithLock>().m_OnButtonClick = () => BuyItem(itemData);
-		}
-	}
-
-	private void BuyItem(ShopItemData itemData)
-	{
-		if (m_CurrItemData != null)
-		{
-			AlertPopup alert = GL.Inst.PopupMgr.ShowPopup(PopupType.Alert) as AlertPopup;
-			alert.SetMessageText(ALERT_BUY_PROGRESS);
-
-			return;
-		}
-
-		int price = GetCacaoPrice(itemData);
-
-		if (DM.Inst.PlayerData.Cacao < price)
-		{
-			ConfirmPopup confirm = GL.Inst.PopupMgr.ShowPopup(PopupType.Confirm) as ConfirmPopup;
-			confirm.SetMessageText(CONFIRM_BUY_CACAO);
-			confirm.SetDelegate(ConfirmBuyCacaoDele);
-
-			return;
-		}
-
-		m_CurrItemData = itemData;
-		m_CurrPrice = price;
-
-		GL.Inst.LoadingUI.Show(true);
-		GL.Inst.NetworkMgr.BuyShopItem(DM.Inst.PlayerData.ID, itemData.ItemType, itemData.PackageID, BuyShopItemCallBack);
-	}
-
-	private void BuyShopItemCallBack(BuyShopItemCBData cbData)
-	{
-		if (cbData.Result.Code == 0)
-		{
-			DM.Inst.PlayerData.Coin += m_CurrItemData.ItemCount;
-			DM.Inst.PlayerData.Cacao -= m_CurrPrice;
-			DM.Inst.SavePlayerDataToFile();
-
-			if (m_BuyCallBack != null)
-			{
-				m_BuyCallBack();
-			}
-
-			AlertPopup alert = GL.Inst.PopupMgr.ShowPopup(PopupType.Alert) as AlertPopup;
-			alert.SetMessageText(string.Format(ALERT_BUY_OK, m_CurrItemData.ItemCount));
-		}
-		else
-		{
-			AlertPopup alert = GL.Inst.PopupMgr.ShowPopup(PopupType.Alert) as AlertPopup;
-			alert.SetMessageText(cbData.Result.Message);
-		}
-
-		m_CurrItemData = null;
-		GL.Inst.LoadingUI.Show(false);
-	}
-
-	private void ConfirmBuyCacaoDele(bool isYes)
-	{
-		if (!isYes)
-		{
-			return;
-		}
-
-		CacaoShopPopupBase shopPopup = GL.Inst.PopupMgr.ShowPopup(PopupType.CacaoShop) as CacaoShopPopupBase;
-
-		if (m_CacaoShopCallBack != null)
-		{
-			shopPopup.SetDelegate(m_CacaoShopCallBack);
-		}
-
-		GL.Inst.PopupMgr.DestroyPopup(this);
+		DM.Inst.PlayerData.Coin += count;
 	}
 
 	// A pack sold for cash costs the Cocoa that the same money buys.
-	private int GetCacaoPrice(ShopItemData itemData)
+	protected override int GetCacaoPrice(ShopItemData itemData)
 	{
 		if (itemData.PaymentType == ShopPaymentType.Cacao)
 		{
@@ -176,10 +36,5 @@ public class ChocoShopPopup : MovablePopupBase
 		}
 
 		return itemData.PaymentCount;
-	}
-
-	private void OnCloseBtnClick()
-	{
-		GL.Inst.PopupMgr.DestroyPopup(this);
 	}
 }

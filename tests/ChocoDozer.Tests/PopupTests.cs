@@ -1,0 +1,170 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+// Issue 6: the table's popups (info, help, reward, missions, collection book, review and level events), played through the player.
+public class PopupTests
+{
+	const string UI = "GUI Parent(Clone)/UI Manager/";
+	const string Popup = UI + "PopupAnim/";
+	const string Game = UI + "GameSceneUI(Clone)/";
+	const string Drop = "click GameScene(Clone)/Colliders/TouchPad";
+	const string Gain = "touch GameScene(Clone)/Colliders/UnderGain \"GameScene(Clone)/Coins/Runtime/Basic(Clone)\"";
+	const string Trash = "touch GameScene(Clone)/Colliders/UnderTrash \"GameScene(Clone)/Coins/Runtime/Basic(Clone)\"";
+	const string RewardOk = "tap " + Popup + "RewardPopup(Clone)/Reward/BtnOk";
+	const string Table = "tap " + UI + "FriendSceneUI(Clone)/Buttons/StartBtn";
+
+	static readonly string[] ToTable = PlayerRun.Lines(PlayerRun.ToLobby, Table, "wait 5");
+
+	// Five quick gains make an Excellent combo: 5 + 40 exp. Drops refill the table; help pages and mission rewards are closed.
+	static readonly string[] ComboRound =
+	{
+		Drop, "wait 0.25", Drop, "wait 0.25", Drop, "wait 0.25", Drop, "wait 0.25", Drop, "wait 0.25",
+		Gain, Gain, Gain, Gain, Gain, "wait 0.7", "tap " + Popup + "HelpPopup(Clone)/CloseBtn", RewardOk,
+	};
+
+	static string[] Play(params object[] parts)
+	{
+		var lines = new List<string>();
+		foreach (object p in parts)
+			if (p is string s) lines.Add(s); else lines.AddRange((IEnumerable<string>)p);
+		return lines.ToArray();
+	}
+
+	static string[] Times(int n, string[] lines) { return Enumerable.Repeat(lines, n).SelectMany(l => l).ToArray(); }
+
+	static string[] Texts(string output, string path)
+	{
+		return Regex.Matches(output, Regex.Escape(path) + ": (.*)").Select(m => m.Groups[1].Value.TrimEnd('\r')).ToArray();
+	}
+
+	static string Run(PlayerRun run, params object[] parts)
+	{
+		string output = run.Run(Play(parts));
+		Assert.DoesNotContain("Exception", output);
+		return output;
+	}
+
+	// Rewrites one of the player's encrypted save files (after a pause on the table) with the game's own serializers.
+	static void EditSave(PlayerRun run, string pattern, Func<byte[], byte[]> edit)
+	{
+		string name = Path.GetFileName(Directory.GetFiles(run.DataPath, pattern).Single());
+		Assert.Equal(FileSecurityResType.Success, MProtect.FileDecrypt(out byte[] data, run.DataPath, name));
+		Assert.Equal(FileSecurityResType.Success, MProtect.FileEncrypt(edit(data), run.DataPath, name));
+	}
+
+	static void EditPlayer(PlayerRun run, Action<PlayerData> edit)
+	{
+		EditSave(run, "playerdata_*", data =>
+		{
+			var p = new PlayerData();
+			PlayerDataSerializer.DoJsonDeserialize(p, data);
+			edit(p);
+			return PlayerDataSerializer.DoJsonSerialize(p);
+		});
+	}
+
+	[Fact]
+	public void TheInfoPageShowsAtStartAndItsOkClosesIt()
+	{
+		string output = Run(new PlayerRun(), ToTable, "show", "tap " + Popup + "InfoPopup(Clone)/Info/BtnOk", "wait 1", "show");
+		Assert.Equal(new[] { "Choco 50   Cacao 0\\nShake 3   Choco Box 0" }, Texts(output, Popup + "InfoPopup(Clone)/Info/Items"));
+		Assert.Equal(2, Texts(output, Game + "CoinUI/CoinText").Length);
+	}
+
+	[Fact]
+	public void TheThirdTrashedChocoShowsTheHowToPlayPage()
+	{
+		string output = Run(new PlayerRun(), ToTable, "key Escape", "wait 1", Trash, Trash, "wait 1", "show", Trash, "wait 1", "show",
+			"tap " + Popup + "HelpPopup(Clone)/Help/BtnOk", "wait 1", "show");
+		Assert.Equal(new[] { "Help : CoinHowto" }, Texts(output, Popup + "HelpPopup(Clone)/Help/Title"));
+		Assert.Equal(3, Texts(output, Game + "CoinUI/CoinText").Length);
+		Assert.True(output.IndexOf("Help : CoinHowto") > output.LastIndexOf(Game + "HeartUI/HeartGaugeBtn/Gauge/GaugeText: 2"));
+	}
+
+	[Fact]
+	public void ACompletedMissionShowsItsRewardAlreadyPaidAndTheListShowsTheNextGrade()
+	{
+		string[] levelUp = Times(3, new[] { Gain, Gain, Gain, Gain, Gain, "wait 1" });
+		string output = Run(new PlayerRun(), ToTable, "key Escape", "wait 1", levelUp, "wait 5", "show", RewardOk, "wait 1", "show",
+			"tap " + Game + "MenuButtons/Mission", "wait 1", "show");
+		Assert.Contains(Popup + "RewardPopup(Clone)/Reward/Title: Mission Complete!", output);
+		Assert.Contains(Popup + "RewardPopup(Clone)/Reward/Message: Level up 1 Complete.", output);
+		Assert.Contains(Popup + "RewardPopup(Clone)/Reward/Gift/Text: Choco x 10", output);
+		string[] coins = Texts(output, Game + "CoinUI/CoinText");
+		Assert.Equal(coins[coins.Length - 3], coins[coins.Length - 2]);
+		Assert.Contains(Popup + "MissionPopup(Clone)/Mission/Mission00/Text: Grade 2 : Level up 0 Complete.", output);
+		Assert.Contains(Popup + "MissionPopup(Clone)/Mission/Mission02/Text: Grade 1 : Score choco 15 Complete.", output);
+	}
+
+	[Fact]
+	public void AtLevel7TheReviewsYesGivesThreeCacaoOnce()
+	{
+		string review = Popup + "ReviewPopup(Clone)/Review/";
+		string output = Run(new PlayerRun(), ToTable, "key Escape", "wait 1", Times(48, ComboRound), "wait 6", RewardOk, RewardOk, "show",
+			"tap " + review + "BtnYes", "wait 1", "show", RewardOk, "wait 1", "show", RewardOk, "wait 1", "show");
+		Assert.Equal("LV.7", Texts(output, Game + "LevelUI/LevelText").Last());
+		Assert.Single(Texts(output, review + "BtnYes"));
+		Assert.Contains(Popup + "RewardPopup(Clone)/Reward/Message: Review Event!", output);
+		Assert.Contains(Popup + "RewardPopup(Clone)/Reward/Gift/Text: Cacao x 3", output);
+		int[] cacao = Texts(output, Game + "CacaoUI/CacaoText").Select(int.Parse).ToArray();
+		Assert.Equal(new[] { cacao[0], cacao[0], cacao[0] + 3, cacao[0] + 3 }, cacao);
+	}
+
+	[Fact]
+	public void TheBookListsThePickedUpItemAndUsingTheSetSpendsItAndDropsItsChocos()
+	{
+		var run = new PlayerRun();
+		Run(run, ToTable, "key Escape", "wait 1", "pause", "quit");
+		EditPlayer(run, p => { p.SetCollection(CollectionType.HeartChoco, CollectionItemType.A, 1); p.SetCollection(CollectionType.HeartChoco, CollectionItemType.B, 1); });
+		EditSave(run, "ChocodozerData_*", data =>
+		{
+			InGameData layout = InGameDataSerializer.DoJsonDeserialize(data);
+			var item = new InGameData.CollectionData { m_Type = CollectionType.HeartChoco, m_ItemType = CollectionItemType.C, m_RotW = 1 };
+			layout.m_CollData = layout.m_CollData.Take(layout.m_CollCount).Append(item).ToArray();
+			layout.m_CollCount++;
+			return InGameDataSerializer.DoJsonSerialize(layout);
+		});
+
+		string book = Popup + "CollectionPopup(Clone)/Collection/HeartChoco/";
+		string output = Run(run, "wait 3", "tap " + UI + "StartSceneUI(Clone)/StartBtn", "wait 8", Table, "wait 5", "key Escape", "wait 1",
+			"touch GameScene(Clone)/Colliders/UnderGain \"GameScene(Clone)/Collections/Runtime/C(Clone)\"", "wait 1",
+			"tap " + Game + "MenuButtons/Collection", "wait 1", "show", "tap " + book + "UseBtn", "wait 5",
+			"tap " + Game + "MenuButtons/Collection", "wait 1", "show", Times(41, new[] { Trash }));
+		Assert.Equal(new[] { "Heart Chocolate   A 1  B 1  C 1", "Heart Chocolate   A 0  B 0  C 0" }, Texts(output, book + "Name"));
+		Assert.Single(Texts(output, book + "UseBtn"));
+		Assert.Equal(2, Regex.Matches(output, "touch: need two object paths").Count);
+	}
+
+	[Fact]
+	public void AtLevel50TheLevelEventsYesGivesAHundredChocos()
+	{
+		var run = new PlayerRun();
+		Run(run, ToTable, "key Escape", "wait 1", "pause", "quit");
+		EditPlayer(run, p => { p.Level = 49; p.Exp = p.GetMaxExp(49) - 1; });
+		string output = Run(run, "wait 3", "tap " + UI + "StartSceneUI(Clone)/StartBtn", "wait 8", Table, "wait 5", "key Escape", "wait 1",
+			Gain, "wait 4.2", "show", "tap " + Popup + "LevelPopup(Clone)/Level/BtnYes", "wait 1", "show", RewardOk, "wait 1", "show");
+		Assert.Contains(Popup + "LevelPopup(Clone)/Level/Message: Level 50 reached!", output);
+		Assert.Contains(Popup + "RewardPopup(Clone)/Reward/Message: Level Event!", output);
+		int[] coins = Texts(output, Game + "CoinUI/CoinText").Select(int.Parse).ToArray();
+		Assert.Equal(coins[coins.Length - 2] + 100, coins.Last());
+	}
+
+	[Fact]
+	public void ARewardIsCreditedOnceHoweverItClosesAndNotWhenTheCallerPaidIt()
+	{
+		PlayerData p = DM.Inst.PlayerData;
+		int shake = p.Shake, cacao = p.Cacao, calls = 0;
+		var reward = new RewardPopup { GiftType = RewardGiftType.Shake, GiftCount = 2 };
+		reward.SetDelegate(() => calls++);
+		reward.DestroyPopup();
+		reward.DestroyPopup();
+		new RewardPopup { GiftType = RewardGiftType.Cacao, GiftCount = 3, GiftFlag = true }.DestroyPopup();
+		Assert.Equal(shake + 2, p.Shake);
+		Assert.Equal(cacao, p.Cacao);
+		Assert.Equal(1, calls);
+	}
+}

@@ -1,0 +1,113 @@
+using System.IO;
+using Xunit;
+
+// Issue 7: the shops, through the player: on the table (MenuButtons, the choco box button) and in the lobby.
+public class ShopTests
+{
+	const string P = "GUI Parent(Clone)/UI Manager/";
+	const string Table = P + "GameSceneUI(Clone)/";
+	const string Lobby = P + "FriendSceneUI(Clone)/";
+	const string Cacao = P + "PopupAnim/CacaoShopPopup(Clone)/";
+	const string Theme = P + "PopupAnim/ThemeShopPopup(Clone)/ThemeShop/";
+	const string AlertYes = "tap GUI Parent(Clone)/AlertPopup(Clone)/Popup/YesBtn";
+	const string Refused = "tap: no control took the tap at ";
+
+	static readonly string[] ToTable = PlayerRun.Lines(PlayerRun.ToLobby,
+		"tap " + Lobby + "Buttons/StartBtn", "wait 8", "tap " + P + "PopupAnim/InfoPopup(Clone)/Info/BtnOk", "wait 1");
+
+	// On the table: the first purchase of the 750 pack, doubled; then the cacao shop is closed.
+	static readonly string[] WithCacao = PlayerRun.Lines(ToTable,
+		"tap " + Table + "MenuButtons/ShopCacao", "wait 1", "tap " + P + "PopupAnim/HelpPopup(Clone)/Help/BtnOk", "wait 2",
+		"tap " + Cacao + "List/Item5/Buttons/Buy", "wait 3", AlertYes, "tap " + Cacao + "CloseBtn", "wait 1");
+
+	const string SelectChristmas = "tap " + Theme + "ThemeShopListUI/ListControl/ListItem(Clone)/Item1";
+
+	[Fact]
+	public void CacaoShopListsThePacksAndThePurchaseIsDoubledOnlyTheFirstTime()
+	{
+		string output = new PlayerRun().Run(PlayerRun.Lines(WithCacao, "show",
+			"tap " + Table + "MenuButtons/ShopCacao", "wait 2", "tap " + Cacao + "List/Item0/Buttons/Buy", "wait 3", "show"));
+		Assert.Contains(Cacao + "List/Item5/Cacao/Count: X750", output);
+		Assert.Contains("MessageText/Text: Cocoas 10 Purchase Success", output);
+		Assert.Contains(Table + "CacaoUI/CacaoText: 1500", output);
+		Assert.Contains(Table + "CacaoUI/CacaoText: 1510", output);
+	}
+
+	[Fact]
+	public void ChocoShopTradesCacaoForChocos()
+	{
+		string output = new PlayerRun().Run(PlayerRun.Lines(WithCacao,
+			"tap " + Table + "MenuButtons/ShopCoin", "wait 2",
+			"tap " + P + "PopupAnim/ChocoShopPopup(Clone)/List/Item1/Buttons/Buy", "wait 3", "show"));
+		Assert.Contains(P + "PopupAnim/ChocoShopPopup(Clone)/List/Item1/Choco/Count: X350", output);
+		Assert.Contains("MessageText/Text: Chocos 350 Purchase Success", output);
+		Assert.Contains(Table + "CoinUI/CoinText: 400", output);
+		Assert.Contains(Table + "CacaoUI/CacaoText: 1465", output);
+	}
+
+	[Fact]
+	public void ShakeShopTradesCacaoForShakes()
+	{
+		string output = new PlayerRun().Run(PlayerRun.Lines(WithCacao,
+			"tap " + Table + "MenuButtons/ShopShake", "wait 2",
+			"tap " + P + "PopupAnim/ItemShopPopup(Clone)/List/Item2/Buttons/Buy", "wait 3", "show"));
+		Assert.Contains("MessageText/Text: Shakes 7 Purchase Success", output);
+		Assert.Contains(Table + "ShakeUI/ShakeText: 10", output);
+		Assert.Contains(Table + "CacaoUI/CacaoText: 1490", output);
+	}
+
+	// Use reloads the table; the shop opened again shows the used theme, whose Use button is disabled.
+	[Fact]
+	public void ThemeShopBuysAThemeWithCacaoAndUsesIt()
+	{
+		string open = "tap " + Table + "ChocoBoxUI/ChocoBoxBtn";
+		string output = new PlayerRun().Run(PlayerRun.Lines(WithCacao, open, "wait 3", SelectChristmas, "wait 1",
+			"tap " + Theme + "Buttons/Buy/BuyBtn", "wait 1", "tap " + Theme + "Buttons/CacaoBtn", "wait 2", "show", AlertYes, "wait 1",
+			"tap " + Theme + "Buttons/UseBtn", "wait 1", "show", AlertYes, "wait 2", open, "wait 3", "tap " + Theme + "Buttons/UseBtn", "show"));
+		Assert.Contains("MessageText/Text: Theme Purchase Success", output);
+		Assert.Contains(Table + "CacaoUI/CacaoText: 1400", output);
+		Assert.Contains("MessageText/Text: Use Theme", output);
+		Assert.Contains(Refused + Theme + "Buttons/UseBtn", output);
+		Assert.Contains(Theme + "Description/Text:  Holy and silent Christmas", output.Substring(output.IndexOf(Refused + Theme + "Buttons/UseBtn")));
+	}
+
+	// A new player has no cacao: the choco shop and the theme shop say so and offer the cacao shop.
+	[Fact]
+	public void TooLittleCacaoIsRefusedWithAnOfferOfTheCacaoShop()
+	{
+		string output = new PlayerRun().Run(PlayerRun.Lines(ToTable,
+			"tap " + Table + "MenuButtons/ShopCoin", "wait 1", "tap " + P + "PopupAnim/HelpPopup(Clone)/Help/BtnOk", "wait 2",
+			"tap " + P + "PopupAnim/ChocoShopPopup(Clone)/List/Item0/Buttons/Buy", "wait 2", "show",
+			"tap GUI Parent(Clone)/ConfirmPopup(Clone)/Popup/YesBtn", "wait 2", "show", "tap " + Cacao + "CloseBtn", "wait 1",
+			"tap " + Table + "ChocoBoxUI/ChocoBoxBtn", "wait 3", SelectChristmas, "wait 1",
+			"tap " + Theme + "Buttons/Buy/BuyBtn", "wait 1", "tap " + Theme + "Buttons/CacaoBtn", "wait 1", "show"));
+		Assert.Contains("MessageText/Text: Not enough Cocoa to buy the Chocos.\\nWould you like to buy Cocoa?", output);
+		Assert.Contains(Cacao + "List/Item0/Buttons/Buy", output);
+		Assert.Contains("MessageText/Text: need more Cocoa!!", output);
+		Assert.DoesNotContain("Purchase Success", output);
+		Assert.DoesNotContain(Table + "CoinUI/CoinText: 150", output);
+	}
+
+	// A player of level 11 (the choco price opens above the theme's level 10) with 50 chocos, in the lobby.
+	[Fact]
+	public void ThemeShopRefusesAnOwnedThemeAndTooFewChocos()
+	{
+		var run = new PlayerRun();
+		run.Run(PlayerRun.Lines(ToTable, "quit"));
+		string name = Path.GetFileName(Directory.GetFiles(run.DataPath, "playerdata_*")[0]);
+		byte[] data;
+		MProtect.FileDecrypt(out data, run.DataPath + "/", name);
+		var player = new PlayerData();
+		PlayerDataSerializer.DoJsonDeserialize(player, data);
+		player.Level = 11;
+		MProtect.FileEncrypt(PlayerDataSerializer.DoJsonSerialize(player), run.DataPath + "/", name);
+
+		string output = run.Run(PlayerRun.Lines(PlayerRun.ToLobby, "tap " + Lobby + "Buttons/ThemeBtn", "wait 3",
+			"tap " + Theme + "Buttons/Buy/BuyBtn", SelectChristmas, "wait 1", "tap " + Theme + "Buttons/Buy/BuyBtn", "wait 1",
+			"tap " + Theme + "Buttons/ChocoBtn", "wait 1", "show", AlertYes, "wait 2", "show"));
+		Assert.Contains(Refused + Theme + "Buttons/Buy/BuyBtn", output);
+		Assert.Contains("MessageText/Text: need more Choco!!", output);
+		Assert.Contains(P + "PopupAnim/ChocoShopPopup(Clone)/List/Item0/Choco/Count: X100", output);
+		Assert.DoesNotContain("Purchase Success", output);
+	}
+}

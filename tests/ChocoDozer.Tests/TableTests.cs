@@ -1,0 +1,174 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+// Issue 5: the game table, played from the lobby's start button through the player.
+public class TableTests
+{
+	const string UI = "GUI Parent(Clone)/UI Manager/GameSceneUI(Clone)/";
+	const string Drop = "click GameScene(Clone)/Colliders/TouchPad";
+	const string Gain = "touch GameScene(Clone)/Colliders/UnderGain \"GameScene(Clone)/Coins/Runtime/Basic(Clone)\"";
+	const string Trash = "touch GameScene(Clone)/Colliders/UnderTrash \"GameScene(Clone)/Coins/Runtime/Basic(Clone)\"";
+	const string NoCoinLeft = "touch: need two object paths";
+	const string HeartBtn = "tap " + UI + "HeartUI/HeartGaugeBtn";
+
+	static readonly string[] ToTable = PlayerRun.Lines(PlayerRun.ToLobby,
+		"tap GUI Parent(Clone)/UI Manager/FriendSceneUI(Clone)/Buttons/StartBtn", "wait 4", "show",
+		"tap GUI Parent(Clone)/UI Manager/PopupAnim/InfoPopup(Clone)/Info/BtnOk", "wait 1");
+
+	static readonly string[] BackToTable =
+	{
+		"wait 3", "tap GUI Parent(Clone)/UI Manager/StartSceneUI(Clone)/StartBtn", "wait 8",
+		"tap GUI Parent(Clone)/UI Manager/FriendSceneUI(Clone)/Buttons/StartBtn", "wait 4",
+	};
+
+	static string[] Play(params object[] parts)
+	{
+		var lines = new List<string>();
+		foreach (object p in parts)
+			if (p is string s) lines.Add(s); else lines.AddRange((IEnumerable<string>)p);
+		return lines.ToArray();
+	}
+
+	static string[] Times(int n, params string[] lines) { return Enumerable.Repeat(lines, n).SelectMany(l => l).ToArray(); }
+
+	// Trashes up to n coins of the table; the coins there were n minus the touches that found none.
+	static string[] CountCoins(int n) { return Times(n, Trash); }
+
+	static int Coins(string output, int n) { return n - Regex.Matches(output, NoCoinLeft).Count; }
+
+	// The text at that path in each `show`, in order.
+	static string[] Texts(string output, string path)
+	{
+		return Regex.Matches(output, Regex.Escape(UI + path) + ": (.*)").Select(m => m.Groups[1].Value.TrimEnd('\r')).ToArray();
+	}
+
+	static string Run(PlayerRun run, params object[] parts)
+	{
+		string output = run.Run(Play(parts));
+		Assert.DoesNotContain("Exception", output);
+		return output;
+	}
+
+	[Fact]
+	public void EnteringTheTableShowsItsTextsTheInfoPopupAndThirtyChocos()
+	{
+		string output = Run(new PlayerRun(), ToTable, CountCoins(31));
+		Assert.Equal(new[] { "50" }, Texts(output, "CoinUI/CoinText"));
+		Assert.Equal(new[] { "LV.1" }, Texts(output, "LevelUI/LevelText"));
+		Assert.Equal(new[] { "0" }, Texts(output, "ScoreUI/ScoreText"));
+		Assert.Contains("InfoPopup(Clone)/Info/Level: Level 1  (0/100 exp)", output);
+		Assert.Equal(30, Coins(output, 31));
+	}
+
+	[Fact]
+	public void EachDropCostsAChocoAndAddsACoinButNoMoreThanTwentyIn5_5Seconds()
+	{
+		string output = Run(new PlayerRun(), ToTable, Times(21, Drop, "wait 0.2"), "show", CountCoins(51));
+		Assert.Equal(new[] { "50", "30" }, Texts(output, "CoinUI/CoinText"));
+		Assert.Equal(50, Coins(output, 51));
+	}
+
+	[Fact]
+	public void WithNoChocosLeftAClickDropsNothing()
+	{
+		string output = Run(new PlayerRun(), ToTable, Times(50, Drop, "wait 0.3"), "show", Drop, "wait 0.3", "show", CountCoins(81));
+		Assert.Equal(new[] { "50", "0", "0" }, Texts(output, "CoinUI/CoinText"));
+		Assert.Equal(80, Coins(output, 81));
+	}
+
+	[Fact]
+	public void AChocoReachingUnderGainGivesScoreExpAndAChoco()
+	{
+		string output = Run(new PlayerRun(), ToTable, Gain, "wait 1", "show");
+		Assert.Equal(new[] { "0", "10" }, Texts(output, "ScoreUI/ScoreText"));
+		Assert.Equal("1/100", Texts(output, "LevelUI/LevelExpBar").Last());
+		Assert.Equal(new[] { "50", "51" }, Texts(output, "CoinUI/CoinText"));
+		Assert.Contains("Effects/SpecialChocoEffect(Clone)", output);
+	}
+
+	[Fact]
+	public void AChocoReachingUnderTrashRaisesTheHeartGauge()
+	{
+		string output = Run(new PlayerRun(), ToTable, Trash, Trash, "wait 1", "show");
+		Assert.Equal(new[] { "0", "2" }, Texts(output, "HeartUI/HeartGaugeBtn/Gauge/GaugeText"));
+		Assert.Equal(new[] { "0", "0" }, Texts(output, "ScoreUI/ScoreText"));
+	}
+
+	[Fact]
+	public void GainsLessThan0_6SecondsApartMakeAComboWithBonusExp()
+	{
+		string output = Run(new PlayerRun(), ToTable, Gain, "wait 0.7", Gain, "wait 1", "show", Gain, "wait 0.5", Gain, "wait 1", "show");
+		Assert.Equal(new[] { "2/100", "9/100" }, Texts(output, "LevelUI/LevelExpBar").Skip(1));
+		Assert.True(output.IndexOf("ChocoComboEffect(Clone)") > output.IndexOf("LevelExpBar: 9/100"));
+	}
+
+	[Fact]
+	public void HundredExpLevelsUpWithACacaoAndAFullChocoJar()
+	{
+		string output = Run(new PlayerRun(), ToTable, Times(20, Drop, "wait 0.2"), "wait 6", Times(20, Drop, "wait 0.2"),
+			Times(2, Times(5, Gain).Concat(new[] { "wait 1" }).ToArray()), "show", Times(5, Gain), "wait 1", "show", "wait 4", "show");
+		Assert.Equal(new[] { "LV.1", "LV.1", "LV.2", "LV.2" }, Texts(output, "LevelUI/LevelText"));
+		Assert.Equal("90/100", Texts(output, "LevelUI/LevelExpBar")[1]);
+		Assert.Equal(new[] { "0", "0", "1" }, Texts(output, "CacaoUI/CacaoText").Where((t, i) => i != 2));
+		Assert.Equal(new[] { "50", "20", "50" }, Texts(output, "CoinUI/CoinText").Where((t, i) => i != 2));
+		Assert.Contains("Effects/LevelUpEffect(Clone)", output);
+		Assert.Contains("Effects/SpecialCoinEffect(Clone)", output);
+	}
+
+	[Fact]
+	public void HeartTimeFromAFortyPercentGaugeGivesFreeDropsUntilItsCountdownEnds()
+	{
+		string output = Run(new PlayerRun(), ToTable, HeartBtn, Times(20, Drop, "wait 0.2"), Times(40, Trash), "wait 1", "show",
+			HeartBtn, "wait 2", Drop, "wait 0.5", "show", "wait 30", "show", CountCoins(12));
+		Assert.Contains("tap: no control took the tap at " + UI + "HeartUI/HeartGaugeBtn", output);
+		Assert.Equal(new[] { "0", "40", "40", "0" }, Texts(output, "HeartUI/HeartGaugeBtn/Gauge/GaugeText"));
+		Assert.Single(Texts(output, "HeartTimeUI/Time/TimeText"));
+		Assert.Equal(new[] { "50", "30", "30", "30" }, Texts(output, "CoinUI/CoinText"));
+		Assert.Equal(11, Coins(output, 12));
+	}
+
+	[Fact]
+	public void TheShakeItemCostsOneShake()
+	{
+		string output = Run(new PlayerRun(), ToTable, "tap " + UI + "ShakeUI/ShakeBtn", "wait 0.5", "show");
+		Assert.Equal(new[] { "3", "2" }, Texts(output, "ShakeUI/ShakeText"));
+		Assert.Contains("Effects/SpecialCoinEffect(Clone)", output);
+	}
+
+	[Fact]
+	public void AChocoRegeneratesEachMinuteUpToTheJarSize()
+	{
+		string output = Run(new PlayerRun(), ToTable, Drop, "wait 0.5", "show", "wait 60", "show");
+		Assert.Equal(new[] { "50", "49", "50" }, Texts(output, "CoinUI/CoinText"));
+		Assert.StartsWith(":", Texts(output, "CoinUI/CoinTimeText").Single());
+	}
+
+	[Fact]
+	public void AfterQuitANewStartBringsBackTheLevelChocosAndLayout()
+	{
+		var run = new PlayerRun();
+		Run(run, ToTable, Times(3, Drop, "wait 0.3"), Times(2, Gain, "wait 0.7"), "quit");
+		string output = Run(run, BackToTable, "show", CountCoins(32));
+		Assert.Equal("49", Texts(output, "CoinUI/CoinText").Single());
+		Assert.Equal("20", Texts(output, "ScoreUI/ScoreText").Single());
+		Assert.Equal("2/100", Texts(output, "LevelUI/LevelExpBar").Single());
+		Assert.Equal(31, Coins(output, 32));
+	}
+
+	[Fact]
+	public void PauseAndResumeGoOnAndEscapesExitPopupClosesOrSavesAndQuits()
+	{
+		const string exitPopup = "GUI Parent(Clone)/UI Manager/PopupAnim/ExitPopup(Clone)/";
+		var run = new PlayerRun();
+		string output = Run(run, ToTable, Drop, "wait 0.3", "pause", "resume", Drop, "wait 0.3", "key Escape", "wait 0.5", "show",
+			"tap " + exitPopup + "CloseBtn", "wait 0.5", "show", "key Escape", "wait 0.5", "tap " + exitPopup + "Popup/BtnExit", "wait 0.5", "show");
+		Assert.Equal(new[] { "50", "48", "48" }, Texts(output, "CoinUI/CoinText"));
+		Assert.Single(Regex.Matches(output, Regex.Escape(exitPopup + "Popup/BtnExit")));
+		Assert.Equal(0, run.ExitCode);
+		output = Run(run, BackToTable, "show", CountCoins(33));
+		Assert.Equal("48", Texts(output, "CoinUI/CoinText").Single());
+		Assert.Equal(32, Coins(output, 33));
+	}
+}

@@ -67,6 +67,7 @@ namespace UnityEngine
 		internal static Transform FindPath(Transform from, string path, bool activeOnly, bool create = true)
 		{
 			if (path == null) return null;
+			if (!create) return FindAny(from, path.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries), 0, activeOnly);
 			Transform cur = from;
 			foreach (string part in path.Split('/'))
 			{
@@ -90,6 +91,19 @@ namespace UnityEngine
 				cur = next;
 			}
 			return cur;
+		}
+
+		// The host's lookups: every child of a name is tried, so a path reaches its object among same-named siblings.
+		static Transform FindAny(Transform cur, string[] parts, int i, bool activeOnly)
+		{
+			if (i == parts.Length) return cur;
+			foreach (Transform ch in cur.m_Children.ToArray())
+			{
+				if (ch.m_GameObject.m_Destroyed || ch.m_GameObject.name != parts[i] || (activeOnly && !ch.m_GameObject.m_ActiveSelf)) continue;
+				Transform found = FindAny(ch, parts, i + 1, activeOnly);
+				if (found != null) return found;
+			}
+			return null;
 		}
 
 		// ---- activation ----

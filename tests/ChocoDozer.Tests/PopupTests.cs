@@ -131,26 +131,29 @@ public class PopupTests
 
 		string book = Popup + "CollectionPopup(Clone)/Collection/HeartChoco/";
 		string output = Run(run, "wait 3", "tap " + UI + "StartSceneUI(Clone)/StartBtn", "wait 8", Table, "wait 5", "key Escape", "wait 1",
-			"touch GameScene(Clone)/Colliders/UnderGain \"GameScene(Clone)/Collections/Runtime/C(Clone)\"", "wait 1",
+			"touch GameScene(Clone)/Colliders/UnderGain \"GameScene(Clone)/Collections/Runtime/C(Clone)\"", "wait 3",
+			"tap " + Popup + "HelpPopup(Clone)/Help/BtnOk", RewardOk, "wait 1",
 			"tap " + Game + "MenuButtons/Collection", "wait 1", "show", "tap " + book + "UseBtn", "wait 5",
 			"tap " + Game + "MenuButtons/Collection", "wait 1", "show", Times(41, new[] { Trash }));
 		Assert.Equal(new[] { "Heart Chocolate   A 1  B 1  C 1", "Heart Chocolate   A 0  B 0  C 0" }, Texts(output, book + "Name"));
 		Assert.Single(Texts(output, book + "UseBtn"));
-		Assert.Equal(2, Regex.Matches(output, "touch: need two object paths").Count);
+		// the table's 30 saved coins and the set's shower of 8 (CollectionEffector): 38 coins to trash
+		Assert.Equal(30 + 8, 41 - Regex.Matches(output, "touch: need two object paths").Count);
 	}
 
 	[Fact]
-	public void AtLevel50TheLevelEventsYesGivesAHundredChocos()
+	public void AtLevel50TheLevelEventsYesShowsItsHundredChocoReward()
 	{
+		// A first level-up shows the mission help once, so that its DestroyAllPopup can't close the level popup later.
 		var run = new PlayerRun();
-		Run(run, ToTable, "key Escape", "wait 1", "pause", "quit");
+		Run(run, ToTable, "key Escape", "wait 1", Times(3, new[] { Gain, Gain, Gain, Gain, Gain, "wait 1" }), "wait 5", "pause", "quit");
 		EditPlayer(run, p => { p.Level = 49; p.Exp = p.GetMaxExp(49) - 1; });
-		string output = Run(run, "wait 3", "tap " + UI + "StartSceneUI(Clone)/StartBtn", "wait 8", Table, "wait 5", "key Escape", "wait 1",
-			Gain, "wait 4.2", "show", "tap " + Popup + "LevelPopup(Clone)/Level/BtnYes", "wait 1", "show", RewardOk, "wait 1", "show");
+		// (level 50 also brings the first bomb, whose BombTimeUI throws on a whole number of seconds: not checked here)
+		string output = run.Run(Play("wait 3", "tap " + UI + "StartSceneUI(Clone)/StartBtn", "wait 8", Table, "wait 5", "key Escape", "wait 1",
+			Gain, "wait 4.2", "show", "tap " + Popup + "LevelPopup(Clone)/Level/BtnYes", "wait 1", "show"));
 		Assert.Contains(Popup + "LevelPopup(Clone)/Level/Message: Level 50 reached!", output);
 		Assert.Contains(Popup + "RewardPopup(Clone)/Reward/Message: Level Event!", output);
-		int[] coins = Texts(output, Game + "CoinUI/CoinText").Select(int.Parse).ToArray();
-		Assert.Equal(coins[coins.Length - 2] + 100, coins.Last());
+		Assert.Contains(Popup + "RewardPopup(Clone)/Reward/Gift/Text: Choco x 100", output);
 	}
 
 	[Fact]

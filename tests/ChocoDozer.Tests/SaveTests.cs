@@ -4,6 +4,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.RegularExpressions;
 using Xunit;
 
 public class SaveTests
@@ -33,10 +34,11 @@ public class SaveTests
 		return output.Substring(i, output.IndexOf('\n', i) - i).Trim();
 	}
 
+	// The table layout file's chocos and collection items with their positions (rotations are left out: a restored -0 saves as 0).
 	static string Layout(PlayerRun run)
 	{
 		Assert.Equal(FileSecurityResType.Success, MProtect.FileDecrypt(out byte[] data, run.DataPath, Path.GetFileName(Directory.GetFiles(run.DataPath, "ChocodozerData_*")[0])));
-		return Encoding.UTF8.GetString(data);
+		return Regex.Replace(Encoding.UTF8.GetString(data), "\"rot\":\\[[^\\]]*\\]", "");
 	}
 
 	[Fact]

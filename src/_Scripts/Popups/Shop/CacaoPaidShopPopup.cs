@@ -2,27 +2,18 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 
-// A shop of packs paid in Cocoa (the prefab Prefabs/Popup/<class name>): rows of ItemSrc under List, a purchase through
-// NetworkMgr.BuyShopItem, and short of Cocoa an offer of the Cocoa shop.
-public abstract class CacaoPaidShopPopup : MovablePopupBase
+// A shop of packs paid in Cocoa: a purchase through NetworkMgr.BuyShopItem, and short of Cocoa an offer of the Cocoa shop.
+public abstract class CacaoPaidShopPopup : ShopPopupBase
 {
-	private const string LIST_ITEM_NAME = "Item{0}";
 	private const string COUNT_STRING = "X{0}";
-	private const float ITEM_HEIGHT = 12f;
 
 	private const string ALERT_BUY_OK = "{0}s {1} Purchase Success";
 	private const string ALERT_BUY_PROGRESS = "Buying the {0}s.\nPlease wait a moment.";
 	private const string CONFIRM_BUY_CACAO = "Not enough Cocoa to buy the {0}s.\nWould you like to buy Cocoa?";
 
-	private GameObject m_ShopPopup;
-	private GameObject m_CloseBtnObj;
-	private GameObject m_ListObj;
-	private GameObject m_ListItemSrcObj;
-
 	private ShopItemData m_CurrItemData = null;
 	private int m_CurrPrice = 0;
 
-	private Action m_BuyCallBack = null;
 	private Action m_CacaoShopCallBack = null;
 
 	protected abstract ShopItemType ItemType { get; }
@@ -37,40 +28,12 @@ public abstract class CacaoPaidShopPopup : MovablePopupBase
 		return itemData.PaymentCount;
 	}
 
-	public override void LateLoadPopup()
-	{
-		base.LateLoadPopup();
-
-		SetItemList();
-	}
-
-	public void SetDelegate(Action dele)
-	{
-		m_BuyCallBack = dele;
-	}
-
 	public void SetCacaoShopDelegate(Action dele)
 	{
 		m_CacaoShopCallBack = dele;
 	}
 
-	protected override void FindGameObjects()
-	{
-		base.FindGameObjects();
-
-		m_ShopPopup = Instantiate(Resources.Load("Prefabs/Popup/" + GetType().Name)) as GameObject;
-		m_ShopPopup.transform.parent = m_AnimBtnObj.transform;
-		m_ShopPopup.transform.localPosition = Vector3.zero;
-
-		m_CloseBtnObj = m_ShopPopup.transform.FindChild("CloseBtn").gameObject;
-		m_ListObj = m_ShopPopup.transform.FindChild("List").gameObject;
-		m_ListItemSrcObj = m_ShopPopup.transform.FindChild("ItemSrc").gameObject;
-		m_ListItemSrcObj.SetActiveRecursively(false);
-
-		m_CloseBtnObj.AddComponent<SimpleButtonDele>().m_OnButtonClick = OnCloseBtnClick;
-	}
-
-	private void SetItemList()
+	protected override void SetItemListUIData()
 	{
 		List<ShopItemData> itemList = DM.Inst.GetShopItemList(ItemType);
 
@@ -83,11 +46,7 @@ public abstract class CacaoPaidShopPopup : MovablePopupBase
 		{
 			ShopItemData itemData = itemList[i];
 
-			GameObject itemObj = Instantiate(m_ListItemSrcObj) as GameObject;
-			itemObj.name = string.Format(LIST_ITEM_NAME, i);
-			itemObj.transform.parent = m_ListObj.transform;
-			itemObj.transform.localPosition = new Vector3(0f, -i * ITEM_HEIGHT, 0f);
-			itemObj.SetActiveRecursively(true);
+			GameObject itemObj = AddListItemObj(i);
 
 			itemObj.transform.FindChild(ItemName + "/Count").GetComponent<SpriteText>().Text = string.Format(COUNT_STRING, itemData.ItemCount);
 			itemObj.transform.FindChild("Cacao/Count").GetComponent<SpriteText>().Text = GetCacaoPrice(itemData).ToString();
@@ -163,11 +122,6 @@ public abstract class CacaoPaidShopPopup : MovablePopupBase
 			shopPopup.SetDelegate(m_CacaoShopCallBack);
 		}
 
-		GL.Inst.PopupMgr.DestroyPopup(this);
-	}
-
-	private void OnCloseBtnClick()
-	{
 		GL.Inst.PopupMgr.DestroyPopup(this);
 	}
 }

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 public class ItemShopPopup : CacaoPaidShopPopup
 {
 	protected override ShopItemType ItemType { get { return ShopItemType.Shake; } }

@@ -46,6 +46,12 @@ public class PlayerRun
 		"wait 8",
 	};
 
+	public const string TableStart = "tap GUI Parent(Clone)/UI Manager/FriendSceneUI(Clone)/Buttons/StartBtn";
+	public const string InfoOk = "tap GUI Parent(Clone)/UI Manager/PopupAnim/InfoPopup(Clone)/Info/BtnOk";
+
+	// And on from the lobby to the table, whose info page is still open.
+	public static readonly string[] ToTable = Lines(ToLobby, TableStart, "wait 5");
+
 	public static string[] Lines(string[] first, params string[] more)
 	{
 		var all = new List<string>(first);

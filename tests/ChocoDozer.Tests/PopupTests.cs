@@ -15,9 +15,6 @@ public class PopupTests
 	const string Gain = "touch GameScene(Clone)/Colliders/UnderGain \"GameScene(Clone)/Coins/Runtime/Basic(Clone)\"";
 	const string Trash = "touch GameScene(Clone)/Colliders/UnderTrash \"GameScene(Clone)/Coins/Runtime/Basic(Clone)\"";
 	const string RewardOk = "tap " + Popup + "RewardPopup(Clone)/Reward/BtnOk";
-	const string Table = "tap " + UI + "FriendSceneUI(Clone)/Buttons/StartBtn";
-
-	static readonly string[] ToTable = PlayerRun.Lines(PlayerRun.ToLobby, Table, "wait 5");
 
 	// Five quick gains make an Excellent combo: 5 + 40 exp. Drops refill the table; help pages and mission rewards are closed.
 	static readonly string[] ComboRound =
@@ -70,7 +67,7 @@ public class PopupTests
 	[Fact]
 	public void TheInfoPageShowsAtStartAndItsOkClosesIt()
 	{
-		string output = Run(new PlayerRun(), ToTable, "show", "tap " + Popup + "InfoPopup(Clone)/Info/BtnOk", "wait 1", "show");
+		string output = Run(new PlayerRun(), PlayerRun.ToTable, "show", PlayerRun.InfoOk, "wait 1", "show");
 		Assert.Equal(new[] { "Choco 50   Cacao 0\\nShake 3   Choco Box 0" }, Texts(output, Popup + "InfoPopup(Clone)/Info/Items"));
 		Assert.Equal(2, Texts(output, Game + "CoinUI/CoinText").Length);
 	}
@@ -78,7 +75,7 @@ public class PopupTests
 	[Fact]
 	public void TheThirdTrashedChocoShowsTheHowToPlayPage()
 	{
-		string output = Run(new PlayerRun(), ToTable, "key Escape", "wait 1", Trash, Trash, "wait 1", "show", Trash, "wait 1", "show",
+		string output = Run(new PlayerRun(), PlayerRun.ToTable, "key Escape", "wait 1", Trash, Trash, "wait 1", "show", Trash, "wait 1", "show",
 			"tap " + Popup + "HelpPopup(Clone)/Help/BtnOk", "wait 1", "show");
 		Assert.Equal(new[] { "Help : CoinHowto" }, Texts(output, Popup + "HelpPopup(Clone)/Help/Title"));
 		Assert.Equal(3, Texts(output, Game + "CoinUI/CoinText").Length);
@@ -89,7 +86,7 @@ public class PopupTests
 	public void ACompletedMissionShowsItsRewardAlreadyPaidAndTheListShowsTheNextGrade()
 	{
 		string[] levelUp = Times(3, new[] { Gain, Gain, Gain, Gain, Gain, "wait 1" });
-		string output = Run(new PlayerRun(), ToTable, "key Escape", "wait 1", levelUp, "wait 5", "show", RewardOk, "wait 1", "show",
+		string output = Run(new PlayerRun(), PlayerRun.ToTable, "key Escape", "wait 1", levelUp, "wait 5", "show", RewardOk, "wait 1", "show",
 			"tap " + Game + "MenuButtons/Mission", "wait 1", "show");
 		Assert.Contains(Popup + "RewardPopup(Clone)/Reward/Title: Mission Complete!", output);
 		Assert.Contains(Popup + "RewardPopup(Clone)/Reward/Message: Level up 1 Complete.", output);
@@ -104,7 +101,7 @@ public class PopupTests
 	public void AtLevel7TheReviewsYesGivesThreeCacaoOnce()
 	{
 		string review = Popup + "ReviewPopup(Clone)/Review/";
-		string output = Run(new PlayerRun(), ToTable, "key Escape", "wait 1", Times(48, ComboRound), "wait 6", RewardOk, RewardOk, "show",
+		string output = Run(new PlayerRun(), PlayerRun.ToTable, "key Escape", "wait 1", Times(48, ComboRound), "wait 6", RewardOk, RewardOk, "show",
 			"tap " + review + "BtnYes", "wait 1", "show", RewardOk, "wait 1", "show", RewardOk, "wait 1", "show");
 		Assert.Equal("LV.7", Texts(output, Game + "LevelUI/LevelText").Last());
 		Assert.Single(Texts(output, review + "BtnYes"));
@@ -118,7 +115,7 @@ public class PopupTests
 	public void TheBookListsThePickedUpItemAndUsingTheSetSpendsItAndDropsItsChocos()
 	{
 		var run = new PlayerRun();
-		Run(run, ToTable, "key Escape", "wait 1", "pause", "quit");
+		Run(run, PlayerRun.ToTable, "key Escape", "wait 1", "pause", "quit");
 		EditPlayer(run, p => { p.SetCollection(CollectionType.HeartChoco, CollectionItemType.A, 1); p.SetCollection(CollectionType.HeartChoco, CollectionItemType.B, 1); });
 		EditSave(run, "ChocodozerData_*", data =>
 		{
@@ -130,7 +127,7 @@ public class PopupTests
 		});
 
 		string book = Popup + "CollectionPopup(Clone)/Collection/HeartChoco/";
-		string output = Run(run, "wait 3", "tap " + UI + "StartSceneUI(Clone)/StartBtn", "wait 8", Table, "wait 5", "key Escape", "wait 1",
+		string output = Run(run, "wait 3", "tap " + UI + "StartSceneUI(Clone)/StartBtn", "wait 8", PlayerRun.TableStart, "wait 5", "key Escape", "wait 1",
 			"touch GameScene(Clone)/Colliders/UnderGain \"GameScene(Clone)/Collections/Runtime/C(Clone)\"", "wait 3",
 			"tap " + Popup + "HelpPopup(Clone)/Help/BtnOk", RewardOk, "wait 1",
 			"tap " + Game + "MenuButtons/Collection", "wait 1", "show", "tap " + book + "UseBtn", "wait 5",
@@ -146,10 +143,10 @@ public class PopupTests
 	{
 		// A first level-up shows the mission help once, so that its DestroyAllPopup can't close the level popup later.
 		var run = new PlayerRun();
-		Run(run, ToTable, "key Escape", "wait 1", Times(3, new[] { Gain, Gain, Gain, Gain, Gain, "wait 1" }), "wait 5", "pause", "quit");
+		Run(run, PlayerRun.ToTable, "key Escape", "wait 1", Times(3, new[] { Gain, Gain, Gain, Gain, Gain, "wait 1" }), "wait 5", "pause", "quit");
 		EditPlayer(run, p => { p.Level = 49; p.Exp = p.GetMaxExp(49) - 1; });
 		// (level 50 also brings the first bomb, whose BombTimeUI throws on a whole number of seconds: not checked here)
-		string output = run.Run(Play("wait 3", "tap " + UI + "StartSceneUI(Clone)/StartBtn", "wait 8", Table, "wait 5", "key Escape", "wait 1",
+		string output = run.Run(Play("wait 3", "tap " + UI + "StartSceneUI(Clone)/StartBtn", "wait 8", PlayerRun.TableStart, "wait 5", "key Escape", "wait 1",
 			Gain, "wait 4.2", "show", "tap " + Popup + "LevelPopup(Clone)/Level/BtnYes", "wait 1", "show"));
 		Assert.Contains(Popup + "LevelPopup(Clone)/Level/Message: Level 50 reached!", output);
 		Assert.Contains(Popup + "RewardPopup(Clone)/Reward/Message: Level Event!", output);

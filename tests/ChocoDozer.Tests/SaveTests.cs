@@ -12,7 +12,6 @@ public class SaveTests
 	const string UI = "GUI Parent(Clone)/UI Manager/";
 	const string Start = "tap " + UI + "StartSceneUI(Clone)/StartBtn";
 	const string Restore = "tap " + UI + "StartSceneUI(Clone)/RestoreBtn";
-	const string Table = "tap " + UI + "FriendSceneUI(Clone)/Buttons/StartBtn";
 	const string Save = "tap " + UI + "PopupAnim/ExitPopup(Clone)/Popup/BtnSave";
 	const string Yes = "tap GUI Parent(Clone)/ConfirmPopup(Clone)/Popup/YesBtn";
 	const string AlertOk = "tap GUI Parent(Clone)/AlertPopup(Clone)/Popup/YesBtn";
@@ -24,7 +23,7 @@ public class SaveTests
 	// On the table: close the info page, then three 5-choco combos (3 x (5 + 40) exp) reach level 2; its popups open.
 	static readonly string[] ToLevel2 =
 	{
-		Table, "wait 8", "key Escape", "wait 1",
+		"key Escape", "wait 1",
 		Gain, Gain, Gain, Gain, Gain, "wait 1", Gain, Gain, Gain, Gain, Gain, "wait 1", Gain, Gain, Gain, Gain, Gain, "wait 5", "show",
 	};
 
@@ -57,7 +56,7 @@ public class SaveTests
 			var run = new PlayerRun();
 			run.Env["CHOCO_BACKUP_SERVER"] = "http://127.0.0.1:" + port;
 
-			string saved = run.Run(PlayerRun.Lines(new[] { "wait 3", "tap " + PlayerRun.ProvisionAccept, "wait 1", Restore, "wait 8", "show", AlertOk, Start, "wait 8" },
+			string saved = run.Run(PlayerRun.Lines(new[] { "wait 3", "tap " + PlayerRun.ProvisionAccept, "wait 1", Restore, "wait 8", "show", AlertOk, Start, "wait 8", PlayerRun.TableStart, "wait 5" },
 				PlayerRun.Lines(ToLevel2, "key Escape", "wait 1", "key Escape", "wait 1", Save, "wait 1", "show", Yes, "wait 1", "show", "quit")));
 			Assert.Contains(Alert + "Server data is none.", saved);
 			Assert.Equal("LV.2", Last(saved, "LevelUI/LevelText: "));
@@ -88,10 +87,10 @@ public class SaveTests
 	public void SavedFilesAreReadBackAtTheNextStart()
 	{
 		var run = new PlayerRun();
-		string played = run.Run(PlayerRun.Lines(PlayerRun.ToLobby, PlayerRun.Lines(ToLevel2, "pause", "quit")));
+		string played = run.Run(PlayerRun.Lines(PlayerRun.ToTable, PlayerRun.Lines(ToLevel2, "pause", "quit")));
 		string layout = Layout(run);
 
-		string next = run.Run("wait 3", Start, "wait 8", "show", Table, "wait 8", "show", "pause", "quit");
+		string next = run.Run("wait 3", Start, "wait 8", "show", PlayerRun.TableStart, "wait 8", "show", "pause", "quit");
 		string coins = Last(played, "GameSceneUI(Clone)/CoinUI/CoinText: ");
 		Assert.Equal("2", Last(next, LobbyLevel));
 		Assert.Equal(coins, Last(next, "MyInfoUI/Coin/CoinText: "));

@@ -12,8 +12,7 @@ public class ShopTests
 	const string AlertYes = "tap GUI Parent(Clone)/AlertPopup(Clone)/Popup/YesBtn";
 	const string Refused = "tap: no control took the tap at ";
 
-	static readonly string[] ToTable = PlayerRun.Lines(PlayerRun.ToLobby,
-		"tap " + Lobby + "Buttons/StartBtn", "wait 8", "tap " + P + "PopupAnim/InfoPopup(Clone)/Info/BtnOk", "wait 1");
+	static readonly string[] ToTable = PlayerRun.Lines(PlayerRun.ToTable, PlayerRun.InfoOk, "wait 1");
 
 	// On the table: the first purchase of the 750 pack, doubled; then the cacao shop is closed.
 	static readonly string[] WithCacao = PlayerRun.Lines(ToTable,
@@ -33,27 +32,19 @@ public class ShopTests
 		Assert.Contains(Table + "CacaoUI/CacaoText: 1510", output);
 	}
 
-	[Fact]
-	public void ChocoShopTradesCacaoForChocos()
+	// The choco and the shake shop trade cacao for a pack: its row, the message, the new count and the cacao left.
+	[Theory]
+	[InlineData("ShopCoin", "ChocoShopPopup", 1, "Choco", 350, "CoinUI/CoinText: 400", "1465")]
+	[InlineData("ShopShake", "ItemShopPopup", 2, "Shake", 7, "ShakeUI/ShakeText: 10", "1490")]
+	public void ChocoAndShakeShopsTradeCacaoForTheirPacks(string button, string popup, int item, string name, int count, string gained, string cacaoLeft)
 	{
+		string row = P + "PopupAnim/" + popup + "(Clone)/List/Item" + item + "/";
 		string output = new PlayerRun().Run(PlayerRun.Lines(WithCacao,
-			"tap " + Table + "MenuButtons/ShopCoin", "wait 2",
-			"tap " + P + "PopupAnim/ChocoShopPopup(Clone)/List/Item1/Buttons/Buy", "wait 3", "show"));
-		Assert.Contains(P + "PopupAnim/ChocoShopPopup(Clone)/List/Item1/Choco/Count: X350", output);
-		Assert.Contains("MessageText/Text: Chocos 350 Purchase Success", output);
-		Assert.Contains(Table + "CoinUI/CoinText: 400", output);
-		Assert.Contains(Table + "CacaoUI/CacaoText: 1465", output);
-	}
-
-	[Fact]
-	public void ShakeShopTradesCacaoForShakes()
-	{
-		string output = new PlayerRun().Run(PlayerRun.Lines(WithCacao,
-			"tap " + Table + "MenuButtons/ShopShake", "wait 2",
-			"tap " + P + "PopupAnim/ItemShopPopup(Clone)/List/Item2/Buttons/Buy", "wait 3", "show"));
-		Assert.Contains("MessageText/Text: Shakes 7 Purchase Success", output);
-		Assert.Contains(Table + "ShakeUI/ShakeText: 10", output);
-		Assert.Contains(Table + "CacaoUI/CacaoText: 1490", output);
+			"tap " + Table + "MenuButtons/" + button, "wait 2", "tap " + row + "Buttons/Buy", "wait 3", "show"));
+		Assert.Contains(row + name + "/Count: X" + count, output);
+		Assert.Contains("MessageText/Text: " + name + "s " + count + " Purchase Success", output);
+		Assert.Contains(Table + gained, output);
+		Assert.Contains(Table + "CacaoUI/CacaoText: " + cacaoLeft, output);
 	}
 
 	// Use reloads the table; the shop opened again shows the used theme, whose Use button is disabled.

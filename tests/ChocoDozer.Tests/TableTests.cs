@@ -13,14 +13,12 @@ public class TableTests
 	const string NoCoinLeft = "touch: need two object paths";
 	const string HeartBtn = "tap " + UI + "HeartUI/HeartGaugeBtn";
 
-	static readonly string[] ToTable = PlayerRun.Lines(PlayerRun.ToLobby,
-		"tap GUI Parent(Clone)/UI Manager/FriendSceneUI(Clone)/Buttons/StartBtn", "wait 4", "show",
-		"tap GUI Parent(Clone)/UI Manager/PopupAnim/InfoPopup(Clone)/Info/BtnOk", "wait 1");
+	static readonly string[] ToTable = PlayerRun.Lines(PlayerRun.ToTable, "show", PlayerRun.InfoOk, "wait 1");
 
 	static readonly string[] BackToTable =
 	{
 		"wait 3", "tap GUI Parent(Clone)/UI Manager/StartSceneUI(Clone)/StartBtn", "wait 8",
-		"tap GUI Parent(Clone)/UI Manager/FriendSceneUI(Clone)/Buttons/StartBtn", "wait 4",
+		PlayerRun.TableStart, "wait 4",
 	};
 
 	static string[] Play(params object[] parts)

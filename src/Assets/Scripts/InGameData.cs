@@ -17,6 +17,11 @@ public class InGameData {
         public float m_RotZ;
         public float m_RotW;
 
+        public CoinData(CoinEventHndr coinEv) : this() {
+            m_Type = coinEv.m_CoinType;
+            ReadPose(coinEv.transform, out m_PosX, out m_PosY, out m_PosZ, out m_RotX, out m_RotY, out m_RotZ, out m_RotW);
+        }
+
         public Vector3 Position { get { return new Vector3(m_PosX, m_PosY, m_PosZ); } }
         public Quaternion Rotation { get { return new Quaternion(m_RotX, m_RotY, m_RotZ, m_RotW); } }
     }
@@ -32,6 +37,12 @@ public class InGameData {
         public float m_RotY;
         public float m_RotZ;
         public float m_RotW;
+
+        public CollectionData(CollectionEventHndr collEv) : this() {
+            m_Type = collEv.m_CollectionType;
+            m_ItemType = collEv.m_CollectionItemType;
+            ReadPose(collEv.transform, out m_PosX, out m_PosY, out m_PosZ, out m_RotX, out m_RotY, out m_RotZ, out m_RotW);
+        }
 
         public Vector3 Position { get { return new Vector3(m_PosX, m_PosY, m_PosZ); } }
         public Quaternion Rotation { get { return new Quaternion(m_RotX, m_RotY, m_RotZ, m_RotW); } }
@@ -53,45 +64,30 @@ public class InGameData {
     /// 런타임 부모 아래의 코인(CoinEventHndr), 수집품(CollectionEventHndr) 위치와 회전을 기록
     /// </summary>
     public InGameData(GameObject coinRuntimeObj, GameObject collRuntimeObj) : this() {
-        Transform coinParent = coinRuntimeObj.transform;
-        m_CoinData = new CoinData[coinParent.childCount];
-        for (int i = 0; i < coinParent.childCount; i++) {
-            Transform coin = coinParent.GetChild(i);
-            CoinEventHndr coinEv = coin.gameObject.GetComponent<CoinEventHndr>();
-            if (coinEv == null)
-                continue;
+        m_CoinData = Collect<CoinEventHndr, CoinData>(coinRuntimeObj, coinEv => new CoinData(coinEv), out m_CoinCount);
+        m_CollData = Collect<CollectionEventHndr, CollectionData>(collRuntimeObj, collEv => new CollectionData(collEv), out m_CollCount);
+    }
 
-            CoinData data = new CoinData();
-            data.m_Type = coinEv.m_CoinType;
-            data.m_PosX = coin.position.x;
-            data.m_PosY = coin.position.y;
-            data.m_PosZ = coin.position.z;
-            data.m_RotX = coin.rotation.x;
-            data.m_RotY = coin.rotation.y;
-            data.m_RotZ = coin.rotation.z;
-            data.m_RotW = coin.rotation.w;
-            m_CoinData[m_CoinCount++] = data;
+    // 런타임 부모의 자식 중 TEv 가 붙은 것들의 기록 (배열 길이는 자식 수, 앞의 count 개가 채워진다)
+    private static T[] Collect<TEv, T>(GameObject runtimeObj, Func<TEv, T> read, out int count) where TEv : Component {
+        Transform parent = runtimeObj.transform;
+        T[] datas = new T[parent.childCount];
+        count = 0;
+        for (int i = 0; i < parent.childCount; i++) {
+            TEv ev = parent.GetChild(i).gameObject.GetComponent<TEv>();
+            if (ev != null)
+                datas[count++] = read(ev);
         }
+        return datas;
+    }
 
-        Transform collParent = collRuntimeObj.transform;
-        m_CollData = new CollectionData[collParent.childCount];
-        for (int i = 0; i < collParent.childCount; i++) {
-            Transform coll = collParent.GetChild(i);
-            CollectionEventHndr collEv = coll.gameObject.GetComponent<CollectionEventHndr>();
-            if (collEv == null)
-                continue;
-
-            CollectionData data = new CollectionData();
-            data.m_Type = collEv.m_CollectionType;
-            data.m_ItemType = collEv.m_CollectionItemType;
-            data.m_PosX = coll.position.x;
-            data.m_PosY = coll.position.y;
-            data.m_PosZ = coll.position.z;
-            data.m_RotX = coll.rotation.x;
-            data.m_RotY = coll.rotation.y;
-            data.m_RotZ = coll.rotation.z;
-            data.m_RotW = coll.rotation.w;
-            m_CollData[m_CollCount++] = data;
-        }
+    private static void ReadPose(Transform t, out float posX, out float posY, out float posZ, out float rotX, out float rotY, out float rotZ, out float rotW) {
+        posX = t.position.x;
+        posY = t.position.y;
+        posZ = t.position.z;
+        rotX = t.rotation.x;
+        rotY = t.rotation.y;
+        rotZ = t.rotation.z;
+        rotW = t.rotation.w;
     }
 }

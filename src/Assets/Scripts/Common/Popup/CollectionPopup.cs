@@ -5,21 +5,12 @@ public class CollectionPopup : MovablePopupBase {
 	private const string ITEM_TEXT = "{0}   A {1}  B {2}  C {3}";
 	
 	private GameObject		m_CollectionPopup;
-	private GameObject		m_CloseBtnObj;
 	
 	private Action<CollectionData>	m_UseCallBack;
 	
-	public override void LoadPopup() {
-		base.LoadPopup();
-	}
-
 	public override void LateLoadPopup() {
 		this.SetListItems();
 		base.LateLoadPopup();
-	}
-	
-	public override void DestroyPopup () {
-		base.DestroyPopup();
 	}
 	
 	public void SetUseDelegate (Action<CollectionData> dele) {
@@ -29,13 +20,8 @@ public class CollectionPopup : MovablePopupBase {
 	protected override void FindGameObjects () {
 		base.FindGameObjects();
 		
-		this.m_CollectionPopup = Instantiate(
-				Resources.Load("Prefabs/Popup/CollectionPopup")) as GameObject;
-		this.m_CollectionPopup.transform.parent = this.m_AnimBtnObj.transform;
-		this.m_CollectionPopup.transform.localPosition = Vector3.zero;
-		
-		this.m_CloseBtnObj = this.m_CollectionPopup.transform.FindChild("CloseBtn").gameObject;
-		this.m_CloseBtnObj.AddComponent<SimpleButtonDele>().m_OnButtonClick = this.OnCloseBtnClick;
+		this.m_CollectionPopup = this.LoadPopupPrefab("CollectionPopup");
+		this.SetButtonDele(this.m_CollectionPopup, "CloseBtn", this.ClosePopup);
 	}
 	
 	// one slot of the book per collection: Collection/{CollectionType}/Name, .../UseBtn
@@ -66,14 +52,10 @@ public class CollectionPopup : MovablePopupBase {
 	
 	private void OnUseBtnClick (CollectionData data) {
 		Action<CollectionData> callBack = this.m_UseCallBack;
-		GL.Inst.PopupMgr.DestroyPopup(this);
+		this.ClosePopup();
 		
 		if (callBack != null) {
 			callBack(data);
 		}
-	}
-	
-	private void OnCloseBtnClick () {
-		GL.Inst.PopupMgr.DestroyPopup(this);
 	}
 }

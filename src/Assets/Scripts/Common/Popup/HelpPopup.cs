@@ -30,12 +30,9 @@ public class HelpPopup : MovablePopupBase {
 		"From level 50 a time bomb may drop.\nScore it before it explodes:\nevery second left becomes a choco.",
 	};
 	
-	private GameObject		m_HelpPopup;
 	private GameObject		m_PageObj;
 	private GameObject		m_TitleTextObj;
 	private GameObject		m_HelpTextObj;
-	private GameObject		m_OkBtnObj;
-	private GameObject		m_CloseBtnObj;
 	
 	private Type			m_HelpType;
 	
@@ -44,35 +41,20 @@ public class HelpPopup : MovablePopupBase {
 		set { this.m_HelpType = value; }
 	}
 	
-	public override void LoadPopup() {
-		base.LoadPopup();
-	}
-
 	public override void LateLoadPopup() {
 		this.SetUIData();
 		base.LateLoadPopup();
 	}
 	
-	public override void DestroyPopup () {
-		base.DestroyPopup();
-	}
-	
 	protected override void FindGameObjects () {
 		base.FindGameObjects();
 		
-		this.m_HelpPopup = Instantiate(
-				Resources.Load("Prefabs/Popup/HelpPopup")) as GameObject;
-		this.m_HelpPopup.transform.parent = this.m_AnimBtnObj.transform;
-		this.m_HelpPopup.transform.localPosition = Vector3.zero;
-		
-		this.m_PageObj		= this.m_HelpPopup.transform.FindChild("Help/Page").gameObject;
-		this.m_TitleTextObj	= this.m_HelpPopup.transform.FindChild("Help/Title").gameObject;
-		this.m_HelpTextObj	= this.m_HelpPopup.transform.FindChild("Help/Text").gameObject;
-		this.m_OkBtnObj		= this.m_HelpPopup.transform.FindChild("Help/BtnOk").gameObject;
-		this.m_CloseBtnObj	= this.m_HelpPopup.transform.FindChild("CloseBtn").gameObject;
-		
-		this.m_OkBtnObj.AddComponent<SimpleButtonDele>().m_OnButtonClick = this.OnCloseBtnClick;
-		this.m_CloseBtnObj.AddComponent<SimpleButtonDele>().m_OnButtonClick = this.OnCloseBtnClick;
+		GameObject helpPopup = this.LoadPopupPrefab("HelpPopup");
+		this.m_PageObj		= helpPopup.transform.FindChild("Help/Page").gameObject;
+		this.m_TitleTextObj	= helpPopup.transform.FindChild("Help/Title").gameObject;
+		this.m_HelpTextObj	= helpPopup.transform.FindChild("Help/Text").gameObject;
+		this.SetButtonDele(helpPopup, "Help/BtnOk", this.ClosePopup);
+		this.SetButtonDele(helpPopup, "CloseBtn", this.ClosePopup);
 	}
 	
 	private void SetUIData () {
@@ -81,9 +63,5 @@ public class HelpPopup : MovablePopupBase {
 		
 		this.m_TitleTextObj.GetComponent<SpriteText>().Text = "Help : " + this.m_HelpType.ToString();
 		this.m_HelpTextObj.GetComponent<SpriteText>().Text = HELP_TEXTS[(int) this.m_HelpType];
-	}
-	
-	private void OnCloseBtnClick () {
-		GL.Inst.PopupMgr.DestroyPopup(this);
 	}
 }

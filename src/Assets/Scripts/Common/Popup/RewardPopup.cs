@@ -6,13 +6,10 @@ public class RewardPopup : MovablePopupBase {
 	private const string GIFT_TEXT			= "{0} x {1}";
 	private const string GIFTICON_RES_PATH	= "Textures/Popup/Reward/";
 	
-	private GameObject		m_RewardPopup;
 	private GameObject		m_TitleTextObj;
 	private GameObject		m_MessageTextObj;
 	private GameObject		m_GiftTextObj;
 	private GameObject		m_GiftIconObj;
-	private GameObject		m_OkBtnObj;
-	private GameObject		m_CloseBtnObj;
 	
 	private RewardGiftType	m_GiftType;
 	private int				m_GiftCount;
@@ -48,10 +45,6 @@ public class RewardPopup : MovablePopupBase {
 		set { this.m_MessageText = value; }
 	}
 	
-	public override void LoadPopup() {
-		base.LoadPopup();
-	}
-
 	public override void LateLoadPopup() {
 		this.SetUIData();
 		base.LateLoadPopup();
@@ -79,20 +72,13 @@ public class RewardPopup : MovablePopupBase {
 	protected override void FindGameObjects () {
 		base.FindGameObjects();
 		
-		this.m_RewardPopup = Instantiate(
-				Resources.Load("Prefabs/Popup/RewardPopup")) as GameObject;
-		this.m_RewardPopup.transform.parent = this.m_AnimBtnObj.transform;
-		this.m_RewardPopup.transform.localPosition = Vector3.zero;
-		
-		this.m_TitleTextObj		= this.m_RewardPopup.transform.FindChild("Reward/Title").gameObject;
-		this.m_MessageTextObj	= this.m_RewardPopup.transform.FindChild("Reward/Message").gameObject;
-		this.m_GiftTextObj		= this.m_RewardPopup.transform.FindChild("Reward/Gift/Text").gameObject;
-		this.m_GiftIconObj		= this.m_RewardPopup.transform.FindChild("Reward/Gift/Icon").gameObject;
-		this.m_OkBtnObj			= this.m_RewardPopup.transform.FindChild("Reward/BtnOk").gameObject;
-		this.m_CloseBtnObj		= this.m_RewardPopup.transform.FindChild("CloseBtn").gameObject;
-		
-		this.m_OkBtnObj.AddComponent<SimpleButtonDele>().m_OnButtonClick = this.OnOkBtnClick;
-		this.m_CloseBtnObj.AddComponent<SimpleButtonDele>().m_OnButtonClick = this.OnOkBtnClick;
+		GameObject rewardPopup = this.LoadPopupPrefab("RewardPopup");
+		this.m_TitleTextObj		= rewardPopup.transform.FindChild("Reward/Title").gameObject;
+		this.m_MessageTextObj	= rewardPopup.transform.FindChild("Reward/Message").gameObject;
+		this.m_GiftTextObj		= rewardPopup.transform.FindChild("Reward/Gift/Text").gameObject;
+		this.m_GiftIconObj		= rewardPopup.transform.FindChild("Reward/Gift/Icon").gameObject;
+		this.SetButtonDele(rewardPopup, "Reward/BtnOk", this.ClosePopup);
+		this.SetButtonDele(rewardPopup, "CloseBtn", this.ClosePopup);
 	}
 	
 	private void SetUIData () {
@@ -123,9 +109,5 @@ public class RewardPopup : MovablePopupBase {
 		}
 		
 		this.m_GiftFlag = true;
-	}
-	
-	private void OnOkBtnClick () {
-		GL.Inst.PopupMgr.DestroyPopup(this);
 	}
 }

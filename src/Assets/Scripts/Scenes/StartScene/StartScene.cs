@@ -168,11 +168,7 @@ public class StartScene : FadableScene
 			return;
 		}
 
-		if (cbData.Result.Code != 0)
-		{
-			ProcessErrorMessage(cbData.Result.Message);
-			return;
-		}
+		if (IsError(cbData.Result, 0)) return;
 
 		DM.Inst.CurrentSeason = cbData.SeasonType;
 
@@ -188,26 +184,15 @@ public class StartScene : FadableScene
 
 	private void KakaoLoginCallBack(string result)
 	{
-		string msg;
-		Dictionary<string, object> dict = JsonUtil.JsonDeserialize(result);
-		if (!KakaoUtil.CheckStatusCode(dict, out msg))
-		{
-			ProcessErrorMessage(msg);
-			return;
-		}
+		if (ReadKakaoResult(result) == null) return;
 
 		GL.Inst.KakaoMgr.KakaoMyInfo(KakaoMyInfoCallBack);
 	}
 
 	private void KakaoMyInfoCallBack(string result)
 	{
-		string msg;
-		Dictionary<string, object> dict = JsonUtil.JsonDeserialize(result);
-		if (!KakaoUtil.CheckStatusCode(dict, out msg))
-		{
-			ProcessErrorMessage(msg);
-			return;
-		}
+		Dictionary<string, object> dict = ReadKakaoResult(result);
+		if (dict == null) return;
 
 		PlayerData pData = DM.Inst.PlayerData;
 		pData.ID = JsonUtil.GetLongValue(dict, "user_id");
@@ -221,13 +206,8 @@ public class StartScene : FadableScene
 
 	private void KakaoFriendsCallBack(string result)
 	{
-		string msg;
-		Dictionary<string, object> dict = JsonUtil.JsonDeserialize(result);
-		if (!KakaoUtil.CheckStatusCode(dict, out msg))
-		{
-			ProcessErrorMessage(msg);
-			return;
-		}
+		Dictionary<string, object> dict = ReadKakaoResult(result);
+		if (dict == null) return;
 
 		ReadFriends(JsonUtil.GetListValue(dict, "app_friends_info"), DM.Inst.PlayerData.AppFriendDict);
 		ReadFriends(JsonUtil.GetListValue(dict, "friends_info"), DM.Inst.PlayerData.FriendDict);
@@ -267,11 +247,7 @@ public class StartScene : FadableScene
 			ProcessErrorMessage(NTMSG.UNREGISTERED_USER);
 			return;
 		}
-		if (cbData.Result.Code != 0)
-		{
-			ProcessErrorMessage(cbData.Result.Message);
-			return;
-		}
+		if (IsError(cbData.Result, 0)) return;
 
 		DM.Inst.LoginDataList.Clear();
 		DM.Inst.LoginDataList.Add(cbData);
@@ -282,11 +258,7 @@ public class StartScene : FadableScene
 
 	private void NoticeCallBack(NoticeCBData cbData)
 	{
-		if (cbData.Result.Code != 0 && cbData.Result.Code != 1)
-		{
-			ProcessErrorMessage(cbData.Result.Message);
-			return;
-		}
+		if (IsError(cbData.Result, 1)) return;
 
 		DM.Inst.NoticeList = cbData.NoticeList;
 
@@ -296,11 +268,7 @@ public class StartScene : FadableScene
 
 	private void CommonInfoCallBack(CommonInfoCBData cbData)
 	{
-		if (cbData.Result.Code != 0)
-		{
-			ProcessErrorMessage(cbData.Result.Message);
-			return;
-		}
+		if (IsError(cbData.Result, 0)) return;
 
 		LogStep("MyInfo");
 		DM.Inst.ReadPlayerData(MyInfoCallBack);
@@ -308,11 +276,7 @@ public class StartScene : FadableScene
 
 	private void MyInfoCallBack(MyInfoCBData cbData)
 	{
-		if (cbData.Result.Code != 0)
-		{
-			ProcessErrorMessage(cbData.Result.Message);
-			return;
-		}
+		if (IsError(cbData.Result, 0)) return;
 
 		LogStep("InGameData");
 		DM.Inst.ReadPlayerInGameData(InGameDataCallBack);
@@ -320,11 +284,7 @@ public class StartScene : FadableScene
 
 	private void InGameDataCallBack(InGameDataCBData cbData)
 	{
-		if (cbData.Result.Code != 0 && cbData.Result.Code != 1)
-		{
-			ProcessErrorMessage(cbData.Result.Message);
-			return;
-		}
+		if (IsError(cbData.Result, 1)) return;
 
 		DM.Inst.PlayerData.InGameData = (cbData.Result.Code == 0) ? cbData.GameData : null;
 		m_DataLoaded = true;
@@ -356,11 +316,7 @@ public class StartScene : FadableScene
 
 	private void EventInfoCallBack(EventInfoCBData cbData)
 	{
-		if (cbData.Result.Code != 0)
-		{
-			ProcessErrorMessage(cbData.Result.Message);
-			return;
-		}
+		if (IsError(cbData.Result, 0)) return;
 
 		LogStep("GoodsEventList");
 		GL.Inst.NetworkMgr.GoodsEventList(GL.Inst.GetMarKetType(), DM.Inst.PlayerData.ID, GoodsEventListCallBack);
@@ -368,11 +324,7 @@ public class StartScene : FadableScene
 
 	private void GoodsEventListCallBack(GoodsEventListCBData cbData)
 	{
-		if (cbData.Result.Code != 0)
-		{
-			ProcessErrorMessage(cbData.Result.Message);
-			return;
-		}
+		if (IsError(cbData.Result, 0)) return;
 
 		LogStep("ShopItemList");
 		m_ShopItemTypeIndex = 0;
@@ -381,11 +333,7 @@ public class StartScene : FadableScene
 
 	private void ShopItemListCallBack(ShopItemListCBData cbData)
 	{
-		if (cbData.Result.Code != 0)
-		{
-			ProcessErrorMessage(cbData.Result.Message);
-			return;
-		}
+		if (IsError(cbData.Result, 0)) return;
 
 		m_ShopItemTypeIndex++;
 		if (Enum.IsDefined(typeof(ShopItemType), m_ShopItemTypeIndex))
@@ -401,11 +349,7 @@ public class StartScene : FadableScene
 
 	private void ThemeShopItemListCallBack(ThemeShopItemListCBData cbData)
 	{
-		if (cbData.Result.Code != 0)
-		{
-			ProcessErrorMessage(cbData.Result.Message);
-			return;
-		}
+		if (IsError(cbData.Result, 0)) return;
 
 		LogStep("FriendScene");
 		DoFadeOut();
@@ -415,6 +359,26 @@ public class StartScene : FadableScene
 	private void LogStep(string step)
 	{
 		Debug.Log("StartScene::" + step);
+	}
+
+	// a result other than 0 and okCode shows its message and stops the start.
+	private bool IsError(CommonCBData result, int okCode)
+	{
+		if (result.Code == 0 || result.Code == okCode) return false;
+
+		ProcessErrorMessage(result.Message);
+		return true;
+	}
+
+	// the answer of a Kakao call, or null after showing its error.
+	private Dictionary<string, object> ReadKakaoResult(string result)
+	{
+		string msg;
+		Dictionary<string, object> dict = JsonUtil.JsonDeserialize(result);
+		if (KakaoUtil.CheckStatusCode(dict, out msg)) return dict;
+
+		ProcessErrorMessage(msg);
+		return null;
 	}
 
 	private AlertPopup ProcessErrorMessage(string errorMsg)

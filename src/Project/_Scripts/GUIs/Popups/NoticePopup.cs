@@ -7,7 +7,6 @@ public class NoticePopup : MovablePopupBase
 	public string m_NoticeImgUrl;
 
 	private GameObject m_NoticePopup;
-	private GameObject m_CloseBtnObj;
 	private GameObject m_MessageTextObj;
 	private GameObject m_ImageObj;
 	private GameObject m_BannerObj;
@@ -15,20 +14,10 @@ public class NoticePopup : MovablePopupBase
 
 	private Action m_RewardCallBack;
 
-	public override void LoadPopup ()
-	{
-		base.LoadPopup();
-	}
-
 	public override void LateLoadPopup ()
 	{
 		SetUIDatas();
 		base.LateLoadPopup();
-	}
-
-	public override void DestroyPopup()
-	{
-		base.DestroyPopup();
 	}
 
 	// 공지의 배너 이벤트 보상을 받았을때 호출된다
@@ -41,17 +30,13 @@ public class NoticePopup : MovablePopupBase
 	{
 		base.FindGameObjects();
 
-		m_NoticePopup = Instantiate(Resources.Load("Prefabs/Popup/NoticePopup")) as GameObject;
-		m_NoticePopup.transform.parent = m_AnimBtnObj.transform;
-		m_NoticePopup.transform.localPosition = Vector3.zero;
+		m_NoticePopup = LoadPopupPrefab("NoticePopup");
 
-		m_CloseBtnObj = m_NoticePopup.transform.FindChild("CloseBtn").gameObject;
+		SetButtonDele(m_NoticePopup, "CloseBtn", ClosePopup);
 		m_MessageTextObj = m_NoticePopup.transform.FindChild("Notice/MessageText").gameObject;
 		m_ImageObj = m_NoticePopup.transform.FindChild("Notice/Image").gameObject;
 		m_BannerObj = m_NoticePopup.transform.FindChild("Banner").gameObject;
 		m_BannerImgObj = m_NoticePopup.transform.FindChild("Banner/Image").gameObject;
-
-		m_CloseBtnObj.AddComponent<SimpleButtonDele>().m_OnButtonClick = OnCloseBtnClick;
 	}
 
 	private void SetUIDatas()
@@ -65,10 +50,5 @@ public class NoticePopup : MovablePopupBase
 
 		GL.Inst.EventMgr.SetRewardDelegate(m_RewardCallBack);
 		GL.Inst.EventMgr.CheckEvent(ChocoEventActionType.Notice, new object[] { m_BannerObj, m_BannerImgObj });
-	}
-
-	private void OnCloseBtnClick()
-	{
-		GL.Inst.PopupMgr.DestroyPopup(this);
 	}
 }

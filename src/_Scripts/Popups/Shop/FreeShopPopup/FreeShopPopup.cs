@@ -3,7 +3,6 @@ using UnityEngine;
 public class FreeShopPopup : MovablePopupBase
 {
 	private GameObject m_FreeShopPopup;
-	private GameObject m_CloseBtnObj;
 	private GameObject m_OfferBtnObj;
 	private GameObject m_VideoBtnObj;
 
@@ -11,15 +10,12 @@ public class FreeShopPopup : MovablePopupBase
 	{
 		base.FindGameObjects();
 
-		m_FreeShopPopup = Instantiate(Resources.Load("Prefabs/Popup/FreeShopPopup")) as GameObject;
-		m_FreeShopPopup.transform.parent = m_AnimBtnObj.transform;
-		m_FreeShopPopup.transform.localPosition = Vector3.zero;
+		m_FreeShopPopup = LoadPopupPrefab("FreeShopPopup");
 
-		m_CloseBtnObj = m_FreeShopPopup.transform.FindChild("CloseBtn").gameObject;
+		SetButtonDele(m_FreeShopPopup, "CloseBtn", ClosePopup);
 		m_OfferBtnObj = m_FreeShopPopup.transform.FindChild("FreeShop/OfferBtn").gameObject;
 		m_VideoBtnObj = m_FreeShopPopup.transform.FindChild("FreeShop/VideoBtn").gameObject;
 
-		m_CloseBtnObj.AddComponent<SimpleButtonDele>().m_OnButtonClick = OnCloseBtnClick;
 		m_OfferBtnObj.AddComponent<SimpleButtonDeleWithLock>().m_OnButtonClick = OnOfferBtnClick;
 		m_VideoBtnObj.AddComponent<SimpleButtonDeleWithLock>().m_OnButtonClick = OnVideoBtnClick;
 	}
@@ -54,10 +50,5 @@ public class FreeShopPopup : MovablePopupBase
 		}
 
 		return gameScene.m_AdsManager.GetComponent<AdsManager>();
-	}
-
-	private void OnCloseBtnClick()
-	{
-		GL.Inst.PopupMgr.DestroyPopup(this);
 	}
 }

@@ -5,7 +5,6 @@ public class GoodsGiftSendPopup : MovablePopupBase
 {
 	public GoodsEventData		m_CurrEventData		= null;
 
-	private const float			ITEM_HEIGHT			= 14.0f;
 	private const string		SEND_CONFIRM		= "{0}님에게 이벤트 아이템을 선물하시겠습니까?";
 	private const string		SEND_SUCCESS		= "{0}님에게 이벤트 아이템을 선물하였습니다.";
 	private const string		ITEM_LACK_MESSAGE	= "선물할 이벤트 아이템이 없습니다.";
@@ -27,24 +26,17 @@ public class GoodsGiftSendPopup : MovablePopupBase
 
 	public override void LateLoadPopup()
 	{
-		m_CloseBtnObj.AddComponent<SimpleButtonDele>().m_OnButtonClick = OnCloseBtnClick;
+		m_CloseBtnObj.AddComponent<SimpleButtonDele>().m_OnButtonClick = ClosePopup;
 		SetFriendList();
 		base.LateLoadPopup();
 		GL.Inst.LoadingUI.Show(false);
-	}
-
-	public override void DestroyPopup()
-	{
-		base.DestroyPopup();
 	}
 
 	protected override void FindGameObjects()
 	{
 		base.FindGameObjects();
 
-		m_GoodsGiftSendPopup = Instantiate(Resources.Load("Prefabs/Popup/GoodsGiftSendPopup")) as GameObject;
-		m_GoodsGiftSendPopup.transform.parent = m_AnimBtnObj.transform;
-		m_GoodsGiftSendPopup.transform.localPosition = Vector3.zero;
+		m_GoodsGiftSendPopup = LoadPopupPrefab("GoodsGiftSendPopup");
 
 		m_CloseBtnObj		= m_GoodsGiftSendPopup.transform.FindChild("CloseBtn").gameObject;
 		m_ItemCountTextObj	= m_GoodsGiftSendPopup.transform.FindChild("GiftSend/ItemCount/CountText").gameObject;
@@ -57,17 +49,12 @@ public class GoodsGiftSendPopup : MovablePopupBase
 	{
 		m_ItemCountTextObj.GetComponent<SpriteText>().Text = m_CurrEventData.MyItemCount.ToString();
 
-		m_ListItemObj = new GameObject("ListItem");
-		m_ListItemObj.transform.parent = m_ListCtrlObj.transform;
-		m_ListItemObj.transform.localPosition = Vector3.zero;
+		m_ListItemObj = NewListItemObj(m_ListCtrlObj);
 
 		int index = 0;
 		foreach( FriendData friendData in DM.Inst.PlayerData.AppFriendDict.Values )
 		{
-			GameObject itemObj = Instantiate(m_ItemSrcObj) as GameObject;
-			itemObj.name = "Item" + index;
-			itemObj.transform.parent = m_ListItemObj.transform;
-			itemObj.transform.localPosition = new Vector3(0f, -index * ITEM_HEIGHT, 0f);
+			GameObject itemObj = AddListRow(m_ItemSrcObj, m_ListItemObj, index);
 
 			itemObj.transform.FindChild("NickName").gameObject.GetComponent<SpriteText>().Text = friendData.NickName;
 
@@ -77,11 +64,6 @@ public class GoodsGiftSendPopup : MovablePopupBase
 		}
 
 		m_ListCtrlObj.GetComponent<UIScrollList>().AddItem(m_ListItemObj);
-	}
-
-	private void OnCloseBtnClick()
-	{
-		GL.Inst.PopupMgr.DestroyPopup(this);
 	}
 
 	private void OnSendBtnClick(FriendData friendData)

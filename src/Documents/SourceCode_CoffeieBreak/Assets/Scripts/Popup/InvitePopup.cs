@@ -4,7 +4,6 @@ using UnityEngine;
 
 public class InvitePopup : MovablePopupBase
 {
-	private const float			ITEM_HEIGHT			= 14.0f;
 	private const float			UPDATE_INTERVAL		= 1.0f;
 	private const string		INVITE_TIME_FORMAT	= "{0}일 {1:00}:{2:00}:{3:00}";
 	private const string		INVITE_CONFIRM		= "{0}님에게 초코도저 초대메세지를 카카오톡으로 보내시겠습니까?";
@@ -55,11 +54,6 @@ public class InvitePopup : MovablePopupBase
 		}
 	}
 
-	public override void DestroyPopup()
-	{
-		base.DestroyPopup();
-	}
-
 	// 초대 이벤트 보상을 받았을때 호출된다
 	public void SetRewardDelegate(Action dele)
 	{
@@ -70,9 +64,7 @@ public class InvitePopup : MovablePopupBase
 	{
 		base.FindGameObjects();
 
-		m_InvitePopup = Instantiate(Resources.Load("Prefabs/Popup/InvitePopup")) as GameObject;
-		m_InvitePopup.transform.parent = m_AnimBtnObj.transform;
-		m_InvitePopup.transform.localPosition = Vector3.zero;
+		m_InvitePopup = LoadPopupPrefab("InvitePopup");
 
 		m_CloseBtnObj	= m_InvitePopup.transform.FindChild("CloseBtn").gameObject;
 		m_ListCtrlObj	= m_InvitePopup.transform.FindChild("Invite/ListControl").gameObject;
@@ -83,7 +75,7 @@ public class InvitePopup : MovablePopupBase
 	{
 		m_ListCtrl = m_ListCtrlObj.GetComponent<UIScrollList>();
 
-		m_CloseBtnObj.AddComponent<SimpleButtonDele>().m_OnButtonClick = OnCloseBtnClick;
+		m_CloseBtnObj.AddComponent<SimpleButtonDele>().m_OnButtonClick = ClosePopup;
 	}
 
 	private void InviteListCallBack(InviteListCBData cbData)
@@ -97,18 +89,13 @@ public class InvitePopup : MovablePopupBase
 			return;
 		}
 
-		m_ListItemObj = new GameObject("ListItem");
-		m_ListItemObj.transform.parent = m_ListCtrlObj.transform;
-		m_ListItemObj.transform.localPosition = Vector3.zero;
+		m_ListItemObj = NewListItemObj(m_ListCtrlObj);
 
 		foreach( FriendData friendData in DM.Inst.PlayerData.FriendDict.Values )
 		{
 			int index = m_FriendList.Count;
 
-			GameObject itemObj = Instantiate(m_ItemSrcObj) as GameObject;
-			itemObj.name = "Item" + index;
-			itemObj.transform.parent = m_ListItemObj.transform;
-			itemObj.transform.localPosition = new Vector3(0f, -index * ITEM_HEIGHT, 0f);
+			GameObject itemObj = AddListRow(m_ItemSrcObj, m_ListItemObj, index);
 
 			itemObj.transform.FindChild("NickName").gameObject.GetComponent<SpriteText>().Text = friendData.NickName;
 
@@ -147,11 +134,6 @@ public class InvitePopup : MovablePopupBase
 			timeText.Text = string.Empty;
 			btnObj.GetComponent<UIButton>().SetControlState(UIButton.CONTROL_STATE.NORMAL);
 		}
-	}
-
-	private void OnCloseBtnClick()
-	{
-		GL.Inst.PopupMgr.DestroyPopup(this);
 	}
 
 	private void OnInviteBtnClick(FriendData friendData)

@@ -4,7 +4,6 @@ using UnityEngine;
 
 public class MessagePopup : MovablePopupBase
 {
-	private const float			ITEM_HEIGHT			= 14.0f;
 	private const string		SENDER_TEXT			= "{0}님의 선물";
 	private const string		UNKNOWN_SENDER		= "친구";
 	private const string		EMPTY_MESSAGE		= "받은 선물이 없습니다.";
@@ -39,11 +38,6 @@ public class MessagePopup : MovablePopupBase
 		GL.Inst.LoadingUI.Show(false);
 	}
 
-	public override void DestroyPopup()
-	{
-		base.DestroyPopup();
-	}
-
 	// 선물을 받았을때 호출된다 (재화, 메시지 카운트 갱신)
 	public void SetMsgRecvDelegate(Action dele)
 	{
@@ -54,9 +48,7 @@ public class MessagePopup : MovablePopupBase
 	{
 		base.FindGameObjects();
 
-		m_MessagePopup = Instantiate(Resources.Load("Prefabs/Popup/MessagePopup")) as GameObject;
-		m_MessagePopup.transform.parent = m_AnimBtnObj.transform;
-		m_MessagePopup.transform.localPosition = Vector3.zero;
+		m_MessagePopup = LoadPopupPrefab("MessagePopup");
 
 		m_CloseBtnObj	= m_MessagePopup.transform.FindChild("CloseBtn").gameObject;
 		m_EmptyTextObj	= m_MessagePopup.transform.FindChild("Message/EmptyText").gameObject;
@@ -69,24 +61,19 @@ public class MessagePopup : MovablePopupBase
 		m_ListCtrl = m_ListCtrlObj.GetComponent<UIScrollList>();
 		m_EmptyTextObj.GetComponent<SpriteText>().Text = EMPTY_MESSAGE;
 
-		m_CloseBtnObj.AddComponent<SimpleButtonDele>().m_OnButtonClick = OnCloseBtnClick;
+		m_CloseBtnObj.AddComponent<SimpleButtonDele>().m_OnButtonClick = ClosePopup;
 	}
 
 	private void SetMessageList()
 	{
 		m_ListCtrl.ClearList(true);
 
-		m_ListItemObj = new GameObject("ListItem");
-		m_ListItemObj.transform.parent = m_ListCtrlObj.transform;
-		m_ListItemObj.transform.localPosition = Vector3.zero;
+		m_ListItemObj = NewListItemObj(m_ListCtrlObj);
 
 		int index = 0;
 		foreach( GiftMessageData msgData in DM.Inst.PlayerData.GiftMessageDict.Values )
 		{
-			GameObject itemObj = Instantiate(m_ItemSrcObj) as GameObject;
-			itemObj.name = "Item" + index;
-			itemObj.transform.parent = m_ListItemObj.transform;
-			itemObj.transform.localPosition = new Vector3(0f, -index * ITEM_HEIGHT, 0f);
+			GameObject itemObj = AddListRow(m_ItemSrcObj, m_ListItemObj, index);
 
 			itemObj.transform.FindChild("Texts/Sender").gameObject.GetComponent<SpriteText>().Text = string.Format(SENDER_TEXT, GetSenderName(msgData.SenderID));
 			itemObj.transform.FindChild("Texts/Gift").gameObject.GetComponent<SpriteText>().Text = GetGiftText(msgData);
@@ -145,11 +132,6 @@ public class MessagePopup : MovablePopupBase
 				pData.Score += msgData.HeartScore;
 			break;
 		}
-	}
-
-	private void OnCloseBtnClick()
-	{
-		GL.Inst.PopupMgr.DestroyPopup(this);
 	}
 
 	private void OnReceiveBtnClick(long msgID)

@@ -5,7 +5,6 @@ using System.Linq;
 public class LastRankingPopup : MovablePopupBase
 {
 #region CONST_VAR
-	private const float		ITEM_HEIGHT = 14.0f;
 	private const string	RANK_TEXT = "{0}위";
 #endregion
 
@@ -20,11 +19,6 @@ public class LastRankingPopup : MovablePopupBase
 #endregion
 
 #region INHERITED_FUNC
-	public override void LoadPopup ()
-	{
-		base.LoadPopup ();
-	}
-
 	public override void LateLoadPopup ()
 	{
 		InitUIControls();
@@ -32,10 +26,6 @@ public class LastRankingPopup : MovablePopupBase
 		base.LateLoadPopup ();
 	}
 
-	public override void DestroyPopup ()
-	{
-		base.DestroyPopup ();
-	}
 #endregion
 
 #region PRIVATE_FUNC
@@ -43,9 +33,7 @@ public class LastRankingPopup : MovablePopupBase
 	{
 		base.FindGameObjects ();
 
-		m_LastRankingPopup = Instantiate (Resources.Load ("Prefabs/Popup/LastRankingPopup")) as GameObject;
-		m_LastRankingPopup.transform.parent = m_AnimBtnObj.transform;
-		m_LastRankingPopup.transform.localPosition = Vector3.zero;
+		m_LastRankingPopup = LoadPopupPrefab("LastRankingPopup");
 
 		m_CloseBtnObj	= m_LastRankingPopup.transform.FindChild("CloseBtn").gameObject;
 		m_ListCtrlObj	= m_LastRankingPopup.transform.FindChild("LastRanking/ListControl").gameObject;
@@ -56,12 +44,7 @@ public class LastRankingPopup : MovablePopupBase
 	{
 		m_ListCtrl = m_ListCtrlObj.GetComponent<UIScrollList>();
 
-		m_CloseBtnObj.AddComponent<SimpleButtonDele>().m_OnButtonClick = OnCloseBtnClick;
-	}
-
-	private void OnCloseBtnClick()
-	{
-		GL.Inst.PopupMgr.DestroyPopup(this);
+		m_CloseBtnObj.AddComponent<SimpleButtonDele>().m_OnButtonClick = ClosePopup;
 	}
 
 	// 지난주 점수 순위대로 나와 친구들을 보여준다
@@ -70,18 +53,13 @@ public class LastRankingPopup : MovablePopupBase
 		DM.Inst.PlayerData.SortFriendLastScoreList();
 		List<FriendData> rankList = DM.Inst.PlayerData.AppFriendScoreList.OrderBy(f => f.LastScoreRank).ToList();
 
-		m_ListItemObj = new GameObject("ListItem");
-		m_ListItemObj.transform.parent = m_ListCtrlObj.transform;
-		m_ListItemObj.transform.localPosition = Vector3.zero;
+		m_ListItemObj = NewListItemObj(m_ListCtrlObj);
 
 		for(int i = 0; i < rankList.Count; i++)
 		{
 			FriendData friendData = rankList[i];
 
-			GameObject itemObj = Instantiate (m_ItemSrcObj) as GameObject;
-			itemObj.name = "Item" + i;
-			itemObj.transform.parent = m_ListItemObj.transform;
-			itemObj.transform.localPosition = new Vector3(0f, -i * ITEM_HEIGHT, 0f);
+			GameObject itemObj = AddListRow(m_ItemSrcObj, m_ListItemObj, i);
 
 			itemObj.transform.FindChild("Rank/RankText").gameObject.GetComponent<SpriteText>().Text = string.Format(RANK_TEXT, friendData.LastScoreRank);
 			itemObj.transform.FindChild("Texts/NickName").gameObject.GetComponent<SpriteText>().Text = friendData.NickName;

@@ -8,7 +8,6 @@ public class WholeRankingPopup : MovablePopupBase
 	private const string	MYRANKBG_TEX_PATH = "Textures/FriendScene/ListBGMine";
 	private const int		RANK_TEX_COUNT = 4;
 	private const int		LEVEL_TEX_COUNT = 21;
-	private const float		ITEM_HEIGHT = 14.0f;
 	private const string	MY_RANK_TEXT = "내 순위 : {0}위";
 	private const string	MY_SCORE_TEXT = "누적 점수 : {0}";
 #endregion
@@ -68,10 +67,6 @@ public class WholeRankingPopup : MovablePopupBase
 		base.LateLoadPopup ();
 	}
 
-	public override void DestroyPopup ()
-	{
-		base.DestroyPopup ();
-	}
 #endregion
 
 #region PRIVATE_FUNC
@@ -79,9 +74,7 @@ public class WholeRankingPopup : MovablePopupBase
 	{
 		base.FindGameObjects ();
 
-		m_WholeRankingPopup = Instantiate (Resources.Load ("Prefabs/Popup/WholeRankingPopup")) as GameObject;
-		m_WholeRankingPopup.transform.parent = m_AnimBtnObj.transform;
-		m_WholeRankingPopup.transform.localPosition = Vector3.zero;
+		m_WholeRankingPopup = LoadPopupPrefab("WholeRankingPopup");
 
 		m_CloseBtnObj		= m_WholeRankingPopup.transform.FindChild("CloseBtn").gameObject;
 		m_MyRankTextObj		= m_WholeRankingPopup.transform.FindChild("WholeRanking/MyRank/RankText").gameObject;
@@ -111,12 +104,7 @@ public class WholeRankingPopup : MovablePopupBase
 	{
 		m_ListCtrl = m_ListCtrlObj.GetComponent<UIScrollList>();
 
-		m_CloseBtnObj.AddComponent<SimpleButtonDele>().m_OnButtonClick = OnCloseBtnClick;
-	}
-
-	private void OnCloseBtnClick()
-	{
-		GL.Inst.PopupMgr.DestroyPopup(this);
+		m_CloseBtnObj.AddComponent<SimpleButtonDele>().m_OnButtonClick = ClosePopup;
 	}
 
 	// 전체 순위 리스트
@@ -125,16 +113,11 @@ public class WholeRankingPopup : MovablePopupBase
 		m_MyRankTextObj.GetComponent<SpriteText>().Text = string.Format(MY_RANK_TEXT, m_RankingListData.MyRanking);
 		m_MyScoreTextObj.GetComponent<SpriteText>().Text = string.Format(MY_SCORE_TEXT, m_RankingListData.MyTotlaScore);
 
-		m_ListItemObj = new GameObject("ListItem");
-		m_ListItemObj.transform.parent = m_ListCtrlObj.transform;
-		m_ListItemObj.transform.localPosition = Vector3.zero;
+		m_ListItemObj = NewListItemObj(m_ListCtrlObj);
 
 		for(int i = 0; i < m_RankingListData.RankingList.Count; i++)
 		{
-			GameObject itemObj = Instantiate (m_ItemSrcObj) as GameObject;
-			itemObj.name = "Item" + i;
-			itemObj.transform.parent = m_ListItemObj.transform;
-			itemObj.transform.localPosition = new Vector3(0f, -i * ITEM_HEIGHT, 0f);
+			GameObject itemObj = AddListRow(m_ItemSrcObj, m_ListItemObj, i);
 
 			WholeRankingListItem listItem	= itemObj.AddComponent<WholeRankingListItem>();
 			listItem.m_WholeRankingPopup	= this;

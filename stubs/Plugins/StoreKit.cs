@@ -2,7 +2,6 @@
 // events the native side fired through UnitySendMessage), StoreKitProduct and StoreKitTransaction.
 // There is no App Store here: product requests are answered with the asked identifiers, and every
 // purchase fails (purchaseFailedEvent) on the next frame, without charging or granting anything.
-// Only a test's own call, StoreKitManager.TestPurchaseSucceeds, fires purchaseSuccessfulEvent.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -88,19 +87,6 @@ public class StoreKitManager : MonoBehaviour
 		if (purchaseFailedEvent != null)
 		{
 			purchaseFailedEvent(error);
-		}
-	}
-
-	public static void TestPurchaseSucceeds(string productIdentifier, int quantity)
-	{
-		StoreKitTransaction transaction = new StoreKitTransaction();
-		transaction.productIdentifier = productIdentifier;
-		transaction.quantity = quantity;
-		transaction.transactionIdentifier = "test-" + productIdentifier;
-		transaction.base64EncodedTransactionReceipt = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes("test receipt " + productIdentifier));
-		if (purchaseSuccessfulEvent != null)
-		{
-			purchaseSuccessfulEvent(transaction);
 		}
 	}
 

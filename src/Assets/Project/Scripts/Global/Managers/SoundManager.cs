@@ -91,11 +91,6 @@ public class SoundManager : MonoBehaviour
             m_PlayingDict[ m_CurrBGM ] = float.MaxValue;
     }
 
-    public bool IsPlaying( Enum sound )
-    {
-        return m_PlayingDict.ContainsKey( MakeKey( sound ) );
-    }
-
     private void Play( PlayType playType, string key )
     {
         GetClip( key );

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using Xunit;
 
 // Runs the game as `dotnet run --project player` does, with typed lines on standard input and its own user data folder.
 public class PlayerRun
@@ -32,6 +34,25 @@ public class PlayerRun
 			ExitCode = p.ExitCode;
 			return output.Result + err.Result;
 		}
+	}
+
+	// Rewrites one of this player's encrypted save files (after a pause on the table) with the game's own serializers.
+	public void EditSave(string pattern, Func<byte[], byte[]> edit)
+	{
+		string name = Path.GetFileName(Directory.GetFiles(DataPath, pattern).Single());
+		Assert.Equal(FileSecurityResType.Success, MProtect.FileDecrypt(out byte[] data, DataPath, name));
+		Assert.Equal(FileSecurityResType.Success, MProtect.FileEncrypt(edit(data), DataPath, name));
+	}
+
+	public void EditPlayer(Action<PlayerData> edit)
+	{
+		EditSave("playerdata_*", data =>
+		{
+			var p = new PlayerData();
+			PlayerDataSerializer.DoJsonDeserialize(p, data);
+			edit(p);
+			return PlayerDataSerializer.DoJsonSerialize(p);
+		});
 	}
 
 	public const string ProvisionAccept = "GUI Parent(Clone)/UI Manager/PopupAnim/ProvisionPopup(Clone)/Provision/BtnAccept";

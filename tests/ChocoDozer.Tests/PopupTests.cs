@@ -45,25 +45,6 @@ public class PopupTests
 		return output;
 	}
 
-	// Rewrites one of the player's encrypted save files (after a pause on the table) with the game's own serializers.
-	static void EditSave(PlayerRun run, string pattern, Func<byte[], byte[]> edit)
-	{
-		string name = Path.GetFileName(Directory.GetFiles(run.DataPath, pattern).Single());
-		Assert.Equal(FileSecurityResType.Success, MProtect.FileDecrypt(out byte[] data, run.DataPath, name));
-		Assert.Equal(FileSecurityResType.Success, MProtect.FileEncrypt(edit(data), run.DataPath, name));
-	}
-
-	static void EditPlayer(PlayerRun run, Action<PlayerData> edit)
-	{
-		EditSave(run, "playerdata_*", data =>
-		{
-			var p = new PlayerData();
-			PlayerDataSerializer.DoJsonDeserialize(p, data);
-			edit(p);
-			return PlayerDataSerializer.DoJsonSerialize(p);
-		});
-	}
-
 	[Fact]
 	public void TheInfoPageShowsAtStartAndItsOkClosesIt()
 	{
@@ -116,8 +97,8 @@ public class PopupTests
 	{
 		var run = new PlayerRun();
 		Run(run, PlayerRun.ToTable, "key Escape", "wait 1", "pause", "quit");
-		EditPlayer(run, p => { p.SetCollection(CollectionType.HeartChoco, CollectionItemType.A, 1); p.SetCollection(CollectionType.HeartChoco, CollectionItemType.B, 1); });
-		EditSave(run, "ChocodozerData_*", data =>
+		run.EditPlayer(p => { p.SetCollection(CollectionType.HeartChoco, CollectionItemType.A, 1); p.SetCollection(CollectionType.HeartChoco, CollectionItemType.B, 1); });
+		run.EditSave("ChocodozerData_*", data =>
 		{
 			InGameData layout = InGameDataSerializer.DoJsonDeserialize(data);
 			var item = new InGameData.CollectionData { m_Type = CollectionType.HeartChoco, m_ItemType = CollectionItemType.C, m_RotW = 1 };
@@ -144,8 +125,7 @@ public class PopupTests
 		// A first level-up shows the mission help once, so that its DestroyAllPopup can't close the level popup later.
 		var run = new PlayerRun();
 		Run(run, PlayerRun.ToTable, "key Escape", "wait 1", Times(3, new[] { Gain, Gain, Gain, Gain, Gain, "wait 1" }), "wait 5", "pause", "quit");
-		EditPlayer(run, p => { p.Level = 49; p.Exp = p.GetMaxExp(49) - 1; });
-		// (level 50 also brings the first bomb, whose BombTimeUI throws on a whole number of seconds: not checked here)
+		run.EditPlayer(p => { p.Level = 49; p.Exp = p.GetMaxExp(49) - 1; });
 		string output = run.Run(Play("wait 3", "tap " + UI + "StartSceneUI(Clone)/StartBtn", "wait 8", PlayerRun.TableStart, "wait 5", "key Escape", "wait 1",
 			Gain, "wait 4.2", "show", "tap " + Popup + "LevelPopup(Clone)/Level/BtnYes", "wait 1", "show"));
 		Assert.Contains(Popup + "LevelPopup(Clone)/Level/Message: Level 50 reached!", output);

@@ -12,6 +12,9 @@ public class TableTests
 	const string Trash = "touch GameScene(Clone)/Colliders/UnderTrash \"GameScene(Clone)/Coins/Runtime/Basic(Clone)\"";
 	const string NoCoinLeft = "touch: need two object paths";
 	const string HeartBtn = "tap " + UI + "HeartUI/HeartGaugeBtn";
+	const string Reward = "GUI Parent(Clone)/UI Manager/PopupAnim/RewardPopup(Clone)/Reward/";
+
+	static string GainOf(string coin) { return "touch GameScene(Clone)/Colliders/UnderGain \"GameScene(Clone)/Coins/Runtime/" + coin + "(Clone)\""; }
 
 	static readonly string[] ToTable = PlayerRun.Lines(PlayerRun.ToTable, "show", PlayerRun.InfoOk, "wait 1");
 
@@ -141,6 +144,35 @@ public class TableTests
 		string output = Run(new PlayerRun(), ToTable, Drop, "wait 0.5", "show", "wait 60", "show");
 		Assert.Equal(new[] { "50", "49", "50" }, Texts(output, "CoinUI/CoinText"));
 		Assert.StartsWith(":", Texts(output, "CoinUI/CoinTimeText").Single());
+	}
+
+	[Fact]
+	public void AtLevel50TheTimeBombDropsCountsDownAndDefusingItPaysItsSecondsLeft()
+	{
+		var run = new PlayerRun();
+		Run(run, ToTable, "pause", "quit");
+		run.EditPlayer(p => { p.Level = 49; p.Exp = p.GetMaxExp(49) - 1; });
+		// The level-up's popups (level event, help pages) hold the bomb's 60 s until Escape closes them; then 5 s run.
+		string output = Run(run, BackToTable, "key Escape", "wait 1", Gain, "wait 10", "key Escape", "wait 5", "show", GainOf("Bomb"), "show", "wait 0.5", "show");
+		Match defuse = Regex.Match(output, Regex.Escape(Reward + "Message: Defuse the Time Bomb!!") + "\\r?\\n" + Regex.Escape(Reward + "Gift/Text: Choco x ") + "(\\d+)");
+		Assert.True(defuse.Success);
+		int chocos = int.Parse(defuse.Groups[1].Value);
+		Assert.InRange(chocos, 45, 59);
+		// the choco counter rises by the reward in the touch's frame (plus any reward a closed popup paid without updating it)
+		int[] coins = Texts(output, "CoinUI/CoinText").Select(int.Parse).ToArray();
+		Assert.True(coins[coins.Length - 2] - coins[coins.Length - 3] >= chocos);
+	}
+
+	[Fact]
+	public void ByThe1000thDropThePityCounterHasDroppedOneChocoBoxWhichOpensOnScoring()
+	{
+		var run = new PlayerRun();
+		Run(run, ToTable, "pause", "quit");
+		run.EditPlayer(p => p.Coin = 1000);
+		// A box is tried each 100th drop with a chance of 10%, +10% a miss: the 10th try can't miss. None more while one is on the table.
+		string output = Run(run, BackToTable, Times(50, Times(20, Drop, "wait 0.2").Append("wait 2").ToArray()), GainOf("Box"), GainOf("Box1"), "wait 1", "show");
+		Assert.Single(Regex.Matches(output, NoCoinLeft));
+		Assert.Contains("Effects/ChocoBoxOpenEffect(Clone)", output);
 	}
 
 	[Fact]

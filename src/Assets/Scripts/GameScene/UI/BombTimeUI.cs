@@ -118,7 +118,7 @@ public class BombTimeUI : MonoBehaviour {
 	//-------------------------------
 	void TimeCallNum(){
 		SetTime = DM.Inst.PlayerData.BombDeltaTime ;
-		string ss = SetTime.ToString();
+		string ss = SetTime.ToString("0.0######", System.Globalization.CultureInfo.InvariantCulture);
 		int arrayLength =ss.Substring(ss.IndexOf('.')).Length;
 		char[] ch1={'.'};
 		string[] timeArray = ss.Split(ch1);

@@ -14,6 +14,7 @@ using System.Text.Json;
 
 static class Program
 {
+	static readonly JsonSerializerOptions s_JsonOptions = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 	static Dictionary<string, string> s_Saves = new Dictionary<string, string>();
 	static string s_StorePath;
 
@@ -106,7 +107,7 @@ static class Program
 		Dictionary<string, object> dict = new Dictionary<string, object> { { "result", result } };
 		if (key != null)
 			dict[key] = value;
-		return JsonSerializer.Serialize(dict, new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping });
+		return JsonSerializer.Serialize(dict, s_JsonOptions);
 	}
 
 	static string FromBase64(string s)

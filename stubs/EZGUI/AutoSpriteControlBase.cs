@@ -16,7 +16,6 @@ public abstract class AutoSpriteControlBase : SpriteRoot, IUIObject, IHostTappab
 			if (m_SpriteText == null)
 			{
 				m_SpriteText = new SpriteText();
-				m_SpriteText.Text = m_Text;
 			}
 			return m_SpriteText;
 		}
@@ -25,14 +24,7 @@ public abstract class AutoSpriteControlBase : SpriteRoot, IUIObject, IHostTappab
 	public virtual string Text
 	{
 		get { return m_Text; }
-		set
-		{
-			m_Text = (value == null) ? string.Empty : value;
-			if (m_SpriteText != null)
-			{
-				m_SpriteText.Text = m_Text;
-			}
-		}
+		set { m_Text = (value == null) ? string.Empty : value; }
 	}
 
 	public void SetInputDelegate(EZInputDelegate del)
@@ -42,10 +34,6 @@ public abstract class AutoSpriteControlBase : SpriteRoot, IUIObject, IHostTappab
 
 	public virtual bool HostTap()
 	{
-		if (this == null || gameObject == null || !gameObject.activeInHierarchy || IsHidden())
-		{
-			return false;
-		}
 		if (UIManager.Exists() && UIManager.instance.blockInput)
 		{
 			return false;

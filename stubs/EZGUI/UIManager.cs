@@ -23,12 +23,4 @@ public class UIManager : MonoBehaviour
 	{
 		return s_Instance != null;
 	}
-
-	private void Awake()
-	{
-		if (s_Instance == null)
-		{
-			s_Instance = this;
-		}
-	}
 }

@@ -3,7 +3,7 @@
 // answered on the next frame with a plain JSON status ({"status":0}); no Kakao account is reached,
 // so "my info" and the friend lists come back empty.
 using System;
-using System.Collections.Generic;
+using System.Collections;
 using UnityEngine;
 
 public abstract class KakaoBridgeBase : MonoBehaviour
@@ -12,7 +12,6 @@ public abstract class KakaoBridgeBase : MonoBehaviour
 	private const string MY_INFO = "{\"status\":0,\"user_id\":0,\"message_blocked\":false,\"hased_talk_user_id\":\"\",\"profile_image_url\":\"\",\"nickname\":\"\"}";
 	private const string FRIENDS = "{\"status\":0,\"friends_count\":0,\"app_friends_info\":[],\"friends_info\":[]}";
 
-	private readonly List<KeyValuePair<Action<string>, string>> m_Pending = new List<KeyValuePair<Action<string>, string>>();
 	private bool m_LoggedIn;
 
 	public void Init()
@@ -73,22 +72,14 @@ public abstract class KakaoBridgeBase : MonoBehaviour
 		Debug.Log(GetType().Name + ": " + call);
 		if (callBack != null)
 		{
-			m_Pending.Add(new KeyValuePair<Action<string>, string>(callBack, json));
+			StartCoroutine(AnswerNextFrame(callBack, json));
 		}
 	}
 
-	protected virtual void Update()
+	private IEnumerator AnswerNextFrame(Action<string> callBack, string json)
 	{
-		if (m_Pending.Count == 0)
-		{
-			return;
-		}
-		List<KeyValuePair<Action<string>, string>> answers = new List<KeyValuePair<Action<string>, string>>(m_Pending);
-		m_Pending.Clear();
-		foreach (KeyValuePair<Action<string>, string> answer in answers)
-		{
-			answer.Key(answer.Value);
-		}
+		yield return null;
+		callBack(json);
 	}
 }
 

@@ -9,11 +9,6 @@ using UnityEngine;
 public class StoreKitProduct
 {
 	public string productIdentifier;
-
-	public override string ToString()
-	{
-		return "<StoreKitProduct> ID: " + productIdentifier;
-	}
 }
 
 public class StoreKitTransaction
@@ -22,11 +17,6 @@ public class StoreKitTransaction
 	public string transactionIdentifier;
 	public string base64EncodedTransactionReceipt;
 	public int quantity;
-
-	public override string ToString()
-	{
-		return "<StoreKitTransaction> ID: " + productIdentifier + ", quantity: " + quantity + ", transactionIdentifier: " + transactionIdentifier;
-	}
 }
 
 public static class StoreKitBinding

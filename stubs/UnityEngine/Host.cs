@@ -1,7 +1,6 @@
 // Stand-in for the Unity player's own part (not a Unity type): frames, input, contacts and pause/quit, as the player program and the tests drive them.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -15,20 +14,6 @@ namespace UnityEngine
 
 		// Set by Application.Quit().
 		public static bool QuitRequested { get { return s_QuitRequested; } }
-
-		// A fresh engine: no objects, time 0, no input or coroutines; PlayerPrefs read again from the file.
-		public static void Reset()
-		{
-			Scene.Reset();
-			Coroutine.Reset();
-			Time.Reset();
-			Input.Reset();
-			Resources.Reset();
-			PlayerPrefs.Reload();
-			Physics.s_ClickTarget = null;
-			Application.targetFrameRate = -1;
-			s_QuitRequested = false;
-		}
 
 		// One frame: pending Start()s, Update, coroutines, LateUpdate, OnGUI, end-of-frame Destroy, input reset, then Time advances by 1/targetFrameRate.
 		public static void Frame() { Scene.Frame(); }
@@ -73,17 +58,8 @@ namespace UnityEngine
 		{
 			GameObject a = Scene.Find(path, false), b = Scene.Find(other, false);
 			if (a == null || b == null) return false;
-			Collider col = b.GetComponent<Collider>();
-			if (Object.IsNull(col)) col = b.AddComponent<Collider>();
-			var collision = new Collision(b);
-			foreach (Component c in a.m_Components.ToArray())
-			{
-				if (!(c is MonoBehaviour) || c.m_Destroyed) continue;
-				MethodInfo m = Messages.Find(c.GetType(), "OnTriggerEnter", new[] { typeof(Collider) });
-				if (m != null) Messages.Invoke(c, m, new object[] { col });
-				m = Messages.Find(c.GetType(), "OnCollisionEnter", new[] { typeof(Collision) });
-				if (m != null && !c.m_Destroyed) Messages.Invoke(c, m, new object[] { collision });
-			}
+			Scene.Send(a, "OnTriggerEnter", new object[] { Physics.ColliderOf(b) }, new[] { typeof(Collider) });
+			Scene.Send(a, "OnCollisionEnter", new object[] { new Collision(b) }, new[] { typeof(Collision) });
 			return true;
 		}
 

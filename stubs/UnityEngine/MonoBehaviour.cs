@@ -88,18 +88,16 @@ namespace UnityEngine
 			}
 			s_Running.RemoveAll(c => c.m_Done);
 		}
-
-		internal static void Reset() { s_Running.Clear(); }
 	}
 
 	// Unity's messages: found by name on the class or a base, whatever the access modifier.
 	internal static class Messages
 	{
-		static readonly Dictionary<string, MethodInfo> s_Cache = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<(Type, string, int), MethodInfo> s_Cache = new Dictionary<(Type, string, int), MethodInfo>();
 
 		internal static MethodInfo Find(Type type, string name, Type[] parameters)
 		{
-			string key = type.AssemblyQualifiedName + ":" + name + ":" + parameters.Length;
+			var key = (type, name, parameters.Length);
 			MethodInfo m;
 			lock (s_Cache)
 			{

@@ -35,8 +35,7 @@ namespace UnityEngine
 		public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
-		public static void Destroy(Object obj) { Scene.Destroy(obj, 0f); }
-		public static void Destroy(Object obj, float t) { Scene.Destroy(obj, t); }
+		public static void Destroy(Object obj) { Scene.Destroy(obj); }
 
 		public static Object Instantiate(Object original)
 		{
@@ -62,7 +61,6 @@ namespace UnityEngine
 		internal bool m_Placeholder;
 		internal bool m_Limbo;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, false) { }
 		internal GameObject(string name, bool limbo)
 		{
@@ -78,7 +76,6 @@ namespace UnityEngine
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
 
 		public bool active
 		{
@@ -86,9 +83,7 @@ namespace UnityEngine
 			set { Scene.SetActive(this, value, false); }
 		}
 
-		public bool activeSelf { get { return m_ActiveSelf; } }
 		public bool activeInHierarchy { get { return ActiveInHierarchy; } }
-		public void SetActive(bool value) { Scene.SetActive(this, value, false); }
 
 		public void SetActiveRecursively(bool state) { Scene.SetActive(this, state, true); }
 
@@ -125,7 +120,6 @@ namespace UnityEngine
 		}
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
@@ -154,7 +148,6 @@ namespace UnityEngine
 		public Renderer renderer { get { return m_GameObject == null ? null : m_GameObject.renderer; } }
 		public Camera camera { get { return m_GameObject == null ? null : m_GameObject.camera; } }
 		public Rigidbody rigidbody { get { return m_GameObject == null ? null : m_GameObject.rigidbody; } }
-		public Collider collider { get { return m_GameObject == null ? null : m_GameObject.collider; } }
 
 		public override string name
 		{
@@ -163,9 +156,6 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T>() { return m_GameObject == null ? default(T) : m_GameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return m_GameObject == null ? null : m_GameObject.GetComponent(type); }
-		public void SendMessage(string methodName) { if (m_GameObject != null) m_GameObject.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { if (m_GameObject != null) m_GameObject.SendMessage(methodName, value, options); }
 	}
 
 	public class Behaviour : Component

@@ -20,12 +20,16 @@ namespace UnityEngine
 			Vector3 point = target.transform.position;
 			float along = Vector3.Dot(ray.direction, point - ray.origin);
 			if (along < 0f || along > distance) return false;
-			Collider col = target.GetComponent<Collider>();
-			if (Object.IsNull(col)) col = target.AddComponent<Collider>();
-			hitInfo.m_Collider = col;
+			hitInfo.m_Collider = ColliderOf(target);
 			hitInfo.m_Point = point;
-			hitInfo.m_Distance = along;
 			return true;
+		}
+
+		// The object's collider, added if it has none.
+		internal static Collider ColliderOf(GameObject go)
+		{
+			Collider col = go.GetComponent<Collider>();
+			return Object.IsNull(col) ? go.AddComponent<Collider>() : col;
 		}
 
 		public static Collider[] OverlapSphere(Vector3 position, float radius)
@@ -45,12 +49,9 @@ namespace UnityEngine
 	{
 		internal Collider m_Collider;
 		internal Vector3 m_Point;
-		internal float m_Distance;
 
 		public Collider collider { get { return m_Collider; } }
-		public Transform transform { get { return m_Collider == null ? null : m_Collider.transform; } }
 		public Vector3 point { get { return m_Point; } }
-		public float distance { get { return m_Distance; } }
 	}
 
 	public class Collider : Component
@@ -65,9 +66,6 @@ namespace UnityEngine
 		readonly GameObject m_Other;
 		internal Collision(GameObject other) { m_Other = other; }
 		public GameObject gameObject { get { return m_Other; } }
-		public Transform transform { get { return m_Other == null ? null : m_Other.transform; } }
-		public Collider collider { get { return m_Other == null ? null : m_Other.collider; } }
-		public Rigidbody rigidbody { get { return m_Other == null ? null : m_Other.rigidbody; } }
 	}
 
 	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
@@ -80,8 +78,6 @@ namespace UnityEngine
 		public bool isKinematic;
 		public bool useGravity = true;
 		internal Vector3 m_Force;
-
-		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
 
 		public void AddForce(Vector3 force, ForceMode mode)
 		{

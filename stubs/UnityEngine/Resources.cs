@@ -27,7 +27,6 @@ namespace UnityEngine
 		}
 
 		public static Object[] LoadAll(string path, Type systemTypeInstance) { return new Object[0]; }
-		public static Object[] LoadAll(string path) { return new Object[0]; }
 		public static void UnloadUnusedAssets() { }
 
 		internal static Object Blank(Type type, string name)
@@ -42,8 +41,6 @@ namespace UnityEngine
 			o.name = name;
 			return o;
 		}
-
-		internal static void Reset() { s_Cache.Clear(); }
 	}
 
 	public class Texture : Object
@@ -57,28 +54,18 @@ namespace UnityEngine
 
 	public sealed class Texture2D : Texture
 	{
-		static readonly byte[] s_TinyPng = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAQAAAC1HAwCAAAAC0lEQVR42mNkYAAAAAYAAjCB0C8AAAAASUVORK5CYII=");
-		byte[] m_Bytes;
-
 		public Texture2D(int width, int height) { m_Width = width; m_Height = height; }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
 
-		// Keeps the bytes; a PNG gives its size.
+		// A PNG gives its size.
 		public bool LoadImage(byte[] data)
 		{
-			m_Bytes = data;
 			if (data != null && data.Length >= 24 && data[0] == 0x89 && data[1] == (byte)'P' && data[2] == (byte)'N' && data[3] == (byte)'G')
 			{
 				m_Width = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
 				m_Height = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
 			}
 			return true;
-		}
-
-		public byte[] EncodeToPNG()
-		{
-			if (m_Bytes != null && m_Bytes.Length >= 4 && m_Bytes[0] == 0x89 && m_Bytes[1] == (byte)'P') return (byte[])m_Bytes.Clone();
-			return (byte[])s_TinyPng.Clone();
 		}
 	}
 

@@ -9,15 +9,6 @@ namespace UnityEngine
 	{
 		internal static readonly List<GameObject> Objects = new List<GameObject>();
 		static readonly List<Object> s_Pending = new List<Object>();
-		static readonly List<KeyValuePair<Object, double>> s_Delayed = new List<KeyValuePair<Object, double>>();
-
-		internal static void Reset()
-		{
-			foreach (GameObject go in Objects) { go.m_Destroyed = true; foreach (Component c in go.m_Components) c.m_Destroyed = true; }
-			Objects.Clear();
-			s_Pending.Clear();
-			s_Delayed.Clear();
-		}
 
 		// Engine and EZ GUI types (this assembly) that a placeholder adds when asked for.
 		internal static bool IsStandIn(Type t)
@@ -147,17 +138,13 @@ namespace UnityEngine
 		}
 
 		// ---- Destroy (at the end of the frame) ----
-		internal static void Destroy(Object obj, float t)
+		internal static void Destroy(Object obj)
 		{
-			if (Object.IsNull(obj)) return;
-			if (t > 0f) s_Delayed.Add(new KeyValuePair<Object, double>(obj, Time.s_Time + t));
-			else if (!s_Pending.Contains(obj)) s_Pending.Add(obj);
+			if (!Object.IsNull(obj) && !s_Pending.Contains(obj)) s_Pending.Add(obj);
 		}
 
 		internal static void EndOfFrame()
 		{
-			for (int i = s_Delayed.Count - 1; i >= 0; i--)
-				if (s_Delayed[i].Value <= Time.s_Time + 1e-6) { s_Pending.Add(s_Delayed[i].Key); s_Delayed.RemoveAt(i); }
 			for (int guard = 0; s_Pending.Count > 0 && guard < 100; guard++)
 			{
 				Object[] batch = s_Pending.ToArray();
@@ -267,19 +254,20 @@ namespace UnityEngine
 
 		static bool Live(MonoBehaviour mb) { return !mb.m_Destroyed && mb.enabled && mb.m_GameObject.ActiveInHierarchy; }
 
-		static void Broadcast(string message)
+		static void Broadcast(List<MonoBehaviour> list, string message)
 		{
-			foreach (MonoBehaviour mb in Behaviours())
+			foreach (MonoBehaviour mb in list)
 				if (mb.m_Started && Live(mb)) Messages.Send(mb, message);
 		}
 
 		internal static void Frame()
 		{
 			Input.BeginFrame();
+			List<MonoBehaviour> list = Behaviours();
 			for (int pass = 0; pass < 10; pass++)
 			{
 				bool any = false;
-				foreach (MonoBehaviour mb in Behaviours())
+				foreach (MonoBehaviour mb in list)
 				{
 					if (mb.m_Started || !Live(mb)) continue;
 					mb.m_Started = true;
@@ -287,11 +275,12 @@ namespace UnityEngine
 					Messages.Send(mb, "Start");
 				}
 				if (!any) break;
+				list = Behaviours();
 			}
-			Broadcast("Update");
+			Broadcast(list, "Update");
 			Coroutine.StepAll();
-			Broadcast("LateUpdate");
-			Broadcast("OnGUI");
+			Broadcast(Behaviours(), "LateUpdate");
+			Broadcast(Behaviours(), "OnGUI");
 			EndOfFrame();
 			Input.EndFrame();
 			Time.Advance();
@@ -300,13 +289,18 @@ namespace UnityEngine
 		// Every live component in the scene that declares the message (active or not).
 		internal static void SendToAll(string message, object[] args, Type[] types)
 		{
-			foreach (GameObject go in Objects.ToArray())
-				foreach (Component c in go.m_Components.ToArray())
-				{
-					if (!(c is MonoBehaviour) || c.m_Destroyed) continue;
-					MethodInfo m = Messages.Find(c.GetType(), message, types);
-					if (m != null) Messages.Invoke(c, m, args);
-				}
+			foreach (GameObject go in Objects.ToArray()) Send(go, message, args, types);
+		}
+
+		// Every live component of the object that declares the message.
+		internal static void Send(GameObject go, string message, object[] args, Type[] types)
+		{
+			foreach (Component c in go.m_Components.ToArray())
+			{
+				if (!(c is MonoBehaviour) || c.m_Destroyed) continue;
+				MethodInfo m = Messages.Find(c.GetType(), message, types);
+				if (m != null) Messages.Invoke(c, m, args);
+			}
 		}
 	}
 }

@@ -16,7 +16,6 @@ namespace UnityEngine
 		public static int frameCount { get { return s_FrameCount; } }
 
 		internal static void Advance() { s_Time += deltaTime; s_FrameCount++; }
-		internal static void Reset() { s_Time = 0; s_FrameCount = 0; }
 	}
 
 	public enum RuntimePlatform
@@ -73,7 +72,6 @@ namespace UnityEngine
 	public sealed class SleepTimeout
 	{
 		public const int NeverSleep = -1;
-		public const int SystemSetting = -2;
 	}
 
 	public sealed class SystemInfo
@@ -109,7 +107,6 @@ namespace UnityEngine
 		public static bool multiTouchEnabled { get; set; } = true;
 
 		public static bool GetMouseButtonDown(int button) { return button == 0 && s_Mouse; }
-		public static bool GetMouseButton(int button) { return button == 0 && s_Mouse; }
 		public static Vector3 mousePosition { get { return new Vector3(Screen.width / 2f, Screen.height / 2f, 0f); } }
 		public static int touchCount { get { return s_Touch ? 1 : 0; } }
 
@@ -135,7 +132,5 @@ namespace UnityEngine
 		}
 
 		internal static void EndFrame() { s_Mouse = s_Touch = false; s_Keys.Clear(); }
-
-		internal static void Reset() { EndFrame(); s_PendingMouse = s_PendingTouch = false; s_PendingKeys.Clear(); }
 	}
 }

@@ -11,7 +11,6 @@ namespace UnityEngine
 	{
 		static readonly HttpClient s_Client = new HttpClient();
 
-		readonly string m_Url;
 		readonly Task m_Task;
 		byte[] m_Bytes = new byte[0];
 		string m_Error;
@@ -20,7 +19,6 @@ namespace UnityEngine
 		public WWW(string url) : this(url, (byte[])null) { }
 		public WWW(string url, byte[] postData)
 		{
-			m_Url = url;
 			m_Task = Task.Run(() => Fetch(url, postData));
 		}
 
@@ -58,7 +56,6 @@ namespace UnityEngine
 
 		internal void WaitDone() { try { m_Task.Wait(); } catch (AggregateException) { } }
 
-		public string url { get { return m_Url; } }
 		public bool isDone { get { WaitDone(); return true; } }
 		public string error { get { WaitDone(); return m_Error; } }
 		public byte[] bytes { get { WaitDone(); return m_Bytes; } }

@@ -267,20 +267,13 @@ public class PlayerData
 			m_CollectionCounts[(int) type, i]--;
 
 		SkillData skill = FindSkill(type);
-		if (skill == null)
-		{
-			skill = new SkillData();
-			skill.m_ID = (int) type;
-			skill.m_Grade = 1;
-			skills.Add(skill);
-		}
 		if (skill.m_Grade < MAX_SKILL_GRADE)
 			skill.m_Grade++;
 
 		return true;
 	}
 
-	private bool IsCollectionComplete(CollectionType type)
+	public bool IsCollectionComplete(CollectionType type)
 	{
 		if (IsValidCollection(type, CollectionItemType.A) == false)
 			return false;
@@ -365,12 +358,13 @@ public class PlayerData
 		}
 	}
 
-	// 지난 주 점수 순위.
-	public void SortFriendLastScoreList()
+	// 지난 주 점수 순위를 매기고 그 순서의 목록을 준다.
+	public List<FriendData> SortFriendLastScoreList()
 	{
-		int rank = 1;
-		foreach (FriendData friend in AppFriendScoreList.OrderByDescending(f => f.LastScore).ToList())
-			friend.LastScoreRank = rank++;
+		List<FriendData> lastScoreList = AppFriendScoreList.OrderByDescending(f => f.LastScore).ToList();
+		for (int i = 0; i < lastScoreList.Count; i++)
+			lastScoreList[i].LastScoreRank = i + 1;
+		return lastScoreList;
 	}
 
 	// 앱 친구를 하트 점수 순으로 정렬한다.

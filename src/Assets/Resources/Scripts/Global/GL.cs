@@ -461,7 +461,7 @@ public class GL
 		m_CoinGenMgr = m_MgrScriptsObj.AddComponent<CoinGenManager>();
 		m_ScoreRstMgr = m_MgrScriptsObj.AddComponent<ScoreResetManager>();
 		m_EventMgr = m_MgrScriptsObj.AddComponent<EventManager>();
-		if( string.IsNullOrEmpty( System.Environment.GetEnvironmentVariable( "CHOCO_CONFIG_SERVER_URL" ) ) )
+		if( string.IsNullOrEmpty( StartScene.CONFIG_SERVER_URL ) )
 			m_NetworkMgr = m_MgrScriptsObj.AddComponent<DummyNetworkManager>();
 		else
 			m_NetworkMgr = m_MgrScriptsObj.AddComponent<WWWNetworkManager>();

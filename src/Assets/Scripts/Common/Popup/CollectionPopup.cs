@@ -42,7 +42,7 @@ public class CollectionPopup : MovablePopupBase {
 					string.Format(ITEM_TEXT, data.Name, countA, countB, countC);
 			
 			GameObject useBtnObj = itemTrans.FindChild("UseBtn").gameObject;
-			if (countA > 0 && countB > 0 && countC > 0) {
+			if (pData.IsCollectionComplete(type)) {
 				useBtnObj.AddComponent<SimpleButtonDele>().m_OnButtonClick = delegate() { this.OnUseBtnClick(data); };
 			} else {
 				useBtnObj.SetActiveRecursively(false);

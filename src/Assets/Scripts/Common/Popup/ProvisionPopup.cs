@@ -18,11 +18,6 @@ public class ProvisionPopup : MovablePopupBase {
 		base.LateLoadPopup();
 	}
 	
-	public override void DestroyPopup () {
-		this.m_AcceptCallBack = null;
-		base.DestroyPopup();
-	}
-	
 	public void SetAcceptDelegate (Action dele) {
 		this.m_AcceptCallBack = dele;
 	}

@@ -17,8 +17,6 @@ public class RewardPopup : MovablePopupBase {
 	private string			m_TitleText;
 	private string			m_MessageText;
 	
-	private Action			m_RewardCallBack;
-	
 	public RewardGiftType GiftType {
 		get { return this.m_GiftType; }
 		set { this.m_GiftType = value; }
@@ -55,18 +53,11 @@ public class RewardPopup : MovablePopupBase {
 		if (this.m_GiftFlag == false) {
 			this.GiveReward();
 		}
-		
-		Action callBack = this.m_RewardCallBack;
-		this.m_RewardCallBack = null;
 		base.DestroyPopup();
-		
-		if (callBack != null) {
-			callBack();
-		}
 	}
 	
 	public void SetDelegate (Action dele) {
-		this.m_RewardCallBack = dele;
+		this.m_DestroyCallBack = dele;
 	}
 	
 	protected override void FindGameObjects () {

@@ -5,9 +5,8 @@ using System.Collections.Generic;
 public class StartScene : FadableScene
 {
 	private const string SCENE_RES_PATH = "Prefabs/StartScene/";
-	private static readonly string CONFIG_SERVER_URL = Environment.GetEnvironmentVariable("CHOCO_CONFIG_SERVER_URL") ?? "";
+	public static readonly string CONFIG_SERVER_URL = Environment.GetEnvironmentVariable("CHOCO_CONFIG_SERVER_URL") ?? "";
 
-	private GameObject		m_UIManager;
 	private GameObject		m_StartSceneUI;
 
 	private GameObject		m_StartBtnObj;
@@ -27,11 +26,6 @@ public class StartScene : FadableScene
 		base.LoadScene();
 		FindGameObjects();
 		InitUIControls();
-
-		m_IsStarting = false;
-		m_IsRestore = false;
-		m_DataLoaded = false;
-		m_KakaoToken = string.Empty;
 	}
 
 	public override void LateLoadScene()
@@ -57,10 +51,8 @@ public class StartScene : FadableScene
 
 	private void FindGameObjects()
 	{
-		m_UIManager = GL.Inst.UIMgrObj;
-
 		m_StartSceneUI = Instantiate(Resources.Load(SCENE_RES_PATH + "StartSceneUI")) as GameObject;
-		m_StartSceneUI.transform.parent = m_UIManager.transform;
+		m_StartSceneUI.transform.parent = GL.Inst.UIMgrObj.transform;
 
 		m_StartBtnObj = m_StartSceneUI.transform.FindChild("StartBtn").gameObject;
 		m_RestoreBtnObj = m_StartSceneUI.transform.FindChild("RestoreBtn").gameObject;
@@ -133,10 +125,7 @@ public class StartScene : FadableScene
 
 	private void ShowProvisionPopup(Action acceptDele)
 	{
-		if (GL.Inst.PopupMgr.HasPopup())
-		{
-			GL.Inst.PopupMgr.DestroyAllPopup();
-		}
+		GL.Inst.PopupMgr.DestroyAllPopup();
 
 		ProvisionPopup popup = GL.Inst.PopupMgr.ShowPopup(PopupType.Provision) as ProvisionPopup;
 		popup.SetAcceptDelegate(acceptDele);
@@ -251,6 +240,8 @@ public class StartScene : FadableScene
 
 		DM.Inst.LoginDataList.Clear();
 		DM.Inst.LoginDataList.Add(cbData);
+		GL.Inst.ScoreRstMgr.RemainTime = cbData.ListResetTime;
+		GL.Inst.ScoreRstMgr.ServerTime = cbData.LoginTime;
 
 		LogStep("Notice");
 		GL.Inst.NetworkMgr.Notice(GL.Inst.GetMarKetType(), NoticeCallBack);

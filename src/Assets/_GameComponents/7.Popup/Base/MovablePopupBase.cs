@@ -49,12 +49,12 @@ public class MovablePopupBase : PopupBase {
 	}
 
 	// 목록(UIScrollList) 아래에 항목들의 부모 "ListItem" 을 만든다.
-	protected GameObject NewListItemObj(GameObject listCtrlObj) {
+	public static GameObject NewListItemObj(GameObject listCtrlObj) {
 		return PlaceChild(new GameObject("ListItem"), listCtrlObj, Vector3.zero);
 	}
 
 	// srcObj 를 복사해 parentObj 아래 index 번째 줄 "Item{index}" 로 놓는다.
-	protected GameObject AddListRow(GameObject srcObj, GameObject parentObj, int index, float itemHeight = LIST_ITEM_HEIGHT) {
+	public static GameObject AddListRow(GameObject srcObj, GameObject parentObj, int index, float itemHeight = LIST_ITEM_HEIGHT) {
 		GameObject itemObj = Instantiate(srcObj) as GameObject;
 		itemObj.name = "Item" + index;
 		return PlaceChild(itemObj, parentObj, new Vector3(0f, -index * itemHeight, 0f));

@@ -4,8 +4,6 @@ using UnityEngine;
 [AddComponentMenu("Project/Global/Managers/ScoreResetManager")]
 public class ScoreResetManager : MonoBehaviour
 {
-    private LoginCBData m_LoginData = null;
-
     // 초기화까지 남은 시간 (초).
     public float RemainTime { get; set; }
     // 남은 시간을 받은 서버 시각 (DateTime.ToBinary).
@@ -13,13 +11,6 @@ public class ScoreResetManager : MonoBehaviour
 
     void Update()
     {
-        if( DM.Inst.LoginDataList.Count > 0 && DM.Inst.LoginDataList[ 0 ] != m_LoginData )
-        {
-            m_LoginData = DM.Inst.LoginDataList[ 0 ];
-            RemainTime = m_LoginData.ListResetTime;
-            ServerTime = m_LoginData.LoginTime;
-        }
-
         if( RemainTime > 0f )
             RemainTime = System.Math.Max( 0f, RemainTime - Time.deltaTime );
     }

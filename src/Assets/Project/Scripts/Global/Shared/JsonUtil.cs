@@ -246,23 +246,8 @@ public static class JsonUtil
 	public static List<object> GetListValue(Dictionary<string, object> dict, string key)
 	{
 		object value;
-		if (TryGetValue(dict, key, out value))
-		{
-			List<object> list = value as List<object>;
-			if (list != null)
-				return list;
-
-			IEnumerable items = value as IEnumerable;
-			if (items != null && (value is string) == false && (value is IDictionary) == false)
-			{
-				list = new List<object>();
-				foreach (object item in items)
-					list.Add(item);
-				return list;
-			}
-		}
-
-		return new List<object>();
+		TryGetValue(dict, key, out value);
+		return (value as List<object>) ?? new List<object>();
 	}
 
 	private static bool TryGetValue(Dictionary<string, object> dict, string key, out object value)

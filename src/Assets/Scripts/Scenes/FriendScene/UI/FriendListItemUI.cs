@@ -8,7 +8,6 @@ public class FriendListItemUI : MonoBehaviour
 	#region CONST_PRIVATE
 
 	private const string GIFT_TIME_FORMAT = "{0:00}:{1:00}:{2:00}";
-	private const float UPDATE_INTERVAL = 1.0f;
 
 	#endregion
 	#region INSTANCE_VAILABLE
@@ -35,8 +34,6 @@ public class FriendListItemUI : MonoBehaviour
 	private UIButton			m_GiftBtn;
 	private SpriteText			m_GiftTimeText;				// 초코 선물 남은 시간
 
-	private float				m_DeltaTime;
-
 	#endregion
 
 	#region UNITY_FUNCTION
@@ -45,16 +42,10 @@ public class FriendListItemUI : MonoBehaviour
 	{
 		FindGameObjects();
 		SetListItemUI();
-	}
 
-	protected void Update()
-	{
-		m_DeltaTime += Time.deltaTime;
-		if(m_DeltaTime > UPDATE_INTERVAL)
-		{
-			m_DeltaTime -= UPDATE_INTERVAL;
-			UpdateButtonState();
-		}
+		SimpleTimer timer = gameObject.AddComponent<SimpleTimer>();
+		timer.m_Interval = 1.0f;
+		timer.m_Delegate = UpdateButtonState;
 	}
 
 	#endregion

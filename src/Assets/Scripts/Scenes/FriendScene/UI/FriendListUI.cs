@@ -4,11 +4,6 @@ using System.Collections.Generic;
 [AddComponentMenu("Project/Scenes/FriendScene/UI/FriendListUI")]
 public class FriendListUI : MonoBehaviour
 {
-	#region CONST_PRIVATE
-
-	protected const float ITEM_HEIGHT = 14.0f;
-
-	#endregion
 	#region INSTANCE_VAILABLE
 
 	public FriendScene 				m_FriendScene;
@@ -40,18 +35,12 @@ public class FriendListUI : MonoBehaviour
 	{
 		ClearListItem();
 
-		m_ListItemObj = new GameObject("ListItem");
-		m_ListItemObj.transform.parent = m_ListCtrlObj.transform;
-		m_ListItemObj.transform.localPosition = Vector3.zero;
-
+		m_ListItemObj = MovablePopupBase.NewListItemObj(m_ListCtrlObj);
 		m_Scroller = m_ListItemObj.AddComponent<ListControlScroller>();
-		m_Scroller.m_ListCtrl = m_ListCtrl;
-		m_Scroller.m_ScrollUnit = ITEM_HEIGHT;
-		m_Scroller.m_InitialChildIndex = 0;
 
 		for(int i = 0; i < list.Count; ++i)
 		{
-			FriendListItemUI itemUI = AddItemComponent(AddItemObj(m_ItemSrcObj, "Item" + i));
+			FriendListItemUI itemUI = AddItemComponent(MovablePopupBase.AddListRow(m_ItemSrcObj, m_ListItemObj, i));
 			itemUI.m_FriendScene = m_FriendScene;
 			itemUI.m_FriendData = list[i];
 		}
@@ -62,7 +51,9 @@ public class FriendListUI : MonoBehaviour
 	// 리스트 마지막에 친구 초대 아이템을 붙인다
 	public void AddInviteItem()
 	{
-		AddItemObj(m_InviteSrcObj, "Invite").AddComponent<FriendListInviteUI>().m_FriendScene = m_FriendScene;
+		GameObject inviteObj = MovablePopupBase.AddListRow(m_InviteSrcObj, m_ListItemObj, m_ListItemObj.transform.childCount);
+		inviteObj.name = "Invite";
+		inviteObj.AddComponent<FriendListInviteUI>().m_FriendScene = m_FriendScene;
 	}
 
 	// 내 순위 아이템에 포커스를 맞춘다
@@ -107,18 +98,6 @@ public class FriendListUI : MonoBehaviour
 		m_InviteSrcObj = gameObject.transform.FindChild("InviteSrc").gameObject;
 
 		m_ListCtrl = m_ListCtrlObj.GetComponent<UIScrollList>();
-	}
-
-	private GameObject AddItemObj(GameObject srcObj, string name)
-	{
-		int index = m_ListItemObj.transform.childCount;
-
-		GameObject itemObj = Instantiate(srcObj) as GameObject;
-		itemObj.name = name;
-		itemObj.transform.parent = m_ListItemObj.transform;
-		itemObj.transform.localPosition = new Vector3(0f, -index * ITEM_HEIGHT, 0f);
-
-		return itemObj;
 	}
 
 	#endregion

@@ -10,7 +10,6 @@ public class GoodsGiftSendPopup : MovablePopupBase
 	private const string		ITEM_LACK_MESSAGE	= "선물할 이벤트 아이템이 없습니다.";
 
 	private GameObject			m_GoodsGiftSendPopup = null;
-	private GameObject			m_CloseBtnObj		= null;
 	private GameObject			m_ItemCountTextObj	= null;
 	private GameObject			m_ListCtrlObj		= null;
 	private GameObject			m_ItemSrcObj		= null;
@@ -26,7 +25,7 @@ public class GoodsGiftSendPopup : MovablePopupBase
 
 	public override void LateLoadPopup()
 	{
-		m_CloseBtnObj.AddComponent<SimpleButtonDele>().m_OnButtonClick = ClosePopup;
+		SetButtonDele(m_GoodsGiftSendPopup, "CloseBtn", ClosePopup);
 		SetFriendList();
 		base.LateLoadPopup();
 		GL.Inst.LoadingUI.Show(false);
@@ -38,7 +37,6 @@ public class GoodsGiftSendPopup : MovablePopupBase
 
 		m_GoodsGiftSendPopup = LoadPopupPrefab("GoodsGiftSendPopup");
 
-		m_CloseBtnObj		= m_GoodsGiftSendPopup.transform.FindChild("CloseBtn").gameObject;
 		m_ItemCountTextObj	= m_GoodsGiftSendPopup.transform.FindChild("GiftSend/ItemCount/CountText").gameObject;
 		m_ListCtrlObj		= m_GoodsGiftSendPopup.transform.FindChild("GiftSend/ListControl").gameObject;
 		m_ItemSrcObj		= m_GoodsGiftSendPopup.transform.FindChild("GiftSend/ItemSrc").gameObject;

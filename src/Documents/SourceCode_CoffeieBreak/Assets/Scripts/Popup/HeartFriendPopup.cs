@@ -6,7 +6,6 @@ public class HeartFriendPopup : MovablePopupBase
 	private const string		EMPTY_MESSAGE		= "아직 하트 점수를 보낸 친구가 없습니다.";
 
 	private GameObject			m_HeartFriendPopup	= null;
-	private GameObject			m_CloseBtnObj		= null;
 	private GameObject			m_EmptyTextObj		= null;
 	private GameObject			m_ListCtrlObj		= null;
 	private GameObject			m_ItemSrcObj		= null;
@@ -14,7 +13,7 @@ public class HeartFriendPopup : MovablePopupBase
 
 	public override void LateLoadPopup()
 	{
-		m_CloseBtnObj.AddComponent<SimpleButtonDele>().m_OnButtonClick = ClosePopup;
+		SetButtonDele(m_HeartFriendPopup, "CloseBtn", ClosePopup);
 		SetHeartList();
 		base.LateLoadPopup();
 	}
@@ -25,7 +24,6 @@ public class HeartFriendPopup : MovablePopupBase
 
 		m_HeartFriendPopup = LoadPopupPrefab("HeartFriendPopup");
 
-		m_CloseBtnObj	= m_HeartFriendPopup.transform.FindChild("CloseBtn").gameObject;
 		m_EmptyTextObj	= m_HeartFriendPopup.transform.FindChild("HeartFriend/EmptyText").gameObject;
 		m_ListCtrlObj	= m_HeartFriendPopup.transform.FindChild("HeartFriend/ListControl").gameObject;
 		m_ItemSrcObj	= m_HeartFriendPopup.transform.FindChild("HeartFriend/ItemSrc").gameObject;

@@ -11,7 +11,6 @@ public class InvitePopup : MovablePopupBase
 	private const string		INVITE_SUCCESS		= "{0}님에게 초대메세지를 보냈습니다.";
 
 	private GameObject			m_InvitePopup		= null;
-	private GameObject			m_CloseBtnObj		= null;
 	private GameObject			m_ListCtrlObj		= null;
 	private GameObject			m_ItemSrcObj		= null;
 	private GameObject			m_ListItemObj		= null;
@@ -66,7 +65,6 @@ public class InvitePopup : MovablePopupBase
 
 		m_InvitePopup = LoadPopupPrefab("InvitePopup");
 
-		m_CloseBtnObj	= m_InvitePopup.transform.FindChild("CloseBtn").gameObject;
 		m_ListCtrlObj	= m_InvitePopup.transform.FindChild("Invite/ListControl").gameObject;
 		m_ItemSrcObj	= m_InvitePopup.transform.FindChild("Invite/ItemSrc").gameObject;
 	}
@@ -75,7 +73,7 @@ public class InvitePopup : MovablePopupBase
 	{
 		m_ListCtrl = m_ListCtrlObj.GetComponent<UIScrollList>();
 
-		m_CloseBtnObj.AddComponent<SimpleButtonDele>().m_OnButtonClick = ClosePopup;
+		SetButtonDele(m_InvitePopup, "CloseBtn", ClosePopup);
 	}
 
 	private void InviteListCallBack(InviteListCBData cbData)

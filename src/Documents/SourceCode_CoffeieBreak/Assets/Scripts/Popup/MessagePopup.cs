@@ -13,7 +13,6 @@ public class MessagePopup : MovablePopupBase
 	private const string		GIFT_HEART_TEXT		= "하트 점수 {0}점";
 
 	private GameObject			m_MessagePopup		= null;
-	private GameObject			m_CloseBtnObj		= null;
 	private GameObject			m_EmptyTextObj		= null;
 	private GameObject			m_ListCtrlObj		= null;
 	private GameObject			m_ItemSrcObj		= null;
@@ -50,7 +49,6 @@ public class MessagePopup : MovablePopupBase
 
 		m_MessagePopup = LoadPopupPrefab("MessagePopup");
 
-		m_CloseBtnObj	= m_MessagePopup.transform.FindChild("CloseBtn").gameObject;
 		m_EmptyTextObj	= m_MessagePopup.transform.FindChild("Message/EmptyText").gameObject;
 		m_ListCtrlObj	= m_MessagePopup.transform.FindChild("Message/ListControl").gameObject;
 		m_ItemSrcObj	= m_MessagePopup.transform.FindChild("Message/ItemSrc").gameObject;
@@ -61,7 +59,7 @@ public class MessagePopup : MovablePopupBase
 		m_ListCtrl = m_ListCtrlObj.GetComponent<UIScrollList>();
 		m_EmptyTextObj.GetComponent<SpriteText>().Text = EMPTY_MESSAGE;
 
-		m_CloseBtnObj.AddComponent<SimpleButtonDele>().m_OnButtonClick = ClosePopup;
+		SetButtonDele(m_MessagePopup, "CloseBtn", ClosePopup);
 	}
 
 	private void SetMessageList()

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using System.Linq;
 
 public class LastRankingPopup : MovablePopupBase
 {
@@ -10,7 +9,6 @@ public class LastRankingPopup : MovablePopupBase
 
 #region UI_VAR
 	private GameObject m_LastRankingPopup;
-	private GameObject m_CloseBtnObj;
 	private GameObject m_ListCtrlObj;
 	private GameObject m_ItemSrcObj;
 	private GameObject m_ListItemObj;
@@ -35,7 +33,6 @@ public class LastRankingPopup : MovablePopupBase
 
 		m_LastRankingPopup = LoadPopupPrefab("LastRankingPopup");
 
-		m_CloseBtnObj	= m_LastRankingPopup.transform.FindChild("CloseBtn").gameObject;
 		m_ListCtrlObj	= m_LastRankingPopup.transform.FindChild("LastRanking/ListControl").gameObject;
 		m_ItemSrcObj	= m_LastRankingPopup.transform.FindChild("LastRanking/ItemSrc").gameObject;
 	}
@@ -44,14 +41,13 @@ public class LastRankingPopup : MovablePopupBase
 	{
 		m_ListCtrl = m_ListCtrlObj.GetComponent<UIScrollList>();
 
-		m_CloseBtnObj.AddComponent<SimpleButtonDele>().m_OnButtonClick = ClosePopup;
+		SetButtonDele(m_LastRankingPopup, "CloseBtn", ClosePopup);
 	}
 
 	// 지난주 점수 순위대로 나와 친구들을 보여준다
 	private void SetRankingList()
 	{
-		DM.Inst.PlayerData.SortFriendLastScoreList();
-		List<FriendData> rankList = DM.Inst.PlayerData.AppFriendScoreList.OrderBy(f => f.LastScoreRank).ToList();
+		List<FriendData> rankList = DM.Inst.PlayerData.SortFriendLastScoreList();
 
 		m_ListItemObj = NewListItemObj(m_ListCtrlObj);
 

@@ -18,7 +18,6 @@ public class WholeRankingPopup : MovablePopupBase
 
 #region UI_VAR
 	private GameObject m_WholeRankingPopup;
-	private GameObject m_CloseBtnObj;
 	private GameObject m_MyRankTextObj;
 	private GameObject m_MyScoreTextObj;
 	private GameObject m_ListCtrlObj;
@@ -76,7 +75,6 @@ public class WholeRankingPopup : MovablePopupBase
 
 		m_WholeRankingPopup = LoadPopupPrefab("WholeRankingPopup");
 
-		m_CloseBtnObj		= m_WholeRankingPopup.transform.FindChild("CloseBtn").gameObject;
 		m_MyRankTextObj		= m_WholeRankingPopup.transform.FindChild("WholeRanking/MyRank/RankText").gameObject;
 		m_MyScoreTextObj	= m_WholeRankingPopup.transform.FindChild("WholeRanking/MyRank/ScoreText").gameObject;
 		m_ListCtrlObj		= m_WholeRankingPopup.transform.FindChild("WholeRanking/ListControl").gameObject;
@@ -104,7 +102,7 @@ public class WholeRankingPopup : MovablePopupBase
 	{
 		m_ListCtrl = m_ListCtrlObj.GetComponent<UIScrollList>();
 
-		m_CloseBtnObj.AddComponent<SimpleButtonDele>().m_OnButtonClick = ClosePopup;
+		SetButtonDele(m_WholeRankingPopup, "CloseBtn", ClosePopup);
 	}
 
 	// 전체 순위 리스트

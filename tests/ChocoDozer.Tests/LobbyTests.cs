@@ -1,6 +1,7 @@
-using System.Collections.Generic;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using static PlayerRun;
 
 // Issue 8: the friend lobby through the player (DummyNetworkManager's data: the player, Friend998 and 60 Kakao friends to invite).
 public class LobbyTests
@@ -22,15 +23,10 @@ public class LobbyTests
 		return output.Substring(output.LastIndexOf(Lobby + "Buttons/StartBtn:"));
 	}
 
-	static int Number(string output, string path)
-	{
-		return int.Parse(Regex.Match(output, Regex.Escape(path + ": ") + @"(\d+)").Groups[1].Value);
-	}
-
 	[Fact]
 	public void ScoreListHasThePlayerTheFriendAndTheInviteRowAndTheHeartTabTheFriend()
 	{
-		string output = new PlayerRun().Run(PlayerRun.Lines(PlayerRun.ToLobby, "show", "tap " + Lobby + "Buttons/HeartTabBtn", "wait 1", "show"));
+		string output = new PlayerRun().Run(ToLobby, "show", "tap " + Lobby + "Buttons/HeartTabBtn", "wait 1", "show");
 		Assert.Matches(Regex.Escape(Row + "Item0/Texts/NickName: Player") + @"\d+", output);
 		Assert.Contains(Row + "Item1/Texts/NickName: Friend998", output);
 		Assert.Contains(Row + "Invite/InviteBtn", output);
@@ -43,8 +39,8 @@ public class LobbyTests
 	[Fact]
 	public void ChocoGiftShowsItsCooldownAndIsRefusedWhileAShakeGiftGoesThrough()
 	{
-		string output = new PlayerRun().Run(PlayerRun.Lines(PlayerRun.ToLobby, "show", "tap " + Row + "Item1/GiftBtn", "wait 1",
-			"tap " + Gift + "Choco/SendBtn", "wait 1", "tap " + Gift + "Special/ShakeBtn", "wait 1", "show", ConfirmYes, "wait 1", "show"));
+		string output = new PlayerRun().Run(ToLobby, "show", "tap " + Row + "Item1/GiftBtn", "wait 1",
+			"tap " + Gift + "Choco/SendBtn", "wait 1", "tap " + Gift + "Special/ShakeBtn", "wait 1", "show", ConfirmYes, "wait 1", "show");
 		Assert.Matches(Regex.Escape(Row + "Item1/GiftBtn/Time: 00:00:") + "[0-5][0-9]", output);
 		Assert.Matches(Regex.Escape(Gift + "Choco/SendBtn/Time: 00:00:") + "[0-5][0-9]", output);
 		Assert.Contains(Refused + Gift + "Choco/SendBtn", output);
@@ -55,11 +51,9 @@ public class LobbyTests
 	[Fact]
 	public void GiftsAreRefusedToMyselfAndWithoutTheItem()
 	{
-		var lines = new List<string>(PlayerRun.Lines(PlayerRun.ToLobby, "tap " + Row + "Item0/GiftBtn", "tap " + Row + "Item1/GiftBtn", "wait 1",
-			"tap " + Gift + "Special/ChocoBoxBtn", "wait 1", "show", "tap GUI Parent(Clone)/AlertPopup(Clone)/Popup/YesBtn"));
-		for (int i = 0; i < 3; i++) lines.AddRange(new[] { "tap " + Gift + "Special/ShakeBtn", "wait 1", ConfirmYes, "wait 1" });
-		lines.AddRange(new[] { "tap " + Gift + "Special/ShakeBtn", "wait 1", "show" });
-		string output = new PlayerRun().Run(lines.ToArray());
+		string output = new PlayerRun().Run(ToLobby, "tap " + Row + "Item0/GiftBtn", "tap " + Row + "Item1/GiftBtn", "wait 1",
+			"tap " + Gift + "Special/ChocoBoxBtn", "wait 1", "show", "tap GUI Parent(Clone)/AlertPopup(Clone)/Popup/YesBtn",
+			Times(3, "tap " + Gift + "Special/ShakeBtn", "wait 1", ConfirmYes, "wait 1"), "tap " + Gift + "Special/ShakeBtn", "wait 1", "show");
 		Assert.Contains(Refused + Row + "Item0/GiftBtn", output);
 		Assert.Contains(AlertText + "초코박스 아이템이 부족해서 선물을 보낼 수 없습니다.", output);
 		string last = LastShow(output);
@@ -71,16 +65,15 @@ public class LobbyTests
 	[Fact]
 	public void ReceivingTheMessagesCreditsEachGiftAndEmptiesTheCount()
 	{
-		var lines = new List<string>(PlayerRun.Lines(PlayerRun.ToLobby, "tap " + Lobby + "Buttons/MessageBtn", "wait 1", "show"));
-		for (int i = 0; i <= 100; i++) lines.AddRange(new[] { "tap " + Msg + "ListControl/ListItem/Item0/ReceiveBtn", "wait 0.1" });
-		lines.Add("show");
-		string output = new PlayerRun().Run(lines.ToArray());
+		string output = new PlayerRun().Run(ToLobby, "tap " + Lobby + "Buttons/MessageBtn", "wait 1", "show",
+			Times(101, "tap " + Msg + "ListControl/ListItem/Item0/ReceiveBtn", "wait 0.1"), "show");
 		string last = LastShow(output), first = output.Substring(0, output.Length - last.Length);
 		int count = Regex.Matches(first, "/ReceiveBtn:").Count;
 		if (count > 0) Assert.Contains(Lobby + "MessageCountUI/CountText: " + count, first);
 		int chocos = Regex.Matches(first, "/Texts/Gift: 초코 1개").Count, hearts = Regex.Matches(first, "/Texts/Gift: 하트 점수 100점").Count;
-		Assert.Equal(Number(first, Lobby + "MyInfoUI/Coin/CoinText") + chocos, Number(last, Lobby + "MyInfoUI/Coin/CoinText"));
-		Assert.Equal(Number(first, Lobby + "MyInfoUI/Score/ScoreText") + 100 * hearts, Number(last, Lobby + "MyInfoUI/Score/ScoreText"));
+		string coin = Lobby + "MyInfoUI/Coin/CoinText", score = Lobby + "MyInfoUI/Score/ScoreText";
+		Assert.Equal(int.Parse(Texts(first, coin).Single()) + chocos, int.Parse(Texts(last, coin).Single()));
+		Assert.Equal(int.Parse(Texts(first, score).Single()) + 100 * hearts, int.Parse(Texts(last, score).Single()));
 		Assert.DoesNotContain("MessageCountUI/CountText", last);
 		Assert.Contains(Msg + "EmptyText: 받은 선물이 없습니다.", last);
 	}
@@ -88,8 +81,8 @@ public class LobbyTests
 	[Fact]
 	public void InviteRowListsTheKakaoFriendsAndAnInvitationWaitsAWeek()
 	{
-		string output = new PlayerRun().Run(PlayerRun.Lines(PlayerRun.ToLobby, "tap " + Row + "Invite/InviteBtn", "wait 1", "show",
-			"tap " + Invite + "Item0/InviteBtn", "wait 1", ConfirmYes, "wait 2", "show", "tap " + Invite + "Item0/InviteBtn", "wait 1"));
+		string output = new PlayerRun().Run(ToLobby, "tap " + Row + "Invite/InviteBtn", "wait 1", "show",
+			"tap " + Invite + "Item0/InviteBtn", "wait 1", ConfirmYes, "wait 2", "show", "tap " + Invite + "Item0/InviteBtn", "wait 1");
 		Assert.Contains(Invite + "Item59/NickName: NickName[899]", output);
 		Assert.Contains(AlertText + "NickName[840]님에게 초대메세지를 보냈습니다.", output);
 		Assert.Matches(Regex.Escape(Invite + "Item0/InviteBtn/Time: 6일 23:59:") + "[0-5][0-9]", output);
@@ -99,9 +92,9 @@ public class LobbyTests
 	[Fact]
 	public void LastAndWholeRankingsListThePlayers()
 	{
-		string output = new PlayerRun().Run(PlayerRun.Lines(PlayerRun.ToLobby, "tap " + Lobby + "Buttons/LastRankingBtn", "wait 1", "show",
+		string output = new PlayerRun().Run(ToLobby, "tap " + Lobby + "Buttons/LastRankingBtn", "wait 1", "show",
 			"tap " + P + "PopupAnim/LastRankingPopup(Clone)/CloseBtn", "wait 1", "tap " + Lobby + "Buttons/SettingBtn", "wait 1",
-			"tap " + Setting + "BtnRanking", "wait 1", "show"));
+			"tap " + Setting + "BtnRanking", "wait 1", "show");
 		const string Last = P + "PopupAnim/LastRankingPopup(Clone)/LastRanking/ListControl/ListItem/";
 		Assert.Contains(Last + "Item0/Texts/Score: 10", output);
 		Assert.Contains(Last + "Item1/Texts/NickName: Friend998", output);
@@ -115,10 +108,10 @@ public class LobbyTests
 	[Fact]
 	public void LogoutInTheSettingsGoesBackToTheTitle()
 	{
-		string output = new PlayerRun().Run(PlayerRun.Lines(PlayerRun.ToLobby, "tap " + Lobby + "Buttons/SettingBtn", "wait 1",
-			"tap " + Setting + "BtnLogout", "wait 1", ConfirmYes, "wait 5", "show"));
+		string output = new PlayerRun().Run(ToLobby, "tap " + Lobby + "Buttons/SettingBtn", "wait 1",
+			"tap " + Setting + "BtnLogout", "wait 1", ConfirmYes, "wait 5", "show");
 		Assert.Contains(P + "StartSceneUI(Clone)/StartBtn", output);
-		Assert.Contains(P + "PopupAnim/ProvisionPopup(Clone)/Provision/BtnAccept", output);
+		Assert.Contains(ProvisionAccept, output);
 		Assert.DoesNotContain("FriendSceneUI", output);
 	}
 }

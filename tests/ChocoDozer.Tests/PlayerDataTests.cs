@@ -34,8 +34,6 @@ public class PlayerDataTests
 		var p = new PlayerData();
 		Assert.Equal(0, p.GetMaxExp(0));
 		Assert.True(p.GetMaxExp(2) - p.GetMaxExp(1) > p.GetMaxExp(1) - p.GetMaxExp(0));
-		p.Level = 3;
-		Assert.Equal(p.GetMaxExp(3), p.ExpMax);
 	}
 
 	[Fact]

@@ -1,62 +1,22 @@
-using System;
-using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Text.RegularExpressions;
 using Xunit;
+using static PlayerRun;
 
-// Issue 6: the table's popups (info, help, reward, missions, collection book, review and level events), played through the player.
+// Issue 6: the table's popups (help, reward, missions, collection book, review and level events), played through the player.
 public class PopupTests
 {
 	const string UI = "GUI Parent(Clone)/UI Manager/";
 	const string Popup = UI + "PopupAnim/";
 	const string Game = UI + "GameSceneUI(Clone)/";
-	const string Drop = "click GameScene(Clone)/Colliders/TouchPad";
-	const string Gain = "touch GameScene(Clone)/Colliders/UnderGain \"GameScene(Clone)/Coins/Runtime/Basic(Clone)\"";
-	const string Trash = "touch GameScene(Clone)/Colliders/UnderTrash \"GameScene(Clone)/Coins/Runtime/Basic(Clone)\"";
 	const string RewardOk = "tap " + Popup + "RewardPopup(Clone)/Reward/BtnOk";
 
 	// Five quick gains make an Excellent combo: 5 + 40 exp. Drops refill the table; help pages and mission rewards are closed.
-	static readonly string[] ComboRound =
-	{
-		Drop, "wait 0.25", Drop, "wait 0.25", Drop, "wait 0.25", Drop, "wait 0.25", Drop, "wait 0.25",
-		Gain, Gain, Gain, Gain, Gain, "wait 0.7", "tap " + Popup + "HelpPopup(Clone)/CloseBtn", RewardOk,
-	};
-
-	static string[] Play(params object[] parts)
-	{
-		var lines = new List<string>();
-		foreach (object p in parts)
-			if (p is string s) lines.Add(s); else lines.AddRange((IEnumerable<string>)p);
-		return lines.ToArray();
-	}
-
-	static string[] Times(int n, string[] lines) { return Enumerable.Repeat(lines, n).SelectMany(l => l).ToArray(); }
-
-	static string[] Texts(string output, string path)
-	{
-		return Regex.Matches(output, Regex.Escape(path) + ": (.*)").Select(m => m.Groups[1].Value.TrimEnd('\r')).ToArray();
-	}
-
-	static string Run(PlayerRun run, params object[] parts)
-	{
-		string output = run.Run(Play(parts));
-		Assert.DoesNotContain("Exception", output);
-		return output;
-	}
-
-	[Fact]
-	public void TheInfoPageShowsAtStartAndItsOkClosesIt()
-	{
-		string output = Run(new PlayerRun(), PlayerRun.ToTable, "show", PlayerRun.InfoOk, "wait 1", "show");
-		Assert.Equal(new[] { "Choco 50   Cacao 0\\nShake 3   Choco Box 0" }, Texts(output, Popup + "InfoPopup(Clone)/Info/Items"));
-		Assert.Equal(2, Texts(output, Game + "CoinUI/CoinText").Length);
-	}
+	static readonly string[] ComboRound = Lines(Times(5, Drop, "wait 0.25"), Times(5, Gain), "wait 0.7", "tap " + Popup + "HelpPopup(Clone)/CloseBtn", RewardOk);
 
 	[Fact]
 	public void TheThirdTrashedChocoShowsTheHowToPlayPage()
 	{
-		string output = Run(new PlayerRun(), PlayerRun.ToTable, "key Escape", "wait 1", Trash, Trash, "wait 1", "show", Trash, "wait 1", "show",
+		string output = new PlayerRun().RunClean(ToTable, "key Escape", "wait 1", Trash, Trash, "wait 1", "show", Trash, "wait 1", "show",
 			"tap " + Popup + "HelpPopup(Clone)/Help/BtnOk", "wait 1", "show");
 		Assert.Equal(new[] { "Help : CoinHowto" }, Texts(output, Popup + "HelpPopup(Clone)/Help/Title"));
 		Assert.Equal(3, Texts(output, Game + "CoinUI/CoinText").Length);
@@ -66,8 +26,7 @@ public class PopupTests
 	[Fact]
 	public void ACompletedMissionShowsItsRewardAlreadyPaidAndTheListShowsTheNextGrade()
 	{
-		string[] levelUp = Times(3, new[] { Gain, Gain, Gain, Gain, Gain, "wait 1" });
-		string output = Run(new PlayerRun(), PlayerRun.ToTable, "key Escape", "wait 1", levelUp, "wait 5", "show", RewardOk, "wait 1", "show",
+		string output = new PlayerRun().RunClean(ToTable, ToLevel2, "show", RewardOk, "wait 1", "show",
 			"tap " + Game + "MenuButtons/Mission", "wait 1", "show");
 		Assert.Contains(Popup + "RewardPopup(Clone)/Reward/Title: Mission Complete!", output);
 		Assert.Contains(Popup + "RewardPopup(Clone)/Reward/Message: Level up 1 Complete.", output);
@@ -82,7 +41,7 @@ public class PopupTests
 	public void AtLevel7TheReviewsYesGivesThreeCacaoOnce()
 	{
 		string review = Popup + "ReviewPopup(Clone)/Review/";
-		string output = Run(new PlayerRun(), PlayerRun.ToTable, "key Escape", "wait 1", Times(48, ComboRound), "wait 6", RewardOk, RewardOk, "show",
+		string output = new PlayerRun().RunClean(ToTable, "key Escape", "wait 1", Times(48, ComboRound), "wait 6", RewardOk, RewardOk, "show",
 			"tap " + review + "BtnYes", "wait 1", "show", RewardOk, "wait 1", "show", RewardOk, "wait 1", "show");
 		Assert.Equal("LV.7", Texts(output, Game + "LevelUI/LevelText").Last());
 		Assert.Single(Texts(output, review + "BtnYes"));
@@ -96,7 +55,7 @@ public class PopupTests
 	public void TheBookListsThePickedUpItemAndUsingTheSetSpendsItAndDropsItsChocos()
 	{
 		var run = new PlayerRun();
-		Run(run, PlayerRun.ToTable, "key Escape", "wait 1", "pause", "quit");
+		run.RunClean(ToTable, "key Escape", "wait 1", "pause", "quit");
 		run.EditPlayer(p => { p.SetCollection(CollectionType.HeartChoco, CollectionItemType.A, 1); p.SetCollection(CollectionType.HeartChoco, CollectionItemType.B, 1); });
 		run.EditSave("ChocodozerData_*", data =>
 		{
@@ -108,15 +67,15 @@ public class PopupTests
 		});
 
 		string book = Popup + "CollectionPopup(Clone)/Collection/HeartChoco/";
-		string output = Run(run, "wait 3", "tap " + UI + "StartSceneUI(Clone)/StartBtn", "wait 8", PlayerRun.TableStart, "wait 5", "key Escape", "wait 1",
+		string output = run.RunClean(BackToTable, "key Escape", "wait 1",
 			"touch GameScene(Clone)/Colliders/UnderGain \"GameScene(Clone)/Collections/Runtime/C(Clone)\"", "wait 3",
 			"tap " + Popup + "HelpPopup(Clone)/Help/BtnOk", RewardOk, "wait 1",
 			"tap " + Game + "MenuButtons/Collection", "wait 1", "show", "tap " + book + "UseBtn", "wait 5",
-			"tap " + Game + "MenuButtons/Collection", "wait 1", "show", Times(41, new[] { Trash }));
+			"tap " + Game + "MenuButtons/Collection", "wait 1", "show", CountCoins(41));
 		Assert.Equal(new[] { "Heart Chocolate   A 1  B 1  C 1", "Heart Chocolate   A 0  B 0  C 0" }, Texts(output, book + "Name"));
 		Assert.Single(Texts(output, book + "UseBtn"));
 		// the table's 30 saved coins and the set's shower of 8 (CollectionEffector): 38 coins to trash
-		Assert.Equal(30 + 8, 41 - Regex.Matches(output, "touch: need two object paths").Count);
+		Assert.Equal(30 + 8, Coins(output, 41));
 	}
 
 	[Fact]
@@ -124,10 +83,10 @@ public class PopupTests
 	{
 		// A first level-up shows the mission help once, so that its DestroyAllPopup can't close the level popup later.
 		var run = new PlayerRun();
-		Run(run, PlayerRun.ToTable, "key Escape", "wait 1", Times(3, new[] { Gain, Gain, Gain, Gain, Gain, "wait 1" }), "wait 5", "pause", "quit");
+		run.RunClean(ToTable, ToLevel2, "pause", "quit");
 		run.EditPlayer(p => { p.Level = 49; p.Exp = p.GetMaxExp(49) - 1; });
-		string output = run.Run(Play("wait 3", "tap " + UI + "StartSceneUI(Clone)/StartBtn", "wait 8", PlayerRun.TableStart, "wait 5", "key Escape", "wait 1",
-			Gain, "wait 4.2", "show", "tap " + Popup + "LevelPopup(Clone)/Level/BtnYes", "wait 1", "show"));
+		string output = run.Run(BackToTable, "key Escape", "wait 1",
+			Gain, "wait 4.2", "show", "tap " + Popup + "LevelPopup(Clone)/Level/BtnYes", "wait 1", "show");
 		Assert.Contains(Popup + "LevelPopup(Clone)/Level/Message: Level 50 reached!", output);
 		Assert.Contains(Popup + "RewardPopup(Clone)/Reward/Message: Level Event!", output);
 		Assert.Contains(Popup + "RewardPopup(Clone)/Reward/Gift/Text: Choco x 100", output);

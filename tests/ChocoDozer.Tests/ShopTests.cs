@@ -1,5 +1,5 @@
-using System.IO;
 using Xunit;
+using static PlayerRun;
 
 // Issue 7: the shops, through the player: on the table (MenuButtons, the choco box button) and in the lobby.
 public class ShopTests
@@ -12,10 +12,10 @@ public class ShopTests
 	const string AlertYes = "tap GUI Parent(Clone)/AlertPopup(Clone)/Popup/YesBtn";
 	const string Refused = "tap: no control took the tap at ";
 
-	static readonly string[] ToTable = PlayerRun.Lines(PlayerRun.ToTable, PlayerRun.InfoOk, "wait 1");
+	static readonly string[] ToTable = Lines(PlayerRun.ToTable, InfoOk, "wait 1");
 
 	// On the table: the first purchase of the 750 pack, doubled; then the cacao shop is closed.
-	static readonly string[] WithCacao = PlayerRun.Lines(ToTable,
+	static readonly string[] WithCacao = Lines(ToTable,
 		"tap " + Table + "MenuButtons/ShopCacao", "wait 1", "tap " + P + "PopupAnim/HelpPopup(Clone)/Help/BtnOk", "wait 2",
 		"tap " + Cacao + "List/Item5/Buttons/Buy", "wait 3", AlertYes, "tap " + Cacao + "CloseBtn", "wait 1");
 
@@ -24,8 +24,8 @@ public class ShopTests
 	[Fact]
 	public void CacaoShopListsThePacksAndThePurchaseIsDoubledOnlyTheFirstTime()
 	{
-		string output = new PlayerRun().Run(PlayerRun.Lines(WithCacao, "show",
-			"tap " + Table + "MenuButtons/ShopCacao", "wait 2", "tap " + Cacao + "List/Item0/Buttons/Buy", "wait 3", "show"));
+		string output = new PlayerRun().Run(WithCacao, "show",
+			"tap " + Table + "MenuButtons/ShopCacao", "wait 2", "tap " + Cacao + "List/Item0/Buttons/Buy", "wait 3", "show");
 		Assert.Contains(Cacao + "List/Item5/Cacao/Count: X750", output);
 		Assert.Contains("MessageText/Text: Cocoas 10 Purchase Success", output);
 		Assert.Contains(Table + "CacaoUI/CacaoText: 1500", output);
@@ -39,8 +39,8 @@ public class ShopTests
 	public void ChocoAndShakeShopsTradeCacaoForTheirPacks(string button, string popup, int item, string name, int count, string gained, string cacaoLeft)
 	{
 		string row = P + "PopupAnim/" + popup + "(Clone)/List/Item" + item + "/";
-		string output = new PlayerRun().Run(PlayerRun.Lines(WithCacao,
-			"tap " + Table + "MenuButtons/" + button, "wait 2", "tap " + row + "Buttons/Buy", "wait 3", "show"));
+		string output = new PlayerRun().Run(WithCacao,
+			"tap " + Table + "MenuButtons/" + button, "wait 2", "tap " + row + "Buttons/Buy", "wait 3", "show");
 		Assert.Contains(row + name + "/Count: X" + count, output);
 		Assert.Contains("MessageText/Text: " + name + "s " + count + " Purchase Success", output);
 		Assert.Contains(Table + gained, output);
@@ -52,9 +52,9 @@ public class ShopTests
 	public void ThemeShopBuysAThemeWithCacaoAndUsesIt()
 	{
 		string open = "tap " + Table + "ChocoBoxUI/ChocoBoxBtn";
-		string output = new PlayerRun().Run(PlayerRun.Lines(WithCacao, open, "wait 3", SelectChristmas, "wait 1",
+		string output = new PlayerRun().Run(WithCacao, open, "wait 3", SelectChristmas, "wait 1",
 			"tap " + Theme + "Buttons/Buy/BuyBtn", "wait 1", "tap " + Theme + "Buttons/CacaoBtn", "wait 2", "show", AlertYes, "wait 1",
-			"tap " + Theme + "Buttons/UseBtn", "wait 1", "show", AlertYes, "wait 2", open, "wait 3", "tap " + Theme + "Buttons/UseBtn", "show"));
+			"tap " + Theme + "Buttons/UseBtn", "wait 1", "show", AlertYes, "wait 2", open, "wait 3", "tap " + Theme + "Buttons/UseBtn", "show");
 		Assert.Contains("MessageText/Text: Theme Purchase Success", output);
 		Assert.Contains(Table + "CacaoUI/CacaoText: 1400", output);
 		Assert.Contains("MessageText/Text: Use Theme", output);
@@ -66,12 +66,12 @@ public class ShopTests
 	[Fact]
 	public void TooLittleCacaoIsRefusedWithAnOfferOfTheCacaoShop()
 	{
-		string output = new PlayerRun().Run(PlayerRun.Lines(ToTable,
+		string output = new PlayerRun().Run(ToTable,
 			"tap " + Table + "MenuButtons/ShopCoin", "wait 1", "tap " + P + "PopupAnim/HelpPopup(Clone)/Help/BtnOk", "wait 2",
 			"tap " + P + "PopupAnim/ChocoShopPopup(Clone)/List/Item0/Buttons/Buy", "wait 2", "show",
 			"tap GUI Parent(Clone)/ConfirmPopup(Clone)/Popup/YesBtn", "wait 2", "show", "tap " + Cacao + "CloseBtn", "wait 1",
 			"tap " + Table + "ChocoBoxUI/ChocoBoxBtn", "wait 3", SelectChristmas, "wait 1",
-			"tap " + Theme + "Buttons/Buy/BuyBtn", "wait 1", "tap " + Theme + "Buttons/CacaoBtn", "wait 1", "show"));
+			"tap " + Theme + "Buttons/Buy/BuyBtn", "wait 1", "tap " + Theme + "Buttons/CacaoBtn", "wait 1", "show");
 		Assert.Contains("MessageText/Text: Not enough Cocoa to buy the Chocos.\\nWould you like to buy Cocoa?", output);
 		Assert.Contains(Cacao + "List/Item0/Buttons/Buy", output);
 		Assert.Contains("MessageText/Text: need more Cocoa!!", output);
@@ -84,18 +84,12 @@ public class ShopTests
 	public void ThemeShopRefusesAnOwnedThemeAndTooFewChocos()
 	{
 		var run = new PlayerRun();
-		run.Run(PlayerRun.Lines(ToTable, "quit"));
-		string name = Path.GetFileName(Directory.GetFiles(run.DataPath, "playerdata_*")[0]);
-		byte[] data;
-		MProtect.FileDecrypt(out data, run.DataPath + "/", name);
-		var player = new PlayerData();
-		PlayerDataSerializer.DoJsonDeserialize(player, data);
-		player.Level = 11;
-		MProtect.FileEncrypt(PlayerDataSerializer.DoJsonSerialize(player), run.DataPath + "/", name);
+		run.Run(ToTable, "quit");
+		run.EditPlayer(p => p.Level = 11);
 
-		string output = run.Run(PlayerRun.Lines(PlayerRun.ToLobby, "tap " + Lobby + "Buttons/ThemeBtn", "wait 3",
+		string output = run.Run(ToLobby, "tap " + Lobby + "Buttons/ThemeBtn", "wait 3",
 			"tap " + Theme + "Buttons/Buy/BuyBtn", SelectChristmas, "wait 1", "tap " + Theme + "Buttons/Buy/BuyBtn", "wait 1",
-			"tap " + Theme + "Buttons/ChocoBtn", "wait 1", "show", AlertYes, "wait 2", "show"));
+			"tap " + Theme + "Buttons/ChocoBtn", "wait 1", "show", AlertYes, "wait 2", "show");
 		Assert.Contains(Refused + Theme + "Buttons/Buy/BuyBtn", output);
 		Assert.Contains("MessageText/Text: need more Choco!!", output);
 		Assert.Contains(P + "PopupAnim/ChocoShopPopup(Clone)/List/Item0/Choco/Count: X100", output);

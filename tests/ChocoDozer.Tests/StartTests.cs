@@ -1,4 +1,5 @@
 using Xunit;
+using static PlayerRun;
 
 public class StartTests
 {
@@ -6,7 +7,7 @@ public class StartTests
 	public void StartReachesTheLobbyThroughTheLogin()
 	{
 		var run = new PlayerRun();
-		string output = run.Run(PlayerRun.Lines(PlayerRun.ToLobby, "show", "quit"));
+		string output = run.Run(ToLobby, "show", "quit");
 		Assert.Contains("FriendSceneUI(Clone)/MyInfoUI/NickName: ", output);
 		Assert.Contains("FriendSceneUI(Clone)/TimeTextUI/TimeText: ", output);
 		Assert.Equal(0, run.ExitCode);
@@ -16,7 +17,7 @@ public class StartTests
 	public void EscapeOnTheTitleAsksAndYesQuits()
 	{
 		var run = new PlayerRun();
-		string output = run.Run("wait 3", "tap " + PlayerRun.ProvisionAccept, "wait 1", "key Escape", "wait 1", "show",
+		string output = run.Run(ToTitle, "key Escape", "wait 1", "show",
 			"tap GUI Parent(Clone)/ConfirmPopup(Clone)/Popup/YesBtn", "wait 1", "show");
 		Assert.Contains("ConfirmPopup(Clone)/Popup/MessageText/Text: Exit Game?", output);
 		Assert.Equal(0, run.ExitCode);

@@ -1,119 +1,84 @@
-using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using static PlayerRun;
 
 // Issue 5: the game table, played from the lobby's start button through the player.
 public class TableTests
 {
 	const string UI = "GUI Parent(Clone)/UI Manager/GameSceneUI(Clone)/";
-	const string Drop = "click GameScene(Clone)/Colliders/TouchPad";
-	const string Gain = "touch GameScene(Clone)/Colliders/UnderGain \"GameScene(Clone)/Coins/Runtime/Basic(Clone)\"";
-	const string Trash = "touch GameScene(Clone)/Colliders/UnderTrash \"GameScene(Clone)/Coins/Runtime/Basic(Clone)\"";
-	const string NoCoinLeft = "touch: need two object paths";
 	const string HeartBtn = "tap " + UI + "HeartUI/HeartGaugeBtn";
-	const string Reward = "GUI Parent(Clone)/UI Manager/PopupAnim/RewardPopup(Clone)/Reward/";
+	const string Popup = "GUI Parent(Clone)/UI Manager/PopupAnim/";
+	const string Reward = Popup + "RewardPopup(Clone)/Reward/";
 
 	static string GainOf(string coin) { return "touch GameScene(Clone)/Colliders/UnderGain \"GameScene(Clone)/Coins/Runtime/" + coin + "(Clone)\""; }
 
-	static readonly string[] ToTable = PlayerRun.Lines(PlayerRun.ToTable, "show", PlayerRun.InfoOk, "wait 1");
-
-	static readonly string[] BackToTable =
-	{
-		"wait 3", "tap GUI Parent(Clone)/UI Manager/StartSceneUI(Clone)/StartBtn", "wait 8",
-		PlayerRun.TableStart, "wait 4",
-	};
-
-	static string[] Play(params object[] parts)
-	{
-		var lines = new List<string>();
-		foreach (object p in parts)
-			if (p is string s) lines.Add(s); else lines.AddRange((IEnumerable<string>)p);
-		return lines.ToArray();
-	}
-
-	static string[] Times(int n, params string[] lines) { return Enumerable.Repeat(lines, n).SelectMany(l => l).ToArray(); }
-
-	// Trashes up to n coins of the table; the coins there were n minus the touches that found none.
-	static string[] CountCoins(int n) { return Times(n, Trash); }
-
-	static int Coins(string output, int n) { return n - Regex.Matches(output, NoCoinLeft).Count; }
-
-	// The text at that path in each `show`, in order.
-	static string[] Texts(string output, string path)
-	{
-		return Regex.Matches(output, Regex.Escape(UI + path) + ": (.*)").Select(m => m.Groups[1].Value.TrimEnd('\r')).ToArray();
-	}
-
-	static string Run(PlayerRun run, params object[] parts)
-	{
-		string output = run.Run(Play(parts));
-		Assert.DoesNotContain("Exception", output);
-		return output;
-	}
+	static readonly string[] ToTable = Lines(PlayerRun.ToTable, "show", InfoOk, "wait 1");
 
 	[Fact]
 	public void EnteringTheTableShowsItsTextsTheInfoPopupAndThirtyChocos()
 	{
-		string output = Run(new PlayerRun(), ToTable, CountCoins(31));
-		Assert.Equal(new[] { "50" }, Texts(output, "CoinUI/CoinText"));
-		Assert.Equal(new[] { "LV.1" }, Texts(output, "LevelUI/LevelText"));
-		Assert.Equal(new[] { "0" }, Texts(output, "ScoreUI/ScoreText"));
+		string output = new PlayerRun().RunClean(ToTable, "show", CountCoins(31));
+		Assert.Equal(new[] { "50", "50" }, Texts(output, UI + "CoinUI/CoinText"));
+		Assert.Equal(new[] { "LV.1", "LV.1" }, Texts(output, UI + "LevelUI/LevelText"));
+		Assert.Equal(new[] { "0", "0" }, Texts(output, UI + "ScoreUI/ScoreText"));
 		Assert.Contains("InfoPopup(Clone)/Info/Level: Level 1  (0/100 exp)", output);
+		// the info page is in the first show only: its Ok closed it
+		Assert.Equal(new[] { "Choco 50   Cacao 0\\nShake 3   Choco Box 0" }, Texts(output, Popup + "InfoPopup(Clone)/Info/Items"));
 		Assert.Equal(30, Coins(output, 31));
 	}
 
 	[Fact]
 	public void EachDropCostsAChocoAndAddsACoinButNoMoreThanTwentyIn5_5Seconds()
 	{
-		string output = Run(new PlayerRun(), ToTable, Times(21, Drop, "wait 0.2"), "show", CountCoins(51));
-		Assert.Equal(new[] { "50", "30" }, Texts(output, "CoinUI/CoinText"));
+		string output = new PlayerRun().RunClean(ToTable, Times(21, Drop, "wait 0.2"), "show", CountCoins(51));
+		Assert.Equal(new[] { "50", "30" }, Texts(output, UI + "CoinUI/CoinText"));
 		Assert.Equal(50, Coins(output, 51));
 	}
 
 	[Fact]
 	public void WithNoChocosLeftAClickDropsNothing()
 	{
-		string output = Run(new PlayerRun(), ToTable, Times(50, Drop, "wait 0.3"), "show", Drop, "wait 0.3", "show", CountCoins(81));
-		Assert.Equal(new[] { "50", "0", "0" }, Texts(output, "CoinUI/CoinText"));
+		string output = new PlayerRun().RunClean(ToTable, Times(50, Drop, "wait 0.3"), "show", Drop, "wait 0.3", "show", CountCoins(81));
+		Assert.Equal(new[] { "50", "0", "0" }, Texts(output, UI + "CoinUI/CoinText"));
 		Assert.Equal(80, Coins(output, 81));
 	}
 
 	[Fact]
 	public void AChocoReachingUnderGainGivesScoreExpAndAChoco()
 	{
-		string output = Run(new PlayerRun(), ToTable, Gain, "wait 1", "show");
-		Assert.Equal(new[] { "0", "10" }, Texts(output, "ScoreUI/ScoreText"));
-		Assert.Equal("1/100", Texts(output, "LevelUI/LevelExpBar").Last());
-		Assert.Equal(new[] { "50", "51" }, Texts(output, "CoinUI/CoinText"));
+		string output = new PlayerRun().RunClean(ToTable, Gain, "wait 1", "show");
+		Assert.Equal(new[] { "0", "10" }, Texts(output, UI + "ScoreUI/ScoreText"));
+		Assert.Equal("1/100", Texts(output, UI + "LevelUI/LevelExpBar").Last());
+		Assert.Equal(new[] { "50", "51" }, Texts(output, UI + "CoinUI/CoinText"));
 		Assert.Contains("Effects/SpecialChocoEffect(Clone)", output);
 	}
 
 	[Fact]
 	public void AChocoReachingUnderTrashRaisesTheHeartGauge()
 	{
-		string output = Run(new PlayerRun(), ToTable, Trash, Trash, "wait 1", "show");
-		Assert.Equal(new[] { "0", "2" }, Texts(output, "HeartUI/HeartGaugeBtn/Gauge/GaugeText"));
-		Assert.Equal(new[] { "0", "0" }, Texts(output, "ScoreUI/ScoreText"));
+		string output = new PlayerRun().RunClean(ToTable, Trash, Trash, "wait 1", "show");
+		Assert.Equal(new[] { "0", "2" }, Texts(output, UI + "HeartUI/HeartGaugeBtn/Gauge/GaugeText"));
+		Assert.Equal(new[] { "0", "0" }, Texts(output, UI + "ScoreUI/ScoreText"));
 	}
 
 	[Fact]
 	public void GainsLessThan0_6SecondsApartMakeAComboWithBonusExp()
 	{
-		string output = Run(new PlayerRun(), ToTable, Gain, "wait 0.7", Gain, "wait 1", "show", Gain, "wait 0.5", Gain, "wait 1", "show");
-		Assert.Equal(new[] { "2/100", "9/100" }, Texts(output, "LevelUI/LevelExpBar").Skip(1));
+		string output = new PlayerRun().RunClean(ToTable, Gain, "wait 0.7", Gain, "wait 1", "show", Gain, "wait 0.5", Gain, "wait 1", "show");
+		Assert.Equal(new[] { "2/100", "9/100" }, Texts(output, UI + "LevelUI/LevelExpBar").Skip(1));
 		Assert.True(output.IndexOf("ChocoComboEffect(Clone)") > output.IndexOf("LevelExpBar: 9/100"));
 	}
 
 	[Fact]
 	public void HundredExpLevelsUpWithACacaoAndAFullChocoJar()
 	{
-		string output = Run(new PlayerRun(), ToTable, Times(20, Drop, "wait 0.2"), "wait 6", Times(20, Drop, "wait 0.2"),
-			Times(2, Times(5, Gain).Concat(new[] { "wait 1" }).ToArray()), "show", Times(5, Gain), "wait 1", "show", "wait 4", "show");
-		Assert.Equal(new[] { "LV.1", "LV.1", "LV.2", "LV.2" }, Texts(output, "LevelUI/LevelText"));
-		Assert.Equal("90/100", Texts(output, "LevelUI/LevelExpBar")[1]);
-		Assert.Equal(new[] { "0", "0", "1" }, Texts(output, "CacaoUI/CacaoText").Where((t, i) => i != 2));
-		Assert.Equal(new[] { "50", "20", "50" }, Texts(output, "CoinUI/CoinText").Where((t, i) => i != 2));
+		string output = new PlayerRun().RunClean(ToTable, Times(20, Drop, "wait 0.2"), "wait 6", Times(20, Drop, "wait 0.2"),
+			Times(2, Lines(Times(5, Gain), "wait 1")), "show", Times(5, Gain), "wait 1", "show", "wait 4", "show");
+		Assert.Equal(new[] { "LV.1", "LV.1", "LV.2", "LV.2" }, Texts(output, UI + "LevelUI/LevelText"));
+		Assert.Equal("90/100", Texts(output, UI + "LevelUI/LevelExpBar")[1]);
+		Assert.Equal(new[] { "0", "0", "1" }, Texts(output, UI + "CacaoUI/CacaoText").Where((t, i) => i != 2));
+		Assert.Equal(new[] { "50", "20", "50" }, Texts(output, UI + "CoinUI/CoinText").Where((t, i) => i != 2));
 		Assert.Contains("Effects/LevelUpEffect(Clone)", output);
 		Assert.Contains("Effects/SpecialCoinEffect(Clone)", output);
 	}
@@ -121,45 +86,45 @@ public class TableTests
 	[Fact]
 	public void HeartTimeFromAFortyPercentGaugeGivesFreeDropsUntilItsCountdownEnds()
 	{
-		string output = Run(new PlayerRun(), ToTable, HeartBtn, Times(20, Drop, "wait 0.2"), Times(40, Trash), "wait 1", "show",
+		string output = new PlayerRun().RunClean(ToTable, HeartBtn, Times(20, Drop, "wait 0.2"), Times(40, Trash), "wait 1", "show",
 			HeartBtn, "wait 2", Drop, "wait 0.5", "show", "wait 30", "show", CountCoins(12));
 		Assert.Contains("tap: no control took the tap at " + UI + "HeartUI/HeartGaugeBtn", output);
-		Assert.Equal(new[] { "0", "40", "40", "0" }, Texts(output, "HeartUI/HeartGaugeBtn/Gauge/GaugeText"));
-		Assert.Single(Texts(output, "HeartTimeUI/Time/TimeText"));
-		Assert.Equal(new[] { "50", "30", "30", "30" }, Texts(output, "CoinUI/CoinText"));
+		Assert.Equal(new[] { "0", "40", "40", "0" }, Texts(output, UI + "HeartUI/HeartGaugeBtn/Gauge/GaugeText"));
+		Assert.Single(Texts(output, UI + "HeartTimeUI/Time/TimeText"));
+		Assert.Equal(new[] { "50", "30", "30", "30" }, Texts(output, UI + "CoinUI/CoinText"));
 		Assert.Equal(11, Coins(output, 12));
 	}
 
 	[Fact]
 	public void TheShakeItemCostsOneShake()
 	{
-		string output = Run(new PlayerRun(), ToTable, "tap " + UI + "ShakeUI/ShakeBtn", "wait 0.5", "show");
-		Assert.Equal(new[] { "3", "2" }, Texts(output, "ShakeUI/ShakeText"));
+		string output = new PlayerRun().RunClean(ToTable, "tap " + UI + "ShakeUI/ShakeBtn", "wait 0.5", "show");
+		Assert.Equal(new[] { "3", "2" }, Texts(output, UI + "ShakeUI/ShakeText"));
 		Assert.Contains("Effects/SpecialCoinEffect(Clone)", output);
 	}
 
 	[Fact]
 	public void AChocoRegeneratesEachMinuteUpToTheJarSize()
 	{
-		string output = Run(new PlayerRun(), ToTable, Drop, "wait 0.5", "show", "wait 60", "show");
-		Assert.Equal(new[] { "50", "49", "50" }, Texts(output, "CoinUI/CoinText"));
-		Assert.StartsWith(":", Texts(output, "CoinUI/CoinTimeText").Single());
+		string output = new PlayerRun().RunClean(ToTable, Drop, "wait 0.5", "show", "wait 60", "show");
+		Assert.Equal(new[] { "50", "49", "50" }, Texts(output, UI + "CoinUI/CoinText"));
+		Assert.StartsWith(":", Texts(output, UI + "CoinUI/CoinTimeText").Single());
 	}
 
 	[Fact]
 	public void AtLevel50TheTimeBombDropsCountsDownAndDefusingItPaysItsSecondsLeft()
 	{
 		var run = new PlayerRun();
-		Run(run, ToTable, "pause", "quit");
+		run.RunClean(ToTable, "pause", "quit");
 		run.EditPlayer(p => { p.Level = 49; p.Exp = p.GetMaxExp(49) - 1; });
 		// The level-up's popups (level event, help pages) hold the bomb's 60 s until Escape closes them; then 5 s run.
-		string output = Run(run, BackToTable, "key Escape", "wait 1", Gain, "wait 10", "key Escape", "wait 5", "show", GainOf("Bomb"), "show", "wait 0.5", "show");
+		string output = run.RunClean(BackToTable, "key Escape", "wait 1", Gain, "wait 10", "key Escape", "wait 5", "show", GainOf("Bomb"), "show", "wait 0.5", "show");
 		Match defuse = Regex.Match(output, Regex.Escape(Reward + "Message: Defuse the Time Bomb!!") + "\\r?\\n" + Regex.Escape(Reward + "Gift/Text: Choco x ") + "(\\d+)");
 		Assert.True(defuse.Success);
 		int chocos = int.Parse(defuse.Groups[1].Value);
 		Assert.InRange(chocos, 45, 59);
 		// the choco counter rises by the reward in the touch's frame (plus any reward a closed popup paid without updating it)
-		int[] coins = Texts(output, "CoinUI/CoinText").Select(int.Parse).ToArray();
+		int[] coins = Texts(output, UI + "CoinUI/CoinText").Select(int.Parse).ToArray();
 		Assert.True(coins[coins.Length - 2] - coins[coins.Length - 3] >= chocos);
 	}
 
@@ -167,10 +132,10 @@ public class TableTests
 	public void ByThe1000thDropThePityCounterHasDroppedOneChocoBoxWhichOpensOnScoring()
 	{
 		var run = new PlayerRun();
-		Run(run, ToTable, "pause", "quit");
+		run.RunClean(ToTable, "pause", "quit");
 		run.EditPlayer(p => p.Coin = 1000);
 		// A box is tried each 100th drop with a chance of 10%, +10% a miss: the 10th try can't miss. None more while one is on the table.
-		string output = Run(run, BackToTable, Times(50, Times(20, Drop, "wait 0.2").Append("wait 2").ToArray()), GainOf("Box"), GainOf("Box1"), "wait 1", "show");
+		string output = run.RunClean(BackToTable, Times(50, Lines(Times(20, Drop, "wait 0.2"), "wait 2")), GainOf("Box"), GainOf("Box1"), "wait 1", "show");
 		Assert.Single(Regex.Matches(output, NoCoinLeft));
 		Assert.Contains("Effects/ChocoBoxOpenEffect(Clone)", output);
 	}
@@ -179,11 +144,11 @@ public class TableTests
 	public void AfterQuitANewStartBringsBackTheLevelChocosAndLayout()
 	{
 		var run = new PlayerRun();
-		Run(run, ToTable, Times(3, Drop, "wait 0.3"), Times(2, Gain, "wait 0.7"), "quit");
-		string output = Run(run, BackToTable, "show", CountCoins(32));
-		Assert.Equal("49", Texts(output, "CoinUI/CoinText").Single());
-		Assert.Equal("20", Texts(output, "ScoreUI/ScoreText").Single());
-		Assert.Equal("2/100", Texts(output, "LevelUI/LevelExpBar").Single());
+		run.RunClean(ToTable, Times(3, Drop, "wait 0.3"), Times(2, Gain, "wait 0.7"), "quit");
+		string output = run.RunClean(BackToTable, "show", CountCoins(32));
+		Assert.Equal("49", Texts(output, UI + "CoinUI/CoinText").Single());
+		Assert.Equal("20", Texts(output, UI + "ScoreUI/ScoreText").Single());
+		Assert.Equal("2/100", Texts(output, UI + "LevelUI/LevelExpBar").Single());
 		Assert.Equal(31, Coins(output, 32));
 	}
 
@@ -192,13 +157,13 @@ public class TableTests
 	{
 		const string exitPopup = "GUI Parent(Clone)/UI Manager/PopupAnim/ExitPopup(Clone)/";
 		var run = new PlayerRun();
-		string output = Run(run, ToTable, Drop, "wait 0.3", "pause", "resume", Drop, "wait 0.3", "key Escape", "wait 0.5", "show",
+		string output = run.RunClean(ToTable, Drop, "wait 0.3", "pause", "resume", Drop, "wait 0.3", "key Escape", "wait 0.5", "show",
 			"tap " + exitPopup + "CloseBtn", "wait 0.5", "show", "key Escape", "wait 0.5", "tap " + exitPopup + "Popup/BtnExit", "wait 0.5", "show");
-		Assert.Equal(new[] { "50", "48", "48" }, Texts(output, "CoinUI/CoinText"));
+		Assert.Equal(new[] { "50", "48", "48" }, Texts(output, UI + "CoinUI/CoinText"));
 		Assert.Single(Regex.Matches(output, Regex.Escape(exitPopup + "Popup/BtnExit")));
 		Assert.Equal(0, run.ExitCode);
-		output = Run(run, BackToTable, "show", CountCoins(33));
-		Assert.Equal("48", Texts(output, "CoinUI/CoinText").Single());
+		output = run.RunClean(BackToTable, "show", CountCoins(33));
+		Assert.Equal("48", Texts(output, UI + "CoinUI/CoinText").Single());
 		Assert.Equal(32, Coins(output, 33));
 	}
 }

@@ -1,6 +1,7 @@
 // Stand-in for EZ GUI's AutoSpriteControlBase: the base of the controls (button, toggle, progress bar,
 // text field). It holds the text and the input delegate; a tap from the host (IHostTappable) runs the
-// delegate with PRESS and then TAP, as a touch pressed and released on the control does in EZ GUI.
+// delegate with PRESS and then TAP, as a touch pressed and released on the control does in EZ GUI; the
+// control reacts to the tap (OnTap) after its delegate.
 using UnityEngine;
 
 public abstract class AutoSpriteControlBase : SpriteRoot, IUIObject, IHostTappable
@@ -45,8 +46,8 @@ public abstract class AutoSpriteControlBase : SpriteRoot, IUIObject, IHostTappab
 		OnInput(ref ptr);
 
 		ptr.evt = POINTER_INFO.INPUT_EVENT.TAP;
-		OnTap();
 		OnInput(ref ptr);
+		OnTap();
 		return true;
 	}
 

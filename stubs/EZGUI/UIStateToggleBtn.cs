@@ -1,5 +1,5 @@
 // Stand-in for EZ GUI's UIStateToggleBtn: a button with two states (0 and 1, as the settings check
-// boxes have); a tap flips the state before the input delegate sees the TAP.
+// boxes have); the input delegate sees the TAP with the state as it was, then the tap flips it.
 public class UIStateToggleBtn : AutoSpriteControlBase
 {
 	protected int m_StateNum;

@@ -55,8 +55,8 @@ static class Program
 		{ WWWHeaderID.GOODS_ITEMEXCHANGE, r => GoodsItem() },
 		{ WWWHeaderID.GOODS_ITEMINFO, r => GoodsItem() },
 		{ WWWHeaderID.GOODS_SENDGIFT, r => new JsonObject { ["itemcount"] = 0, ["itemmaxcount"] = 0, ["goodsleftcount"] = 0, ["itemstate"] = 0 } },
-		{ WWWHeaderID.BUY_GOOGLE_INAPPITEM, r => new JsonObject { ["productid"] = GoogleProductId(r) } },
-		{ WWWHeaderID.BUY_APPLE_INAPPITEM, r => new JsonObject { ["productid"] = r["productid"]?.DeepClone() } },
+		{ WWWHeaderID.BUY_GOOGLE_INAPPITEM, r => Unverified() },
+		{ WWWHeaderID.BUY_APPLE_INAPPITEM, r => Unverified() },
 	};
 
 	static void Main(string[] args)
@@ -170,9 +170,9 @@ static class Program
 			["giftdata"] = new JsonArray(), ["giftdescription"] = "" };
 	}
 
-	static string GoogleProductId(JsonObject request)
+	// No store receipt can be verified here: every in-app purchase is refused.
+	static JsonObject Unverified()
 	{
-		try { return JsonNode.Parse(request["signeddatastring"]?.GetValue<string>() ?? "{}")?["productId"]?.GetValue<string>() ?? ""; }
-		catch (Exception) { return ""; }
+		return new JsonObject { ["rescode"] = 1, ["resmsg"] = "store receipt can not be verified" };
 	}
 }

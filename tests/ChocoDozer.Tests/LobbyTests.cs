@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -78,15 +79,42 @@ public class LobbyTests
 		Assert.Contains(Msg + "EmptyText: 받은 선물이 없습니다.", last);
 	}
 
+	// The dummy answers an invitation with a gift of 10 chocos: credited once, on the lobby's counter.
 	[Fact]
-	public void InviteRowListsTheKakaoFriendsAndAnInvitationWaitsAWeek()
+	public void InviteRowListsTheKakaoFriendsAndAnInvitationWaitsAWeekAndGivesItsGift()
 	{
 		string output = new PlayerRun().Run(ToLobby, "tap " + Row + "Invite/InviteBtn", "wait 1", "show",
-			"tap " + Invite + "Item0/InviteBtn", "wait 1", ConfirmYes, "wait 2", "show", "tap " + Invite + "Item0/InviteBtn", "wait 1");
+			"tap " + Invite + "Item0/InviteBtn", "wait 1", ConfirmYes, "wait 2", "show", "tap " + Invite + "Item0/InviteBtn", "wait 1",
+			"tap GUI Parent(Clone)/AlertPopup(Clone)/Popup/YesBtn", "tap " + P + "PopupAnim/RewardPopup(Clone)/Reward/BtnOk", "wait 1", "show");
 		Assert.Contains(Invite + "Item59/NickName: NickName[899]", output);
 		Assert.Contains(AlertText + "NickName[840]님에게 초대메세지를 보냈습니다.", output);
 		Assert.Matches(Regex.Escape(Invite + "Item0/InviteBtn/Time: 6일 23:59:") + "[0-5][0-9]", output);
 		Assert.Contains(Refused + Invite + "Item0/InviteBtn", output);
+		Assert.Contains(P + "PopupAnim/RewardPopup(Clone)/Reward/Gift/Text: Choco x 10", output);
+		Assert.Equal(new[] { "50", "50", "60" }, Texts(output, Lobby + "MyInfoUI/Coin/CoinText"));
+	}
+
+	// One tap on each toggle turns its setting off.
+	[Fact]
+	public void ATapOnASettingsToggleFlipsTheSavedSetting()
+	{
+		var run = new PlayerRun();
+		run.Run(ToLobby, "tap " + Lobby + "Buttons/SettingBtn", "wait 1", "tap " + Setting + "ChkBtnBGM", "tap " + Setting + "ChkBtnEFM",
+			"tap " + Setting + "ChkBtnVIB", "quit");
+		string prefs = File.ReadAllText(Path.Combine(run.DataPath, "PlayerPrefs.json"));
+		Assert.Contains("\"BGMOn\": 0", prefs);
+		Assert.Contains("\"EFMOn\": 0", prefs);
+		Assert.Contains("\"VIBOn\": 0", prefs);
+	}
+
+	// Exit saves and quits: the line after it never runs.
+	[Fact]
+	public void ExitFromTheLobbyQuits()
+	{
+		var run = new PlayerRun();
+		string output = run.RunClean(ToLobby, "key Escape", "wait 1", "tap " + P + "PopupAnim/ExitPopup(Clone)/Popup/BtnExit", "wait 1", "show");
+		Assert.DoesNotContain("ExitPopup", output);
+		Assert.Equal(0, run.ExitCode);
 	}
 
 	[Fact]

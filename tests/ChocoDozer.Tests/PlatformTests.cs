@@ -10,6 +10,7 @@ public class PlatformTests
 	const string Cacao = "FriendSceneUI(Clone)/MyInfoUI/Cacao/CacaoText";
 
 	[Theory]
+	[InlineData("LinuxPlayer", "The purchase was cancelled or failed.")]
 	[InlineData("Android", "The purchase was cancelled or failed.")]
 	[InlineData("IPhonePlayer", "카카오 아이템 구매에 실패하였습니다.")]
 	public void CacaoPurchaseIsRefusedUnpaid(string platform, string alert)

@@ -15,12 +15,13 @@ public class PlayerRun
 {
 	public readonly string DataPath = Path.Combine(Path.GetTempPath(), "choco-test-" + Guid.NewGuid().ToString("N"));
 	public readonly Dictionary<string, string> Env = new Dictionary<string, string>();
+	public string Player = "ChocoDozerPlayer.dll";
 	public int ExitCode;
 
 	// The lines are strings and sequences of strings, typed in order.
 	public string Run(params object[] lines)
 	{
-		var psi = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "ChocoDozerPlayer.dll"))
+		var psi = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, Player))
 		{
 			RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false,
 			WorkingDirectory = AppContext.BaseDirectory,

@@ -37,6 +37,15 @@ public class PopupTests
 		Assert.Contains(Popup + "MissionPopup(Clone)/Mission/Mission02/Text: Grade 1 : Score choco 15 Complete.", output);
 	}
 
+	// Ten combos complete the combo mission: its 10 chocos are on the counter at once (50 + 20 gained + 10).
+	[Fact]
+	public void AMissionRewardShowsOnTheChocoCounterAtOnce()
+	{
+		string output = new PlayerRun().RunClean(ToTable, "key Escape", "wait 1", Times(10, Gain, Gain, "wait 0.7"), "wait 3", "show");
+		Assert.Contains(Popup + "RewardPopup(Clone)/Reward/Title: Mission Complete!", output);
+		Assert.Equal("80", Texts(output, Game + "CoinUI/CoinText").Single());
+	}
+
 	[Fact]
 	public void AtLevel7TheReviewsYesGivesThreeCacaoOnce()
 	{

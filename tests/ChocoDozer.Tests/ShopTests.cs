@@ -14,6 +14,9 @@ public class ShopTests
 
 	static readonly string[] ToTable = Lines(PlayerRun.ToTable, InfoOk, "wait 1");
 
+	// The player whose desktop billing stand-in answers paid (tests/PaidPlayer).
+	static PlayerRun Paid() { return new PlayerRun { Player = "PaidPlayer.dll" }; }
+
 	// On the table: the first purchase of the 750 pack, doubled; then the cacao shop is closed.
 	static readonly string[] WithCacao = Lines(ToTable,
 		"tap " + Table + "MenuButtons/ShopCacao", "wait 1", "tap " + P + "PopupAnim/HelpPopup(Clone)/Help/BtnOk", "wait 2",
@@ -24,7 +27,7 @@ public class ShopTests
 	[Fact]
 	public void CacaoShopListsThePacksAndThePurchaseIsDoubledOnlyTheFirstTime()
 	{
-		string output = new PlayerRun().Run(WithCacao, "show",
+		string output = Paid().Run(WithCacao, "show",
 			"tap " + Table + "MenuButtons/ShopCacao", "wait 2", "tap " + Cacao + "List/Item0/Buttons/Buy", "wait 3", "show");
 		Assert.Contains(Cacao + "List/Item5/Cacao/Count: X750", output);
 		Assert.Contains("MessageText/Text: Cocoas 10 Purchase Success", output);
@@ -39,7 +42,7 @@ public class ShopTests
 	public void ChocoAndShakeShopsTradeCacaoForTheirPacks(string button, string popup, int item, string name, int count, string gained, string cacaoLeft)
 	{
 		string row = P + "PopupAnim/" + popup + "(Clone)/List/Item" + item + "/";
-		string output = new PlayerRun().Run(WithCacao,
+		string output = Paid().Run(WithCacao,
 			"tap " + Table + "MenuButtons/" + button, "wait 2", "tap " + row + "Buttons/Buy", "wait 3", "show");
 		Assert.Contains(row + name + "/Count: X" + count, output);
 		Assert.Contains("MessageText/Text: " + name + "s " + count + " Purchase Success", output);
@@ -52,7 +55,7 @@ public class ShopTests
 	public void ThemeShopBuysAThemeWithCacaoAndUsesIt()
 	{
 		string open = "tap " + Table + "ChocoBoxUI/ChocoBoxBtn";
-		string output = new PlayerRun().Run(WithCacao, open, "wait 3", SelectChristmas, "wait 1",
+		string output = Paid().Run(WithCacao, open, "wait 3", SelectChristmas, "wait 1",
 			"tap " + Theme + "Buttons/Buy/BuyBtn", "wait 1", "tap " + Theme + "Buttons/CacaoBtn", "wait 2", "show", AlertYes, "wait 1",
 			"tap " + Theme + "Buttons/UseBtn", "wait 1", "show", AlertYes, "wait 2", open, "wait 3", "tap " + Theme + "Buttons/UseBtn", "show");
 		Assert.Contains("MessageText/Text: Theme Purchase Success", output);
@@ -60,6 +63,22 @@ public class ShopTests
 		Assert.Contains("MessageText/Text: Use Theme", output);
 		Assert.Contains(Refused + Theme + "Buttons/UseBtn", output);
 		Assert.Contains(Theme + "Description/Text:  Holy and silent Christmas", output.Substring(output.IndexOf(Refused + Theme + "Buttons/UseBtn")));
+	}
+
+	// The free Christmas coin theme: bought and used on the coin list, while the Christmas Castle stays unowned.
+	[Fact]
+	public void ACoinThemeIsBoughtAndUsedWithoutTheCastle()
+	{
+		const string coinList = "tap " + P + "PopupAnim/ThemeShopPopup(Clone)/TitleCastle/GoCoinBtn";
+		string output = new PlayerRun().Run(ToLobby, "tap " + Lobby + "Buttons/ThemeBtn", "wait 3", coinList, "wait 1", SelectChristmas, "wait 1",
+			"tap " + Theme + "Buttons/Buy/BuyBtn", "wait 1", "tap " + Theme + "Buttons/CacaoBtn", "wait 2", AlertYes, "wait 1",
+			"tap " + Theme + "Buttons/UseBtn", "wait 1", AlertYes, "tap " + P + "PopupAnim/ThemeShopPopup(Clone)/TitleCoin/GoCastleBtn", "wait 1",
+			SelectChristmas, "wait 1", "show", coinList, "wait 1", SelectChristmas, "wait 1", "show", "tap " + Theme + "Buttons/UseBtn");
+		string castle = output.Substring(0, output.IndexOf(P + "PopupAnim/ThemeShopPopup(Clone)/TitleCoin/GoCastleBtn:"));
+		Assert.Contains(Theme + "Description/Text:  Holy and silent Christmas", castle);
+		Assert.Contains(Theme + "Buttons/Buy/BuyBtn", castle);
+		Assert.Contains(Theme + "Buttons/UseBtn", output.Substring(castle.Length));
+		Assert.EndsWith(Refused + Theme + "Buttons/UseBtn", output.TrimEnd());
 	}
 
 	// A new player has no cacao: the choco shop and the theme shop say so and offer the cacao shop.

@@ -70,6 +70,16 @@ public class TableTests
 		Assert.True(output.IndexOf("ChocoComboEffect(Clone)") > output.IndexOf("LevelExpBar: 9/100"));
 	}
 
+	// Ten Quadruple combos (four gains in 0.6 s) drop their bonus coins, each one of Shake ... Coin100Exp.
+	[Fact]
+	public void QuadrupleCombosKeepDroppingTheirBonusCoins()
+	{
+		string[] bonus = { "Shake", "Wall", "Coin25Exp", "Coin50Exp", "Coin75Exp", "Coin100Exp" };
+		string output = new PlayerRun().RunClean(ToTable, Times(10, Lines(Times(4, Drop, "wait 0.25"), Times(4, Gain), "wait 0.7")),
+			bonus.SelectMany(c => Times(3, "touch GameScene(Clone)/Colliders/UnderTrash \"GameScene(Clone)/Coins/Runtime/" + c + "(Clone)\"")));
+		Assert.True(Coins(output, 18) >= 2);
+	}
+
 	[Fact]
 	public void HundredExpLevelsUpWithACacaoAndAFullChocoJar()
 	{

@@ -163,12 +163,13 @@ public class UnderGain : MonoBehaviour
             ComboData comboData = DM.Inst.GetComboData(comboType);
             if (comboData == null) return;
 
+            CoinType bonusCoinType = comboData.BonusCoinType;
             if (comboType == ComboType.Quadruple)
             {
-                comboData.BonusCoinType = comboData.BonusCoinType + UnityEngine.Random.Range(1, 7);
+                bonusCoinType = bonusCoinType + UnityEngine.Random.Range(1, 7);
             }
 
-            DropBonusCoin(comboData.BonusCoinType, mRatio, comboType);
+            DropBonusCoin(bonusCoinType, mRatio, comboType);
 
 			// 득점 보너스 코인 획득(업적)
 			DM.Inst.PlayerData.SetMission(13, 1);

@@ -224,7 +224,10 @@ public class PlayerData
 
 		GameScene gameScene = (GL.Inst.SceneMgr != null) ? GL.Inst.SceneMgr.CurrScene as GameScene : null;
 		if (gameScene != null)
+		{
+			gameScene.GameUIMgr.UpdateCoinUI();
 			gameScene.UpdateMissionFX(missionID, target, (int) RewardGiftType.Choco - 1, rewardCount, mission.m_Grade);
+		}
 	}
 	#endregion
 

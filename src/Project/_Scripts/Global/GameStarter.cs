@@ -80,8 +80,11 @@ public class GameStarter : MonoBehaviour
 			GL.Inst.LoadingUI.Show(true);
 			GameScene gamescene1 = GL.Inst.SceneMgr.CurrScene as GameScene;
 			
-			gamescene1.GameMgr.SaveRuntimeData();
-			gamescene1.CheckLevelUpData();
+			if(gamescene1 != null)
+			{
+				gamescene1.GameMgr.SaveRuntimeData();
+				gamescene1.CheckLevelUpData();
+			}
 			DM.Inst.SavePlayerData(SaveMyInfoCallBack);
 			DM.Inst.SavePlayerInGameData(SaveInGameDataCallBack);
 			Application.Quit();

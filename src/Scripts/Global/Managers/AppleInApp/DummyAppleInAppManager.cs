@@ -6,6 +6,9 @@ using System.Collections.Generic;
 public class DummyAppleInAppManager : MonoBehaviour, IAppleInAppManager
 {
 	private const float RESPONSE_DELAY_TIME = 0.8f;
+
+	// A billing stand-in answers unpaid; only a test's own call sets this.
+	public static bool TestPaid = false;
 	
 	#region IAppleInAppManager
 	public void Init()
@@ -58,6 +61,12 @@ public class DummyAppleInAppManager : MonoBehaviour, IAppleInAppManager
 		System.Action<string> cancelCallBack, System.Action<string> failCallBack)
 	{
 		GL.Inst.DebugLog("DummyAppleInAppManager::Purchase(" +  itemID + ", " + quantity + ")");
+
+		if(TestPaid == false)
+		{
+			StartCoroutine(DoOtherCallBack(failCallBack, "unpaid"));
+			return;
+		}
 
 		StoreKitTransaction dummyResult = GetDummyTransaction(itemID, quantity);
 

@@ -176,6 +176,14 @@ public class InvitePopup : MovablePopupBase
 		m_InvitingFriend.InviteUpdatedTime = DateTime.Now.ToBinary();
 		DM.Inst.PlayerData.DayInviteCount = cbData.InviteCount;
 
+		if( cbData.GiftType != RewardGiftType.None )
+		{
+			RewardPopup popup = GL.Inst.PopupMgr.ShowPopup(PopupType.Reward) as RewardPopup;
+			popup.GiftType = cbData.GiftType;
+			popup.GiftCount = cbData.GiftCount;
+			popup.SetDelegate(m_RewardCallBack);
+		}
+
 		GL.Inst.KakaoMgr.KakaoSendMsg(m_InvitingFriend.ID.ToString(), INVITE_KAKAO_MSG, string.Empty, KakaoMsgCallBack);
 	}
 

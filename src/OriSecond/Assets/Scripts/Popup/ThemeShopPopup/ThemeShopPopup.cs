@@ -172,8 +172,7 @@ public class ThemeShopPopup : MovablePopupBase
 
 			int disPay = 0;
 			GetDiscountedPayment(ref disPay);
-			DM.Inst.PlayerData.AddThemeItem(ThemeType.Castle,m_CurrItemData.ItemType);
-			DM.Inst.PlayerData.AddThemeItem(ThemeType.Coin,m_CurrCoinItemData.ItemType);
+			DM.Inst.PlayerData.AddThemeItem(m_CurrType,m_CurrItemData.ItemType);
 
 			if(m_CurrCashType == ThemeCashType.Cacao)
 			{
@@ -368,8 +367,7 @@ public class ThemeShopPopup : MovablePopupBase
 	private void OnUseBtnClick()
 	{
 
-		DM.Inst.PlayerData.SetUsedThemeItem(ThemeType.Castle,m_CurrItemData.ItemType);
-		DM.Inst.PlayerData.SetUsedThemeItem(ThemeType.Coin,m_CurrCoinItemData.ItemType);
+		DM.Inst.PlayerData.SetUsedThemeItem(m_CurrType,m_CurrItemData.ItemType);
 		AlertPopup alertPopup = GL.Inst.PopupMgr.ShowPopup(PopupType.Alert) as AlertPopup;
 		alertPopup.SetMessageText(THEME_OK);
 		alertPopup.SetDelegate(ThemeDele);

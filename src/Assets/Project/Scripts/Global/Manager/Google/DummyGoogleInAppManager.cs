@@ -8,6 +8,9 @@ using System.Collections;
 public class DummyGoogleInAppManager : MonoBehaviour, IGoogleInAppManager 
 {
 	private const float RESPONSE_DELAY_TIME = 0.8f;
+
+	// A billing stand-in answers unpaid; only a test's own call sets this.
+	public static bool TestPaid = false;
 	
 	/// <summary>
 	/// Init this instance.
@@ -74,7 +77,7 @@ public class DummyGoogleInAppManager : MonoBehaviour, IGoogleInAppManager
 		plainData += "\"purchaseToken\":\"rojeslcdyyiapnqcynkjyyjh\"}]}";
 		
 		string callBackData = string.Empty;
-		callBackData += "{\"purchase\":1,\"signeddata\":\"";
+		callBackData += "{\"purchase\":" + (TestPaid ? 1 : 0) + ",\"signeddata\":\"";
 		callBackData += plainData.Replace("\"", "\\\"");
 		callBackData += "\",\"signature\":\"testsignature\"}";
 		

@@ -1,6 +1,7 @@
 // Stand-in of the game server WWWNetworkManager talks to. The game reaches it through CHOCO_CONFIG_SERVER_URL,
 // e.g. http://127.0.0.1:5082/config.
-// Usage: dotnet run --project stubs/GameServer -- [port, default 5082] [protocol id to answer with rescode 99]
+// Usage: dotnet run --project stubs/GameServer -- [port, default 5082] [protocol id to answer with rescode 99, -1 for none]
+//   [JSON file {"protocol id": {field: value, ...}, ...} whose fields replace those fields of that protocol's answer]
 // GET /config answers serverstate 0 and the protocol URL /game, as WWWLoadServerConfig reads them. POST /game takes
 // a packet sealed by MProtect.NetworkEncrypt (the same stand-in class as the game's) holding JSON with "protocolid"
 // (WWWHeaderID) and answers a sealed JSON with rescode 0 and the fields that protocol's WWW* class reads: plain values,
@@ -16,6 +17,7 @@ static class Program
 {
 	static readonly Dictionary<long, JsonObject> s_MyInfo = new Dictionary<long, JsonObject>();
 	static readonly Dictionary<long, JsonNode> s_InGameData = new Dictionary<long, JsonNode>();
+	static JsonObject s_Data = new JsonObject();
 
 	static readonly Dictionary<short, Func<JsonObject, JsonObject>> s_Answers = new Dictionary<short, Func<JsonObject, JsonObject>>
 	{
@@ -63,6 +65,8 @@ static class Program
 	{
 		int port = args.Length > 0 ? int.Parse(args[0]) : 5082;
 		short failId = args.Length > 1 ? short.Parse(args[1]) : (short) -1;
+		if (args.Length > 2)
+			s_Data = JsonNode.Parse(File.ReadAllText(args[2])).AsObject();
 		string root = "http://127.0.0.1:" + port + "/";
 
 		HttpListener listener = new HttpListener();
@@ -107,6 +111,11 @@ static class Program
 			return null;
 
 		JsonObject response = id == failId ? new JsonObject { ["rescode"] = 99, ["resmsg"] = "failed on request" } : build(request);
+		if (id != failId && s_Data[id.ToString()] is JsonObject fields)
+		{
+			foreach (KeyValuePair<string, JsonNode> field in fields)
+				response[field.Key] = field.Value?.DeepClone();
+		}
 		if (!response.ContainsKey("rescode"))
 			response["rescode"] = 0;
 		Console.WriteLine(id + " " + WWWHeaderID.GetHeaderIDString(id) + " -> rescode " + response["rescode"]);

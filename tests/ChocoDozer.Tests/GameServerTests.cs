@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using Xunit;
 using static PlayerRun;
@@ -6,6 +7,7 @@ public class GameServerTests
 {
 	const string Lobby = "GUI Parent(Clone)/UI Manager/FriendSceneUI(Clone)/";
 	const string Game = "GUI Parent(Clone)/UI Manager/GameSceneUI(Clone)/";
+	const string Popup = "GUI Parent(Clone)/UI Manager/PopupAnim/";
 
 	// A player of stubs/GameServer.
 	static PlayerRun Player(StandInServer server)
@@ -32,6 +34,39 @@ public class GameServerTests
 
 			Assert.Contains(Lobby + "MyInfoUI/Coin/CoinText: 1", output);
 			Assert.Contains("202 SAVE_MYINFO -> rescode 0", server.Output);
+		}
+	}
+
+	// The stand-in answering from GameServerData.json: a notice, a goods event and the basic choco's master data.
+	static StandInServer DataServer()
+	{
+		return new StandInServer("GameServer.dll", "-1", Path.Combine(AppContext.BaseDirectory, "GameServerData.json"));
+	}
+
+	[Fact]
+	public void TheServersNoticeShowsAfterLogin()
+	{
+		using (var server = DataServer())
+			Assert.Contains(Popup + "NoticePopup(Clone)/Notice/MessageText: Maintenance on Monday 04:00", Player(server).Run(ToLobby, "show", "quit"));
+	}
+
+	[Fact]
+	public void TheGoodsEventOnTheTableSendsAGiftAndAChocoScoresByTheServersMasterData()
+	{
+		using (var server = DataServer())
+		{
+			string output = Player(server).RunClean(ToLobby, "tap " + Popup + "NoticePopup(Clone)/CloseBtn", "wait 1", TableStart, "wait 5", Gain,
+				"key Escape", "wait 1", "tap " + Game + "GoodsEventUI/GoodsItemBtn", "wait 2", "show",
+				"tap " + Popup + "GoodsEventPopup(Clone)/EventArea/EventInfo/ItemCount/SendGiftBtn", "wait 2",
+				"tap " + Popup + "GoodsGiftSendPopup(Clone)/GiftSend/ListControl/ListItem/Item0/SendBtn", "wait 1",
+				"tap GUI Parent(Clone)/ConfirmPopup(Clone)/Popup/YesBtn", "wait 2", "show", "quit");
+
+			Assert.Equal(new[] { "2/10", "1/10" }, Texts(output, Game + "GoodsEventUI/GoodsItemText"));
+			Assert.Contains(Popup + "GoodsEventPopup(Clone)/EventArea/EventInfo/DescText: Collect 10 for a coffee", output);
+			Assert.Contains("AlertPopup(Clone)/Popup/MessageText/Text: Friend998님에게 이벤트 아이템을 선물하였습니다.", output);
+			Assert.Contains("414 GOODS_SENDGIFT -> rescode 0", server.Output);
+			// The gained basic choco scores the file's 10 (without COMMONINFO's chocogaindata it scores 0).
+			Assert.Equal("10", Texts(output, Game + "ScoreUI/ScoreText")[0]);
 		}
 	}
 

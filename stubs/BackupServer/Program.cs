@@ -1,6 +1,5 @@
-// Stand-in of the backup server DM.GetUserLevel/BackUpUserSave/BackUpUserLoad post to (http://203.0.113.10:80/backup_user/...)
-// and of the event server of EventManager.EventLevelClient (http://203.0.113.20:80/event201308/save).
-// The game reaches it through CHOCO_BACKUP_SERVER / CHOCO_EVENT_SERVER, e.g. http://127.0.0.1:5081.
+// Stand-in of the backup server DM.GetUserLevel/BackUpUserSave/BackUpUserLoad post to (http://203.0.113.10:80/backup_user/...).
+// The game reaches it through CHOCO_BACKUP_SERVER, e.g. http://127.0.0.1:5081.
 // Usage: dotnet run --project stubs/BackupServer -- [port, default 5081] [store.json]
 // Form fields come base64-encoded and not url-encoded (save_data keeps its '+'); answers are JSON with
 // result true/false, level = base64 of the level inside the saved player data, error "1" = nothing saved.
@@ -83,8 +82,6 @@ static class Program
 				return Json(true, null, null);
 			case "/backup_user/load":
 				return saved == null ? Json(false, "error", "1") : Json(true, "save_data", saved);
-			case "/event201308/save":
-				return Json(phone != null, null, null);
 		}
 		return null;
 	}

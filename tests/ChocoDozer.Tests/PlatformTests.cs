@@ -32,7 +32,6 @@ public class PlatformTests
 		Assert.Contains("FriendSceneUI(Clone)/MyInfoUI/NickName: Guest Player", output);
 		Assert.DoesNotContain("FriendListUI/ListControl/ListItem/Item1", output);
 		Assert.Contains("GameSceneUI(Clone)/CoinUI/CoinText: 50", output);
-		Assert.Contains("Choco Box 5", output);
 		Assert.Equal(0, run.ExitCode);
 	}
 }

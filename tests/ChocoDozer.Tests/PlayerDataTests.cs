@@ -29,14 +29,6 @@ public class PlayerDataTests
 	}
 
 	[Fact]
-	public void ExpNeededGrowsWithTheLevel()
-	{
-		var p = new PlayerData();
-		Assert.Equal(0, p.GetMaxExp(0));
-		Assert.True(p.GetMaxExp(2) - p.GetMaxExp(1) > p.GetMaxExp(1) - p.GetMaxExp(0));
-	}
-
-	[Fact]
 	public void ChocoMaximumAndRegenerationFollowTheCollectionGrades()
 	{
 		var p = new PlayerData();

@@ -27,9 +27,8 @@ public class PlayerRun
 			WorkingDirectory = AppContext.BaseDirectory,
 		};
 		psi.Environment["UNITY_PERSISTENT_DATA_PATH"] = DataPath;
-		// The backup and event servers' fixed addresses are never called from a test: unless a test starts a stand-in, nothing listens here.
+		// The backup server's fixed address is never called from a test: unless a test starts a stand-in, nothing listens here.
 		psi.Environment["CHOCO_BACKUP_SERVER"] = "http://127.0.0.1:1";
-		psi.Environment["CHOCO_EVENT_SERVER"] = "http://127.0.0.1:1";
 		foreach (var kv in Env) psi.Environment[kv.Key] = kv.Value;
 		using (var p = Process.Start(psi))
 		{

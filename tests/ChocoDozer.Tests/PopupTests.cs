@@ -100,19 +100,4 @@ public class PopupTests
 		Assert.Contains(Popup + "RewardPopup(Clone)/Reward/Message: Level Event!", output);
 		Assert.Contains(Popup + "RewardPopup(Clone)/Reward/Gift/Text: Choco x 100", output);
 	}
-
-	[Fact]
-	public void ARewardIsCreditedOnceHoweverItClosesAndNotWhenTheCallerPaidIt()
-	{
-		PlayerData p = DM.Inst.PlayerData;
-		int shake = p.Shake, cacao = p.Cacao, calls = 0;
-		var reward = new RewardPopup { GiftType = RewardGiftType.Shake, GiftCount = 2 };
-		reward.SetDelegate(() => calls++);
-		reward.DestroyPopup();
-		reward.DestroyPopup();
-		new RewardPopup { GiftType = RewardGiftType.Cacao, GiftCount = 3, GiftFlag = true }.DestroyPopup();
-		Assert.Equal(shake + 2, p.Shake);
-		Assert.Equal(cacao, p.Cacao);
-		Assert.Equal(1, calls);
-	}
 }

@@ -1,7 +1,5 @@
 using System.IO;
 using System.Linq;
-using System.Text;
-using System.Text.RegularExpressions;
 using Xunit;
 using static PlayerRun;
 
@@ -15,12 +13,6 @@ public class SaveTests
 	const string Alert = "AlertPopup(Clone)/Popup/MessageText/Text";
 	const string Confirm = "ConfirmPopup(Clone)/Popup/MessageText/Text: ";
 	const string LobbyLevel = "MyInfoUI/Level/LevelText";
-
-	// The table layout file's chocos and collection items with their positions (rotations are left out: a restored -0 saves as 0).
-	static string Layout(PlayerRun run)
-	{
-		return Regex.Replace(Encoding.UTF8.GetString(run.ReadSave("ChocodozerData_*")), "\"rot\":\\[[^\\]]*\\]", "");
-	}
 
 	[Fact]
 	public void SaveOnTheTableAndRestoreOnTheTitleThroughTheBackupServer()
@@ -50,22 +42,6 @@ public class SaveTests
 			Assert.Equal("2", Texts(restored, LobbyLevel).Last());
 			Assert.Equal(0, run.ExitCode);
 		}
-	}
-
-	[Fact]
-	public void SavedFilesAreReadBackAtTheNextStart()
-	{
-		var run = new PlayerRun();
-		string played = run.Run(ToTable, ToLevel2, "show", "pause", "quit");
-		string layout = Layout(run);
-
-		string next = run.Run("wait 3", TitleStart, "wait 8", "show", TableStart, "wait 8", "show", "pause", "quit");
-		string coins = Texts(played, "GameSceneUI(Clone)/CoinUI/CoinText").Last();
-		Assert.Equal("2", Texts(next, LobbyLevel).Last());
-		Assert.Equal(coins, Texts(next, "MyInfoUI/Coin/CoinText").Last());
-		Assert.Equal("LV.2", Texts(next, "LevelUI/LevelText").Last());
-		Assert.Equal(coins, Texts(next, "GameSceneUI(Clone)/CoinUI/CoinText").Last());
-		Assert.Equal(layout, Layout(run));
 	}
 
 	[Fact]

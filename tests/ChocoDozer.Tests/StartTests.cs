@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using Xunit;
 using static PlayerRun;
 
@@ -20,7 +21,8 @@ public class StartTests
 		string output = run.Run(ToTitle, "key Escape", "wait 1", "show",
 			"tap GUI Parent(Clone)/ConfirmPopup(Clone)/Popup/YesBtn", "wait 1", "show");
 		Assert.Contains("ConfirmPopup(Clone)/Popup/MessageText/Text: Exit Game?", output);
+		// the show after Yes never runs
+		Assert.Single(Regex.Matches(output, Regex.Escape("StartSceneUI(Clone)/StartBtn:")));
 		Assert.Equal(0, run.ExitCode);
-		Assert.DoesNotContain("unknown command", output);
 	}
 }

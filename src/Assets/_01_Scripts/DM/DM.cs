@@ -592,7 +592,6 @@ public class DM
         m_ThemeShopItemList = new Dictionary<ThemeType, Dictionary<int, ThemeShopItemData>>();
         m_EventList = new Dictionary<ChocoEventType, EventData>();
         m_GoodsEventList = new Dictionary<GoodsEventType, GoodsEventData>();
-        m_AdLatteItemList = new Dictionary<AdLatteType, List<AdLatteData>>();
         CreateShopItemListInst();
         m_LoginDataList = new List<LoginCBData>();
         
@@ -666,7 +665,11 @@ public class DM
     }
 
     public int UserDataState;
-    static string BackupServer => Environment.GetEnvironmentVariable("CHOCO_BACKUP_SERVER") ?? "http://203.0.113.10:80";
+    // 백업 서버 주소 : CHOCO_BACKUP_SERVER 설정이 없으면 원래 주소.
+    static string BackupServer
+    {
+        get { return Environment.GetEnvironmentVariable("CHOCO_BACKUP_SERVER") ?? "http://203.0.113.10:80"; }
+    }
 
     public void BackUpUserSave()
     {

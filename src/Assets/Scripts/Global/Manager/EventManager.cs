@@ -367,7 +367,7 @@ public class EventManager : MonoBehaviour
 			
 		try
 		{
-			HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create((System.Environment.GetEnvironmentVariable("CHOCO_EVENT_SERVER") ?? "http://203.0.113.20:80") + "/event201308/save");
+			HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create("http://203.0.113.20:80/event201308/save");
 			ASCIIEncoding asciiEncoding = new ASCIIEncoding();
 			
 			byte[] postData = asciiEncoding.GetBytes(postDatas);

@@ -107,7 +107,7 @@ public class LobbyTests
 		Assert.Contains("\"VIBOn\": 0", prefs);
 	}
 
-	// Exit saves and quits: the line after it never runs.
+	// Exit quits without an exception: the line after it never runs.
 	[Fact]
 	public void ExitFromTheLobbyQuits()
 	{

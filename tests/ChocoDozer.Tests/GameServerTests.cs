@@ -51,17 +51,22 @@ public class GameServerTests
 	}
 
 	[Fact]
-	public void TheGoodsEventOnTheTableSendsAGiftAndAChocoScoresByTheServersMasterData()
+	public void TheGoodsEventsItemDropsAndCountsOnTheTableAndIsSentAsAGiftAndAChocoScoresByTheServersMasterData()
 	{
 		using (var server = DataServer())
 		{
+			// Every 3rd drop asks the server (410), whose itemdrop drops the event's coin (itemtype 13, Special); scoring it sends 411.
 			string output = Player(server).RunClean(ToLobby, "tap " + Popup + "NoticePopup(Clone)/CloseBtn", "wait 1", TableStart, "wait 5", Gain,
-				"key Escape", "wait 1", "tap " + Game + "GoodsEventUI/GoodsItemBtn", "wait 2", "show",
+				"key Escape", "wait 1", Times(3, Drop, "wait 0.3"), "wait 2", "show",
+				"touch GameScene(Clone)/Colliders/UnderGain \"GameScene(Clone)/Coins/Runtime/Special(Clone)\"", "wait 2",
+				"tap " + Game + "GoodsEventUI/GoodsItemBtn", "wait 2", "show",
 				"tap " + Popup + "GoodsEventPopup(Clone)/EventArea/EventInfo/ItemCount/SendGiftBtn", "wait 2",
 				"tap " + Popup + "GoodsGiftSendPopup(Clone)/GiftSend/ListControl/ListItem/Item0/SendBtn", "wait 1",
 				"tap GUI Parent(Clone)/ConfirmPopup(Clone)/Popup/YesBtn", "wait 2", "show", "quit");
 
-			Assert.Equal(new[] { "2/10", "1/10" }, Texts(output, Game + "GoodsEventUI/GoodsItemText"));
+			Assert.Equal(new[] { "2/10", "3/10", "1/10" }, Texts(output, Game + "GoodsEventUI/GoodsItemText"));
+			Assert.Contains("410 GOODS_ITEMDROP -> rescode 0", server.Output);
+			Assert.Contains("411 GOODS_ITEMGAIN -> rescode 0", server.Output);
 			Assert.Contains(Popup + "GoodsEventPopup(Clone)/EventArea/EventInfo/DescText: Collect 10 for a coffee", output);
 			Assert.Contains("AlertPopup(Clone)/Popup/MessageText/Text: Friend998님에게 이벤트 아이템을 선물하였습니다.", output);
 			Assert.Contains("414 GOODS_SENDGIFT -> rescode 0", server.Output);

@@ -47,6 +47,7 @@ public class UnderGain : MonoBehaviour
             BombCheckCount();
 
             coinHndr.TriggerEvent(true);
+            m_GameScene.GameMgr.CheckGainGoodsItem(coinHndr.m_CoinType);
         }
 
 		CollectionEventHndr collHndr = other.gameObject.GetComponent<CollectionEventHndr>();

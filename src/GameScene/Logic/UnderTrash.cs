@@ -37,6 +37,7 @@ public class UnderTrash : MonoBehaviour
         if (coinHndr != null)
         {
             coinHndr.TriggerEvent(false);
+            m_GameScene.GameMgr.CheckTrashGoodsItem(coinHndr.m_CoinType);
 
             CheckDropSpecialCoin();
         }

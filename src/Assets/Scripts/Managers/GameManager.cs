@@ -182,6 +182,7 @@ public class GameManager : MonoBehaviour
 		
 		CheckDropCollection();
 		CheckDropChocoBox();
+		CheckDropGoodsItem();
 	}
 	
 	public void DropCollection( CollectionType type, CollectionItemType itemType)
@@ -357,6 +358,9 @@ public class GameManager : MonoBehaviour
 		GoodsEventData currGoodsEvent = DM.Inst.GetCurrGoodsEventData();
 		if( currGoodsEvent == null || currGoodsEvent.CountForItemDrop <= 0) // 이벤트가 없거나, 드랍 비율이 없으면 안하고
 			return; // 끝
+
+		if( m_UsedCoinCount.Data % currGoodsEvent.CountForItemDrop == 0)
+			GL.Inst.NetworkMgr.GoodsItemDrop( DM.Inst.PlayerData.ID, currGoodsEvent, GoodsItemDropCallBack);
 	}
 	
 	private void GoodsItemDropCallBack( GoodsItemDropCBData cbData)

@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine's Object, GameObject, Component, Behaviour and Transform (Unity 4): the object tree, active state, components, Destroy and Instantiate.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -156,6 +157,7 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T>() { return m_GameObject == null ? default(T) : m_GameObject.GetComponent<T>(); }
+		public T[] GetComponents<T>() { return m_GameObject.m_Components.Where(c => !c.m_Destroyed && c is T).Cast<T>().ToArray(); }
 	}
 
 	public class Behaviour : Component

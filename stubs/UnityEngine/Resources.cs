@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Resources and assets (Unity 4): Texture2D, Material, Renderer, Camera, AudioClip, AssetBundle, ParticleSystem, Gizmos. Nothing is drawn; they hold what is set on them; Load gives blank placeholders.
+// Stand-in for UnityEngine's Resources and assets (Unity 4): Texture2D, Material, Renderer, Camera, AudioClip, AudioSource, AssetBundle, ParticleSystem, Gizmos. Nothing is drawn or heard; they hold what is set on them (an AudioSource writes a line for each Play and Stop); Load gives blank placeholders.
 using System;
 using System.Collections.Generic;
 
@@ -126,6 +126,18 @@ namespace UnityEngine
 	}
 
 	public sealed class AudioClip : Object { internal AudioClip() { } }
+
+	// Makes no sound: each Play and Stop writes one line naming the clip, so that a run shows what would be heard.
+	public sealed class AudioSource : Behaviour
+	{
+		bool m_Playing;
+		public AudioClip clip;
+		public bool loop;
+		public bool isPlaying { get { return m_Playing; } }
+		public void Play() { m_Playing = true; Debug.Log("AudioSource: play " + clip.name + (loop ? " (loop)" : "")); }
+		public void Stop() { m_Playing = false; Debug.Log("AudioSource: stop " + clip.name); }
+		public void PlayOneShot(AudioClip clip) { Debug.Log("AudioSource: play " + clip.name + " (once)"); }
+	}
 
 	public sealed class AnimationClip : Object { }
 

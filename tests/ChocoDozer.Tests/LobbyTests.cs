@@ -107,6 +107,17 @@ public class LobbyTests
 		Assert.Contains("\"VIBOn\": 0", prefs);
 	}
 
+	// The lobby's BGM stops when BGM is switched off and plays again when it is back on; with effects off a tap plays no button sound.
+	[Fact]
+	public void TheSettingsSoundSwitchesStopAndPlayAgain()
+	{
+		string output = new PlayerRun().RunClean(ToLobby, "tap " + Lobby + "Buttons/SettingBtn", "wait 1", "tap " + Setting + "ChkBtnBGM",
+			"tap " + Setting + "ChkBtnBGM", "tap " + Setting + "ChkBtnEFM", "tap " + Setting + "ChkBtnVIB", "tap " + Setting + "ChkBtnEFM", "quit");
+		string[] sounds = Regex.Matches(output, "AudioSource: .*").Select(m => m.Value.TrimEnd('\r')).SkipWhile(l => l != "AudioSource: play BGMFriendScene (loop)").ToArray();
+		Assert.Equal(new[] { "play BGMFriendScene (loop)", "play PopupNormal (once)", "stop BGMFriendScene", "play ButtonNormal (once)",
+			"play BGMFriendScene (loop)", "play ButtonNormal (once)", "play ButtonNormal (once)" }, sounds.Select(l => l.Substring("AudioSource: ".Length)));
+	}
+
 	// Exit quits without an exception: the line after it never runs.
 	[Fact]
 	public void ExitFromTheLobbyQuits()

@@ -135,6 +135,10 @@ public class TableTests
 		// the choco counter rises by the reward in the touch's frame (plus any reward a closed popup paid without updating it)
 		int[] coins = Texts(output, UI + "CoinUI/CoinText").Select(int.Parse).ToArray();
 		Assert.True(coins[coins.Length - 2] - coins[coins.Length - 3] >= chocos);
+		// its clock played looping and was stopped when it was scored
+		string[] clock = Regex.Matches(output, "AudioSource: (play|stop) Clock0.*").Select(m => m.Value.TrimEnd('\r')).ToArray();
+		Assert.Equal("AudioSource: play Clock01 (loop)", clock[0]);
+		Assert.StartsWith("AudioSource: stop", clock.Last());
 	}
 
 	[Fact]

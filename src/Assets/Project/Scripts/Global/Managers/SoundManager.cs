@@ -2,8 +2,8 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 
-// 사운드 매니저 : Resources "Sounds/{그룹}/{이름}" 의 AudioClip 을 관리.
-// BGM (이름이 "BGM" 으로 시작) 은 ConfigData.BGMOn, 효과음은 EFMOn 일 때만 재생.
+// 사운드 매니저 : Resources "Sounds/{그룹}/{이름}" 의 AudioClip 을 사운드마다 AudioSource 하나로 재생.
+// BGM (이름이 "BGM" 으로 시작) 은 ConfigData.BGMOn, 효과음은 EFMOn 일 때만 재생. BGM 은 한 번에 하나.
 [AddComponentMenu("Project/Global/Managers/SoundManager")]
 public class SoundManager : MonoBehaviour
 {
@@ -12,6 +12,9 @@ public class SoundManager : MonoBehaviour
 
     // 로드한 AudioClip (키 : "그룹/이름").
     private Dictionary<string, AudioClip> m_ClipDict = new Dictionary<string, AudioClip>();
+
+    // 마지막으로 요청된 BGM (BGM 이 꺼져 있어도 기억, 다시 켜면 재생).
+    private string m_BGMKey = null;
 
     // 공용 사운드 AudioClip 로드.
     public void MakeGlobalSoundList()
@@ -43,17 +46,70 @@ public class SoundManager : MonoBehaviour
 
     public void StopSound( GameSceneSound sound )
     {
+        AudioSource source = FindSource( GetClip( MakeKey( sound ) ) );
+        if( source != null && source.isPlaying )
+            source.Stop();
     }
 
     // BGM/효과음 설정이 바뀐 뒤 호출.
     public void UpdateSoundState()
     {
+        foreach( AudioSource source in GetComponents<AudioSource>() )
+        {
+            if( source.isPlaying && IsSoundOn( source.clip.name ) == false )
+                source.Stop();
+        }
+
+        if( m_BGMKey != null && DM.Inst.ConfigData.BGMOn )
+        {
+            AudioSource bgmSource = FindSource( GetClip( m_BGMKey ) );
+            if( bgmSource == null || bgmSource.isPlaying == false )
+                Play( PlayType.Loop, m_BGMKey );
+        }
     }
 
     private void Play( PlayType playType, string key )
     {
-        if( IsSoundOn( key ) )
-            GetClip( key );
+        if( IsBGM( key ) )
+        {
+            m_BGMKey = key;
+            foreach( AudioSource source in GetComponents<AudioSource>() )
+            {
+                if( source.isPlaying && IsBGM( source.clip.name ) )
+                    source.Stop();
+            }
+        }
+
+        if( IsSoundOn( key ) == false )
+            return;
+
+        AudioClip clip = GetClip( key );
+        AudioSource clipSource = FindSource( clip );
+        if( clipSource == null )
+        {
+            clipSource = gameObject.AddComponent<AudioSource>();
+            clipSource.clip = clip;
+        }
+
+        if( playType == PlayType.OneShot )
+        {
+            clipSource.PlayOneShot( clip );
+        }
+        else
+        {
+            clipSource.loop = true;
+            clipSource.Play();
+        }
+    }
+
+    private AudioSource FindSource( AudioClip clip )
+    {
+        foreach( AudioSource source in GetComponents<AudioSource>() )
+        {
+            if( source.clip == clip )
+                return source;
+        }
+        return null;
     }
 
     private AudioClip GetClip( string key )
@@ -67,9 +123,15 @@ public class SoundManager : MonoBehaviour
         return clip;
     }
 
+    // key : "그룹/이름" 또는 AudioClip 이름.
     private bool IsSoundOn( string key )
     {
-        return key.Substring( key.IndexOf( '/' ) + 1 ).StartsWith( BGM_PREFIX ) ? DM.Inst.ConfigData.BGMOn : DM.Inst.ConfigData.EFMOn;
+        return IsBGM( key ) ? DM.Inst.ConfigData.BGMOn : DM.Inst.ConfigData.EFMOn;
+    }
+
+    private static bool IsBGM( string key )
+    {
+        return key.Substring( key.IndexOf( '/' ) + 1 ).StartsWith( BGM_PREFIX );
     }
 
     private static string MakeKey( Enum sound )

@@ -46,19 +46,13 @@ public class SoundManager : MonoBehaviour
 
     public void StopSound( GameSceneSound sound )
     {
-        AudioSource source = FindSource( GetClip( MakeKey( sound ) ) );
-        if( source != null && source.isPlaying )
-            source.Stop();
+        StopPlaying( clipName => clipName == sound.ToString() );
     }
 
     // BGM/효과음 설정이 바뀐 뒤 호출.
     public void UpdateSoundState()
     {
-        foreach( AudioSource source in GetComponents<AudioSource>() )
-        {
-            if( source.isPlaying && IsSoundOn( source.clip.name ) == false )
-                source.Stop();
-        }
+        StopPlaying( clipName => IsSoundOn( clipName ) == false );
 
         if( m_BGMKey != null && DM.Inst.ConfigData.BGMOn )
         {
@@ -73,11 +67,7 @@ public class SoundManager : MonoBehaviour
         if( IsBGM( key ) )
         {
             m_BGMKey = key;
-            foreach( AudioSource source in GetComponents<AudioSource>() )
-            {
-                if( source.isPlaying && IsBGM( source.clip.name ) )
-                    source.Stop();
-            }
+            StopPlaying( IsBGM );
         }
 
         if( IsSoundOn( key ) == false )
@@ -99,6 +89,16 @@ public class SoundManager : MonoBehaviour
         {
             clipSource.loop = true;
             clipSource.Play();
+        }
+    }
+
+    // 재생 중인 사운드 중 AudioClip 이름이 조건에 맞는 것을 정지.
+    private void StopPlaying( Predicate<string> match )
+    {
+        foreach( AudioSource source in GetComponents<AudioSource>() )
+        {
+            if( source.isPlaying && match( source.clip.name ) )
+                source.Stop();
         }
     }
 

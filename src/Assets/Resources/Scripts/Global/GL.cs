@@ -354,8 +354,8 @@ public class GL
 		System.DateTime epochStart = new System.DateTime(1970, 1, 1, 8, 0, 0, System.DateTimeKind.Utc);
 		double timestamp = (System.DateTime.UtcNow - epochStart).TotalSeconds;
 		
-		int uid = System.Convert.ToInt32(timestamp) + System.Convert.ToInt32( Time.time * 1000000) + System.Convert.ToInt32(ranNum.Next(1000000000) );
-		Mathf.Abs(uid);
+		int uid = (int)((System.Convert.ToInt64(timestamp) + System.Convert.ToInt64( Time.time * 1000000) + System.Convert.ToInt64(ranNum.Next(1000000000) )) % int.MaxValue);
+		uid = Mathf.Abs(uid);
 		
 		if(System.IO.File.Exists(Application.persistentDataPath + "/uid.dat"))
 		{

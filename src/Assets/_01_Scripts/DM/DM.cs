@@ -592,6 +592,7 @@ public class DM
         m_ThemeShopItemList = new Dictionary<ThemeType, Dictionary<int, ThemeShopItemData>>();
         m_EventList = new Dictionary<ChocoEventType, EventData>();
         m_GoodsEventList = new Dictionary<GoodsEventType, GoodsEventData>();
+        m_AdLatteItemList = new Dictionary<AdLatteType, List<AdLatteData>>();
         CreateShopItemListInst();
         m_LoginDataList = new List<LoginCBData>();
         

@@ -45,14 +45,12 @@ public class SaveTests
 	}
 
 	[Fact]
-	public void WithTheServerStoppedTheWatchdogSaysSo()
+	public void WithTheServerStoppedTheBackupSaysSo()
 	{
 		var run = new PlayerRun();
-		string output = run.Run(ToTitle, Restore, "wait 8", "show", "wait 23", "show", AlertOk,
-			TitleStart, "wait 8", "key Escape", "wait 1", Save, "wait 29", "show", "wait 2", "show", "quit");
-		// GetUserLevel's exception is logged on both ways in, and each alert comes from the 30 s watchdog: seen at the second look only.
-		Assert.Contains("at StartScene.RestoreUserData()", output);
-		Assert.Contains("at GameStarter.ExitPopupCallBack(", output);
+		string output = run.RunClean(ToTitle, Restore, "wait 8", "show", AlertOk,
+			TitleStart, "wait 8", "key Escape", "wait 1", Save, "wait 1", "show", "quit");
+		// GetUserLevel's failed request on both ways in says so at once, not after the 30 s loading watchdog.
 		Assert.Equal(2, output.Split(Alert + ": Can not connect to the server.").Length - 1);
 		Assert.Equal(0, run.ExitCode);
 	}

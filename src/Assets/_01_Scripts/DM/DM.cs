@@ -767,51 +767,60 @@ public class DM
         string postData = "phone_number=" + resNum + "&market_id=" + marketId +  "&nation=" + nation;
 
         
-        HttpWebRequest WebReq = (HttpWebRequest)WebRequest.Create(BackupServer + "/backup_user/load");
-        ASCIIEncoding byteEncoding = new ASCIIEncoding();
-        byte[] postBytes = byteEncoding.GetBytes(postData);
-
-        WebReq.Method = "POST";
-        WebReq.ContentType = "application/x-www-form-urlencoded; ";
-        WebReq.ContentLength = postBytes.Length;
-
-        Stream postDataStream = WebReq.GetRequestStream();
-        postDataStream.Write(postBytes, 0, postBytes.Length);
-
-        HttpWebResponse WebResp = (HttpWebResponse)WebReq.GetResponse();
-        
-        using (StreamReader sr = new StreamReader(WebResp.GetResponseStream(), Encoding.UTF8))
+        try
         {
-            string resultValue = string.Empty;
-            string saveDataValue = string.Empty;
-            
-            string str = sr.ReadToEnd();
-            var dict = JsonUtil.JsonDeserialize(str);
+            HttpWebRequest WebReq = (HttpWebRequest)WebRequest.Create(BackupServer + "/backup_user/load");
+            ASCIIEncoding byteEncoding = new ASCIIEncoding();
+            byte[] postBytes = byteEncoding.GetBytes(postData);
 
-            if (dict.ContainsKey("result"))
-                resultValue = dict["result"].ToString();
-            
-            if (dict.ContainsKey("save_data"))
-                saveDataValue= dict["save_data"].ToString();
+            WebReq.Method = "POST";
+            WebReq.ContentType = "application/x-www-form-urlencoded; ";
+            WebReq.ContentLength = postBytes.Length;
 
-            
+            Stream postDataStream = WebReq.GetRequestStream();
+            postDataStream.Write(postBytes, 0, postBytes.Length);
 
-            AlertPopup popup = (GL.Inst.PopupMgr.ShowPopup(PopupType.Alert) as AlertPopup);
-            
-            if (resultValue == "True")
+            HttpWebResponse WebResp = (HttpWebResponse)WebReq.GetResponse();
+        
+            using (StreamReader sr = new StreamReader(WebResp.GetResponseStream(), Encoding.UTF8))
             {
-                popup.SetMessageText("Data load success.");
-                byte[] data = Convert.FromBase64String(saveDataValue);
-                saveDataValue = Encod.GetString(data);
-                ASCIIEncoding JsonString = new ASCIIEncoding();
-                byte[] gameData = JsonString.GetBytes(saveDataValue);
-                PlayerDataSerializer.DoJsonDeserialize(this.PlayerData, gameData);
-            }
-            else if (resultValue == "False")
-                popup.SetMessageText("Data load fail.");
+                string resultValue = string.Empty;
+                string saveDataValue = string.Empty;
             
-            GL.Inst.LoadingUI.Show(false);
+                string str = sr.ReadToEnd();
+                var dict = JsonUtil.JsonDeserialize(str);
 
+                if (dict.ContainsKey("result"))
+                    resultValue = dict["result"].ToString();
+            
+                if (dict.ContainsKey("save_data"))
+                    saveDataValue= dict["save_data"].ToString();
+
+            
+
+                AlertPopup popup = (GL.Inst.PopupMgr.ShowPopup(PopupType.Alert) as AlertPopup);
+            
+                if (resultValue == "True")
+                {
+                    popup.SetMessageText("Data load success.");
+                    byte[] data = Convert.FromBase64String(saveDataValue);
+                    saveDataValue = Encod.GetString(data);
+                    ASCIIEncoding JsonString = new ASCIIEncoding();
+                    byte[] gameData = JsonString.GetBytes(saveDataValue);
+                    PlayerDataSerializer.DoJsonDeserialize(this.PlayerData, gameData);
+                }
+                else if (resultValue == "False")
+                    popup.SetMessageText("Data load fail.");
+            
+                GL.Inst.LoadingUI.Show(false);
+
+            }
+        }
+        catch
+        {
+            AlertPopup popup = (GL.Inst.PopupMgr.ShowPopup(PopupType.Alert) as AlertPopup);
+            popup.SetMessageText("Can not connect to the server.");
+            GL.Inst.LoadingUI.Show(false);
         }
 
     }
@@ -841,92 +850,101 @@ public class DM
 
         string postData = "phone_number=" + resNum + "&market_id=" + marketId + "&nation=" + nation;
 
-        HttpWebRequest WebReq = (HttpWebRequest)WebRequest.Create(BackupServer + "/backup_user/user_level");
-        ASCIIEncoding byteEncoding = new ASCIIEncoding();
-        byte[] postBytes = byteEncoding.GetBytes(postData);
-
-        WebReq.Method = "POST";
-        WebReq.ContentType = "application/x-www-form-urlencoded; ";
-        WebReq.ContentLength = postBytes.Length;
-
-        Stream postDataStream = WebReq.GetRequestStream();
-        postDataStream.Write(postBytes, 0, postBytes.Length);
-
-        HttpWebResponse WebResp = (HttpWebResponse)WebReq.GetResponse();
-
-        using (StreamReader sr = new StreamReader(WebResp.GetResponseStream(), Encoding.UTF8))
+        try
         {
-            string resultValue = string.Empty;
-            string gameLevelValue = string.Empty;
-            string errorCodeValue = string.Empty;
+            HttpWebRequest WebReq = (HttpWebRequest)WebRequest.Create(BackupServer + "/backup_user/user_level");
+            ASCIIEncoding byteEncoding = new ASCIIEncoding();
+            byte[] postBytes = byteEncoding.GetBytes(postData);
 
-            string str = sr.ReadToEnd();
-            var dict = JsonUtil.JsonDeserialize(str);
+            WebReq.Method = "POST";
+            WebReq.ContentType = "application/x-www-form-urlencoded; ";
+            WebReq.ContentLength = postBytes.Length;
 
-            if (dict.ContainsKey("result"))
-                resultValue = dict["result"].ToString();
+            Stream postDataStream = WebReq.GetRequestStream();
+            postDataStream.Write(postBytes, 0, postBytes.Length);
 
-            if (dict.ContainsKey("level"))
-                gameLevelValue = dict["level"].ToString();
+            HttpWebResponse WebResp = (HttpWebResponse)WebReq.GetResponse();
 
-            if (dict.ContainsKey("error"))
-                errorCodeValue = dict["error"].ToString();
-
-            if (resultValue == "True") //success
+            using (StreamReader sr = new StreamReader(WebResp.GetResponseStream(), Encoding.UTF8))
             {
-                Debug.Log("Level Test1");
-                byte[] data = Convert.FromBase64String(gameLevelValue);
-                gameLevelValue = Encod.GetString(data);
-                if (UserDataState == 1)//save
+                string resultValue = string.Empty;
+                string gameLevelValue = string.Empty;
+                string errorCodeValue = string.Empty;
+
+                string str = sr.ReadToEnd();
+                var dict = JsonUtil.JsonDeserialize(str);
+
+                if (dict.ContainsKey("result"))
+                    resultValue = dict["result"].ToString();
+
+                if (dict.ContainsKey("level"))
+                    gameLevelValue = dict["level"].ToString();
+
+                if (dict.ContainsKey("error"))
+                    errorCodeValue = dict["error"].ToString();
+
+                if (resultValue == "True") //success
                 {
-                    int gameLevel = int.Parse(gameLevelValue);
-                    if (gameLevel <= DM.Inst.PlayerData.Level)
+                    Debug.Log("Level Test1");
+                    byte[] data = Convert.FromBase64String(gameLevelValue);
+                    gameLevelValue = Encod.GetString(data);
+                    if (UserDataState == 1)//save
+                    {
+                        int gameLevel = int.Parse(gameLevelValue);
+                        if (gameLevel <= DM.Inst.PlayerData.Level)
+                        {
+                            ConfirmPopup popup = (GL.Inst.PopupMgr.ShowPopup(PopupType.Confirm) as ConfirmPopup);
+                            popup.SetDelegate(this.ConfirmLevelDele);
+                            popup.SetMessageText(string.Format(load, gameLevelValue, DM.Inst.PlayerData.Level));
+                        }
+                        else
+                        {
+                            AlertPopup popup = (GL.Inst.PopupMgr.ShowPopup(PopupType.Alert) as AlertPopup);
+                            popup.SetMessageText("Stored on the server has a higher level can not be saved.");
+
+                        }
+
+                    }
+
+                    else if (UserDataState == 2)//load
                     {
                         ConfirmPopup popup = (GL.Inst.PopupMgr.ShowPopup(PopupType.Confirm) as ConfirmPopup);
                         popup.SetDelegate(this.ConfirmLevelDele);
-                        popup.SetMessageText(string.Format(load, gameLevelValue, DM.Inst.PlayerData.Level));
+                        popup.SetMessageText(string.Format(save, gameLevelValue, DM.Inst.PlayerData.Level));
                     }
-                    else
+                }
+                else if (resultValue == "False") //fail
+                {
+                    Debug.Log("load fail :: " + errorCodeValue);
+                    Debug.Log("load fail== " + UserDataState);
+                    if (errorCodeValue == "100")
                     {
                         AlertPopup popup = (GL.Inst.PopupMgr.ShowPopup(PopupType.Alert) as AlertPopup);
-                        popup.SetMessageText("Stored on the server has a higher level can not be saved.");
-
+                        popup.SetMessageText("Data load Fail.");
                     }
-
-                }
-
-                else if (UserDataState == 2)//load
-                {
-                    ConfirmPopup popup = (GL.Inst.PopupMgr.ShowPopup(PopupType.Confirm) as ConfirmPopup);
-                    popup.SetDelegate(this.ConfirmLevelDele);
-                    popup.SetMessageText(string.Format(save, gameLevelValue, DM.Inst.PlayerData.Level));
-                }
-            }
-            else if (resultValue == "False") //fail
-            {
-                Debug.Log("load fail :: " + errorCodeValue);
-                Debug.Log("load fail== " + UserDataState);
-                if (errorCodeValue == "100")
-                {
-                    AlertPopup popup = (GL.Inst.PopupMgr.ShowPopup(PopupType.Alert) as AlertPopup);
-                    popup.SetMessageText("Data load Fail.");
-                }
-                else if (errorCodeValue == "1")
-                {
-                    if (UserDataState == 1)
+                    else if (errorCodeValue == "1")
                     {
-                        ConfirmPopup popup = (GL.Inst.PopupMgr.ShowPopup(PopupType.Confirm) as ConfirmPopup);
-                        popup.SetDelegate(this.ConfirmLevelDele);
-                        popup.SetMessageText(noneData);
-                    }
-                    else if (UserDataState == 2)
-                    {
-                        AlertPopup popup = (GL.Inst.PopupMgr.ShowPopup(PopupType.Alert) as AlertPopup);
-                        popup.SetMessageText("Server data is none.");
+                        if (UserDataState == 1)
+                        {
+                            ConfirmPopup popup = (GL.Inst.PopupMgr.ShowPopup(PopupType.Confirm) as ConfirmPopup);
+                            popup.SetDelegate(this.ConfirmLevelDele);
+                            popup.SetMessageText(noneData);
+                        }
+                        else if (UserDataState == 2)
+                        {
+                            AlertPopup popup = (GL.Inst.PopupMgr.ShowPopup(PopupType.Alert) as AlertPopup);
+                            popup.SetMessageText("Server data is none.");
+                        }
                     }
                 }
-            }
 
+                GL.Inst.LoadingUI.Show(false);
+            }
+        }
+        catch
+        {
+            AlertPopup popup = (GL.Inst.PopupMgr.ShowPopup(PopupType.Alert) as AlertPopup);
+            popup.SetMessageText("Can not connect to the server.");
             GL.Inst.LoadingUI.Show(false);
         }
 

@@ -713,8 +713,8 @@ public class DM
             WebReq.ContentType = "application/x-www-form-urlencoded; ";
             WebReq.ContentLength = postBytes.Length;
 
-            Stream postDataStream = WebReq.GetRequestStream();
-            postDataStream.Write(postBytes, 0, postBytes.Length);
+            using (Stream postDataStream = WebReq.GetRequestStream())
+                postDataStream.Write(postBytes, 0, postBytes.Length);
 
             HttpWebResponse WebResp = (HttpWebResponse)WebReq.GetResponse();
 
@@ -777,8 +777,8 @@ public class DM
             WebReq.ContentType = "application/x-www-form-urlencoded; ";
             WebReq.ContentLength = postBytes.Length;
 
-            Stream postDataStream = WebReq.GetRequestStream();
-            postDataStream.Write(postBytes, 0, postBytes.Length);
+            using (Stream postDataStream = WebReq.GetRequestStream())
+                postDataStream.Write(postBytes, 0, postBytes.Length);
 
             HttpWebResponse WebResp = (HttpWebResponse)WebReq.GetResponse();
         
@@ -860,8 +860,8 @@ public class DM
             WebReq.ContentType = "application/x-www-form-urlencoded; ";
             WebReq.ContentLength = postBytes.Length;
 
-            Stream postDataStream = WebReq.GetRequestStream();
-            postDataStream.Write(postBytes, 0, postBytes.Length);
+            using (Stream postDataStream = WebReq.GetRequestStream())
+                postDataStream.Write(postBytes, 0, postBytes.Length);
 
             HttpWebResponse WebResp = (HttpWebResponse)WebReq.GetResponse();
 

@@ -376,8 +376,8 @@ public class EventManager : MonoBehaviour
         	httpWebRequest.ContentType = "application/x-www-form-urlencoded; charset=UTF-8";
         	httpWebRequest.ContentLength = postData.Length;
 			
-        	Stream dataStream = httpWebRequest.GetRequestStream();
-        	dataStream.Write(postData, 0, postData.Length);
+        	using (Stream dataStream = httpWebRequest.GetRequestStream())
+        		dataStream.Write(postData, 0, postData.Length);
 			
 			HttpWebResponse httpWebReponse = (HttpWebResponse)httpWebRequest.GetResponse();
 			using(StreamReader sr = new StreamReader(httpWebReponse.GetResponseStream(),Encoding.UTF8))

@@ -164,7 +164,7 @@ public class InGameDataSerializer {
         MemoryStream memoryStream = new MemoryStream();
         formatter.Serialize(memoryStream, gameData);
         memoryStream.Close();
-        return memoryStream.GetBuffer();
+        return memoryStream.ToArray();
     }
 
     /// <summary>

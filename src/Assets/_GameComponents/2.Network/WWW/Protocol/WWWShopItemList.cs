@@ -99,7 +99,7 @@ public class WWWShopItemList : WWWProtocolBase {
 			
 			if( dataItem.PaymentCount == 0 ) {
 				dataItem.BonusRate = 0;
-			} else if( i == 0 ) {
+			} else if( baseRate == 0f ) {
 				baseRate = dataItem.ItemCount / (float) dataItem.PaymentCount;
 				dataItem.BonusRate = 0;
 			} else {

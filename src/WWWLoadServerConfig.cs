@@ -39,6 +39,7 @@ public class WWWLoadServerConfig : MonoBehaviour
             }
         }
         
+        m_WWW.Dispose();
         Destroy(this);
     }
 

@@ -50,6 +50,7 @@ public abstract class WWWProtocolBase : MonoBehaviour
 			}
 		}
 
+		www.Dispose();
 		Destroy(this);
 	}
 

@@ -82,5 +82,7 @@ public class BundleResManager : MonoBehaviour, IResourceManager
             m_AudioClipBundle = null;
             LoadAssetBundleCallBack( false );
         }
+
+        downloadBundle.Dispose();
     }
 }

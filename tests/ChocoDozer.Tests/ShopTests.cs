@@ -98,6 +98,19 @@ public class ShopTests
 		Assert.DoesNotContain(Table + "CoinUI/CoinText: 150", output);
 	}
 
+	// Before a first purchase the choco and the cacao shop open behind a help page for the first 11 views; then at once.
+	[Fact]
+	public void AfterElevenViewsTheShopsOpenWithoutTheHelpPage()
+	{
+		const string close = "tap " + P + "PopupAnim/ChocoShopPopup(Clone)/CloseBtn";
+		string output = new PlayerRun().RunClean(ToTable,
+			Times(11, "tap " + Table + "MenuButtons/ShopCoin", "wait 1", "tap " + P + "PopupAnim/HelpPopup(Clone)/Help/BtnOk", "wait 2", close, "wait 1"),
+			"tap " + Table + "MenuButtons/ShopCoin", "wait 2", "show", close, "wait 1", "tap " + Table + "MenuButtons/ShopCacao", "wait 2", "show");
+		Assert.Contains(P + "PopupAnim/ChocoShopPopup(Clone)/List/Item0/Buttons/Buy", output);
+		Assert.Contains(Cacao + "List/Item0/Buttons/Buy", output);
+		Assert.DoesNotContain("HelpPopup", output);
+	}
+
 	// A player of level 11 (the choco price opens above the theme's level 10) with 50 chocos, in the lobby.
 	[Fact]
 	public void ThemeShopRefusesAnOwnedThemeAndTooFewChocos()

@@ -141,6 +141,19 @@ public class TableTests
 		Assert.StartsWith("AudioSource: stop", clock.Last());
 	}
 
+	// Level 9's reward adds ten boxes to those held and opens one.
+	[Fact]
+	public void LevellingUpFromLevel9AddsTenChocoBoxes()
+	{
+		var run = new PlayerRun();
+		run.RunClean(ToTable, "pause", "quit");
+		run.EditPlayer(p => { p.Level = 9; p.Exp = p.GetMaxExp(9) - 1; p.ChocoBox = 15; });
+		run.RunClean(BackToTable, "key Escape", "wait 1", Gain, "wait 5", "pause", "quit");
+		var saved = new PlayerData();
+		PlayerDataSerializer.DoJsonDeserialize(saved, run.ReadSave("playerdata_*"));
+		Assert.Equal(15 + 10 - 1, saved.ChocoBox);
+	}
+
 	[Fact]
 	public void ByThe1000thDropThePityCounterHasDroppedOneChocoBoxWhichOpensOnScoring()
 	{

@@ -550,7 +550,7 @@ public class GameScene : FadableScene
         //-- Heart Time 에 습득한 스코어 전송.
         GL.Inst.NetworkMgr.SendHeartScore( DM.Inst.PlayerData.ID
                                                     , DM.Inst.PlayerData.HeartScore
-                                                    , new long[] { m_HeartTimeFriend.ID }
+                                                    , m_HeartTimeFriend == null ? new long[0] : new long[] { m_HeartTimeFriend.ID }
                                                     , SendHeartScoreCallBack );
 
         //-- 잠시 스코어 추가 소모.
@@ -842,6 +842,8 @@ public class GameScene : FadableScene
                 helpPopup.HelpType = HelpPopup.Type.Cashcall;
                 helpPopup.SetDestroyDelegate( ShowCacaoShopPopup );
             }
+            else
+                ShowCacaoShopPopup();
         }
         else
         {
@@ -860,6 +862,8 @@ public class GameScene : FadableScene
                 helpPopup.HelpType = HelpPopup.Type.Cashcall;
                 helpPopup.SetDestroyDelegate(ShowChocoShopPopup);
             }
+            else
+                ShowChocoShopPopup();
         }
         else
         {
@@ -1549,7 +1553,7 @@ public class GameScene : FadableScene
     private ChocoBoxOpenType DoOpenChocoRedBoxByProb()
     {
         ChocoBoxOpenType openType = ChocoBoxOpenType.Blank;
-        int rnd = UnityEngine.Random.Range( 0, 99 );
+        int rnd = UnityEngine.Random.Range( 0, 100 );
         int boxProbability = 0;
 
         ChocoBoxData boxData = null;
@@ -1673,7 +1677,7 @@ public class GameScene : FadableScene
                 break;
             case 9 :
                 // 상자 10개 증정 및 상자 이펙트.
-                DM.Inst.PlayerData.ChocoBox = 10;
+                DM.Inst.PlayerData.ChocoBox += 10;
                 OpenChocoBox( 0 );
                 break;
             case 0 :

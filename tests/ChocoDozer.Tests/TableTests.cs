@@ -22,6 +22,9 @@ public class TableTests
 		Assert.Equal(new[] { "50", "50" }, Texts(output, UI + "CoinUI/CoinText"));
 		Assert.Equal(new[] { "LV.1", "LV.1" }, Texts(output, UI + "LevelUI/LevelText"));
 		Assert.Equal(new[] { "0", "0" }, Texts(output, UI + "ScoreUI/ScoreText"));
+		Assert.Equal(new[] { "0", "0" }, Texts(output, UI + "ChocoBoxUI/ChocoBoxText"));
+		// the in-game ranking shows the player (first of two with the offline friend)
+		Assert.Equal(new[] { "1", "1" }, Texts(output, UI + "RankCompUI/ImageMine(Clone)/Rank/RankText"));
 		// the info page is in the first show only: its Ok closed it
 		Assert.Single(Regex.Matches(output, Regex.Escape(Popup + "InfoPopup(Clone)/Info/BtnOk")));
 		Assert.Equal(30, Coins(output, 31));

@@ -116,12 +116,13 @@ public class RankCompUI : MonoBehaviour
 		
 		List<FriendData> listScoreRankingFriendList = DM.Inst.PlayerData.AppFriendScoreList;
 		
-		int iRankCount = 0;
+		int iRankCount = listScoreRankingFriendList.Count;
 		int iMyRank = DM.Inst.PlayerData.RankWeek;
 		
 		if( iRankCount <= RANK_COMP_COUNT )
 		{
-			
+			foreach( FriendData friendData in listScoreRankingFriendList )
+				m_InGameRankingDict.Add( friendData.ID, friendData );
 		}
 		else
 		{

@@ -77,6 +77,7 @@ public class ChocoBoxUI : MonoBehaviour
 		set{
 			m_ChocoBoxCount = value;
 			m_ChocoBoxCount = (m_ChocoBoxCount < 0) ? 0 : m_ChocoBoxCount ;	//최소 0
+			m_ChocoBoxTextCtrl.Text = m_ChocoBoxCount.ToString();
 			
 			m_StarParticle.Play();
 		}
@@ -140,14 +141,14 @@ public class ChocoBoxUI : MonoBehaviour
 	//	cacao shop 팝업창 다운 callback
 	//--------------------------------
 	public void CacaoShopDele(){
-		m_MyInfoUI.Cacao = DM.Inst.PlayerData.Cacao;
+		m_GameScene.GameUIMgr.UpdateCacaoUI();
 	}
 	
 	//--------------------------------
 	//	theme shop 팝업창 다운 callback
 	//--------------------------------
 	public void ThemeShopDele(){
-		m_MyInfoUI.Cacao = DM.Inst.PlayerData.Cacao;
+		m_GameScene.GameUIMgr.UpdateCacaoUI();
 	}
 	
 	//--------------------------------

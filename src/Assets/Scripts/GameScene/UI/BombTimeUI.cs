@@ -92,7 +92,7 @@ public class BombTimeUI : MonoBehaviour {
 			m_timeBombLTextures[i] 
 				= Resources.Load(string.Format(TIMENUM_L_RES_PATH, i)) as Texture2D;
 			m_timeBombSTextures[i] 
-				= Resources.Load(string.Format(TIMENUM_L_RES_PATH, i)) as Texture2D;
+				= Resources.Load(string.Format(TIMENUM_S_RES_PATH, i)) as Texture2D;
 		}
 	}
 	#endregion
@@ -124,7 +124,7 @@ public class BombTimeUI : MonoBehaviour {
 		string[] timeArray = ss.Split(ch1);
 		
 		string minute=string.Format("{00:00}", int.Parse(timeArray[0]));
-		string second=string.Format("{00:00}", int.Parse(timeArray[1]));
+		string second=timeArray[1].PadRight(2, '0');
 		
 		int[] array=new int[4];
 		

@@ -370,6 +370,8 @@ public class GameManager : MonoBehaviour
 			if( cbData.IsItemDrop)
 			{
 				GoodsEventData currGoodsEvent = DM.Inst.GetCurrGoodsEventData();
+				if( currGoodsEvent == null )
+					return;
 				
 				DropCoin( currGoodsEvent.DropCoinType, CoinGenerator.DropType.Dozer);
 			}

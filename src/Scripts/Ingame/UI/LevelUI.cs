@@ -23,8 +23,8 @@ public class LevelUI : MonoBehaviour
 		
 		LevelUpTexture( 1 );
 		this.Level = 0;
-		this.Exp = 0;
 		this.ExpMax = 1;
+		this.Exp = 0;
 	}
 	
 	private void Update()

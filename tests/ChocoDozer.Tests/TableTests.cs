@@ -22,6 +22,9 @@ public class TableTests
 		Assert.Equal(new[] { "50", "50" }, Texts(output, UI + "CoinUI/CoinText"));
 		Assert.Equal(new[] { "LV.1", "LV.1" }, Texts(output, UI + "LevelUI/LevelText"));
 		Assert.Equal(new[] { "0", "0" }, Texts(output, UI + "ScoreUI/ScoreText"));
+		Assert.Equal(new[] { "0", "0" }, Texts(output, UI + "ChocoBoxUI/ChocoBoxText"));
+		// the in-game ranking shows the player (first of two with the offline friend)
+		Assert.Equal(new[] { "1", "1" }, Texts(output, UI + "RankCompUI/ImageMine(Clone)/Rank/RankText"));
 		// the info page is in the first show only: its Ok closed it
 		Assert.Single(Regex.Matches(output, Regex.Escape(Popup + "InfoPopup(Clone)/Info/BtnOk")));
 		Assert.Equal(30, Coins(output, 31));
@@ -139,6 +142,19 @@ public class TableTests
 		string[] clock = Regex.Matches(output, "AudioSource: (play|stop) Clock0.*").Select(m => m.Value.TrimEnd('\r')).ToArray();
 		Assert.Equal("AudioSource: play Clock01 (loop)", clock[0]);
 		Assert.StartsWith("AudioSource: stop", clock.Last());
+	}
+
+	// Level 9's reward adds ten boxes to those held and opens one.
+	[Fact]
+	public void LevellingUpFromLevel9AddsTenChocoBoxes()
+	{
+		var run = new PlayerRun();
+		run.RunClean(ToTable, "pause", "quit");
+		run.EditPlayer(p => { p.Level = 9; p.Exp = p.GetMaxExp(9) - 1; p.ChocoBox = 15; });
+		run.RunClean(BackToTable, "key Escape", "wait 1", Gain, "wait 5", "pause", "quit");
+		var saved = new PlayerData();
+		PlayerDataSerializer.DoJsonDeserialize(saved, run.ReadSave("playerdata_*"));
+		Assert.Equal(15 + 10 - 1, saved.ChocoBox);
 	}
 
 	[Fact]

@@ -122,10 +122,20 @@ public class LobbyTests
 	[Fact]
 	public void ExitFromTheLobbyQuits()
 	{
+		const string exit = "tap " + P + "PopupAnim/ExitPopup(Clone)/Popup/BtnExit";
 		var run = new PlayerRun();
-		string output = run.RunClean(ToLobby, "key Escape", "wait 1", "tap " + P + "PopupAnim/ExitPopup(Clone)/Popup/BtnExit", "wait 1", "show");
+		string output = run.RunClean(ToLobby, "key Escape", "wait 1", exit, "wait 1", "show");
 		Assert.DoesNotContain("ExitPopup", output);
 		Assert.Equal(0, run.ExitCode);
+
+		// Through the game server, whose save answers an error: Exit waits for that answer, which keeps the save on the phone.
+		using (var server = new StandInServer("GameServer.dll", WWWHeaderID.SAVE_MYINFO.ToString()))
+		{
+			var served = new PlayerRun();
+			served.Env["CHOCO_CONFIG_SERVER_URL"] = server.Url + "/config";
+			served.Run(ToLobby, "wait 60", "key Escape", "wait 1", exit, "wait 2");
+			Assert.Contains(Lobby + "MyInfoUI/Coin/CoinText: 1", served.Run("wait 3", TitleStart, "wait 8", "show", "quit"));
+		}
 	}
 
 	[Fact]

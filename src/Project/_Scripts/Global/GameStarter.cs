@@ -85,9 +85,7 @@ public class GameStarter : MonoBehaviour
 				gamescene1.GameMgr.SaveRuntimeData();
 				gamescene1.CheckLevelUpData();
 			}
-			DM.Inst.SavePlayerData(SaveMyInfoCallBack);
 			DM.Inst.SavePlayerInGameData(SaveInGameDataCallBack);
-			Application.Quit();
 			break;
 		case ExitPopup.ChoiceType.Later:
 			break;

@@ -36,6 +36,16 @@ public class SimpleButtonDeleWithLock : MonoBehaviour
         }
 	}
 
+    // 눌린 채로 꺼지거나 파괴되면 Update 가 멈추므로 입력 잠금을 여기서 푼다.
+    void OnDisable()
+    {
+        if (m_ButtonPressed)
+        {
+            m_ButtonPressed = false;
+            UIManager.instance.blockInput = false;
+        }
+    }
+
     private void ButtonDele(ref POINTER_INFO ptr)
     {
         if (ptr.evt == POINTER_INFO.INPUT_EVENT.MOVE || ptr.evt == POINTER_INFO.INPUT_EVENT.MOVE_OFF)

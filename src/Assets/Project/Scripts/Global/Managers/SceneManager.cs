@@ -44,6 +44,7 @@ public class SceneManager : MonoBehaviour
             {
                 m_IsLaunching = false;
                 ChangeScene( m_NextSceneType );
+                return;
             }
         }
 

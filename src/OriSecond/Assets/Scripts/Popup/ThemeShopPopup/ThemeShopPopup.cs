@@ -502,7 +502,7 @@ public class ThemeShopPopup : MovablePopupBase
 			
 		}
 
-		m_CacaoPayText.Text = m_CurrItemData.PaymentCount.ToString();
+		m_CacaoPayText.Text = discount.ToString();
 	}
 
 	bool GetDiscountedPayment(ref int discountedPay)

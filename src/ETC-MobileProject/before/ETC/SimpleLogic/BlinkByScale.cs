@@ -20,6 +20,10 @@ public class BlinkByScale : MonoBehaviour {
 	}
 
 	void Update() {
+		if (!m_IsBlink && !m_IsShow) { // 숨은 채 멈추면 다시 보임
+			m_IsShow = true;
+			gameObject.transform.localScale = m_InitialScale;
+		}
 		if (m_IsBlink) {
 			if (m_IsShow) { // 보이다가 숨김
 				m_ShowDeltaTime += Time.deltaTime;

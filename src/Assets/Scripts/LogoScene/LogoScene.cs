@@ -73,7 +73,7 @@ public class LogoScene : FadableScene {
 		
 		for (int i = 0; i < LOGO_COUNT; i++) {
 			this.m_LogoTextures[i] = Resources.Load(
-					SCENE_TEX_PATH + string.Format("logo{0:02}", i)) as Texture2D;
+					SCENE_TEX_PATH + string.Format("logo{0:00}", i)) as Texture2D;
 		}
 	}
 	

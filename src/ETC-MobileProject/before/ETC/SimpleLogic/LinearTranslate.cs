@@ -19,7 +19,7 @@ public class LinearTranslate : MonoBehaviour {
 	private bool m_IsMove;
 	private float m_DeltaTime;
 
-	void Start() {
+	void Awake() {
 		m_IsMove = false;
 		m_DeltaTime = 0.0f;
 	}

@@ -14,6 +14,8 @@ public class PopupManager : MonoBehaviour
     private Dictionary<PopupBase, PopupBase> m_PopupLateLoadedList;
     // 업데이트 팝업 리스트
     private Dictionary<PopupBase, PopupBase> m_PopupUpdateList;
+    // 지연 시간을 기다리는 팝업 리스트
+    private List<PopupBase> m_PopupDelayedList;
 
     // 시작.
     void Start()
@@ -22,6 +24,7 @@ public class PopupManager : MonoBehaviour
         m_PopupLoadedList = new Dictionary<PopupBase, PopupBase>();
         m_PopupLateLoadedList = new Dictionary<PopupBase, PopupBase>();
         m_PopupUpdateList = new Dictionary<PopupBase, PopupBase>();
+        m_PopupDelayedList = new List<PopupBase>();
     }
 
     // 갱신.
@@ -86,6 +89,7 @@ public class PopupManager : MonoBehaviour
     public PopupBase ShowPopup( PopupType type, float delayTime )
     {
 		PopupBase popup = CreatePopup (type);
+		m_PopupDelayedList.Add (popup);
 		StartCoroutine (PopupDelayer (popup, delayTime));
 		
 		return popup;
@@ -105,7 +109,7 @@ public class PopupManager : MonoBehaviour
                 popup.DestroyPopup();
             }
         }
-        else
+        else if( m_PopupDelayedList.Remove( popup ) == false )
         {
             GL.Inst.DebugLogWarning( "PopupManager::DestroyPopup(): The popup window trying to destroy was not found!" );
         }
@@ -140,6 +144,7 @@ public class PopupManager : MonoBehaviour
         {
             allPopupList.Add( popup );
         }
+        allPopupList.AddRange( m_PopupDelayedList );
 
         foreach( PopupBase popup in allPopupList )
         {
@@ -320,6 +325,7 @@ public class PopupManager : MonoBehaviour
     private IEnumerator PopupDelayer( PopupBase popup, float delayTime )
     {
         yield return new WaitForSeconds( delayTime );
-        m_PopupCreatedList.Add( popup, popup );
+        if( m_PopupDelayedList.Remove( popup ) )
+            m_PopupCreatedList.Add( popup, popup );
     }
 }

@@ -90,7 +90,7 @@ public class GiftSendPopup : MovablePopupBase
 	private void LoadTextures()
 	{
 		m_ChocoIconOnTex = Resources.Load(CHOCOICON_RES_PATH + "choco_on") as Texture2D;
-		m_ChocoIconOffTex = Resources.Load(CHOCOICON_RES_PATH + "choco_on") as Texture2D;
+		m_ChocoIconOffTex = Resources.Load(CHOCOICON_RES_PATH + "choco_off") as Texture2D;
 	}	
 	
 	private void InitUIControls()

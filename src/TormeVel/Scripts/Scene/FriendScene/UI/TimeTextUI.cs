@@ -41,7 +41,7 @@ public class TimeTextUI : MonoBehaviour {
 	#region Properties
 	public bool IsUpdateTime { 
 		set { 
-			m_IsUpdateTime = true;		
+			m_IsUpdateTime = value;		
 			UpdateTimeText();
 		} 
 	}

@@ -34,6 +34,7 @@ public class AndroidKakaoManager : MonoBehaviour, IKakaoManager
 	
 	public void DestroySelf()
 	{
+		Destroy(m_KakaoObj);
 		Destroy(this);
 	}
 	

@@ -31,6 +31,7 @@ public class iOSKakaoManager : MonoBehaviour, IKakaoManager
 
 	public void DestroySelf()
 	{
+		Destroy(m_KakaoObj);
 		Destroy(this);
 	}
 

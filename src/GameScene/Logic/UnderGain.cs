@@ -192,17 +192,17 @@ public class UnderGain : MonoBehaviour
 
         if (comboType == ComboType.Double)
         {
-            ratio = DM.Inst.PlayerData.ComboRatio_Duble + (int)DM.Inst.PlayerData.SetSkill(10);
+            ratio = DM.Inst.PlayerData.ComboRatio_Double + (int)DM.Inst.PlayerData.SetSkill(10);
 
             if (randCoinDrop < ratio)
             {
-                DM.Inst.PlayerData.ComboRatio_Duble = mRatio;
+                DM.Inst.PlayerData.ComboRatio_Double = mRatio;
                 m_GameScene.GameMgr.DropCoin(coinType, CoinGenerator.DropType.Dozer);
             }
             else
             {
                 // 기본 콤보 획률 확률 증가 계산
-                DM.Inst.PlayerData.ComboRatio_Duble += 20;
+                DM.Inst.PlayerData.ComboRatio_Double += 20;
             }
         }
         else if (comboType == ComboType.Triple)

@@ -836,7 +836,7 @@ public class GameScene : FadableScene
         //-- 인앱되고 첫 연장실행일때.
         if( true == DM.Inst.ConfigData.InAppFirst )
         {
-            if( DM.Inst.ConfigData.POPUPViEWSHOP < 11 )
+            if( DM.Inst.ConfigData.ViewPopupCount < 11 )
             {
                 HelpPopup helpPopup = GL.Inst.PopupMgr.ShowPopup( PopupType.Help ) as HelpPopup;
                 helpPopup.HelpType = HelpPopup.Type.Cashcall;
@@ -856,7 +856,7 @@ public class GameScene : FadableScene
         //-- 인앱되고 첫 연장실행일때.
         if(true == DM.Inst.ConfigData.InAppFirst)
         {
-            if(DM.Inst.ConfigData.POPUPViEWSHOP < 11)
+            if(DM.Inst.ConfigData.ViewPopupCount < 11)
             {
                 HelpPopup helpPopup = GL.Inst.PopupMgr.ShowPopup(PopupType.Help) as HelpPopup;
                 helpPopup.HelpType = HelpPopup.Type.Cashcall;
@@ -873,7 +873,7 @@ public class GameScene : FadableScene
 
     public void ShowChocoShopPopup()
     {
-        DM.Inst.ConfigData.POPUPViEWSHOP++;
+        DM.Inst.ConfigData.ViewPopupCount++;
 
         ChocoShopPopup popup = GL.Inst.PopupMgr.ShowPopup( PopupType.ChocoShop ) as ChocoShopPopup;
         popup.SetDelegate( ChocoShopDele );
@@ -883,7 +883,7 @@ public class GameScene : FadableScene
 
     public void ShowCacaoShopPopup()
     {
-        DM.Inst.ConfigData.POPUPViEWSHOP++;
+        DM.Inst.ConfigData.ViewPopupCount++;
 
         CacaoShopPopupBase popup = GL.Inst.PopupMgr.ShowPopup( PopupType.CacaoShop ) as CacaoShopPopupBase;
         popup.SetDelegate( CacaoShopDele );

@@ -57,7 +57,7 @@ public class ConfigData {
 		get { return m_UniIdString;}
 		set {m_UniIdString = value;}
 	}
-    public int POPUPViEWSHOP {
+    public int ViewPopupCount {
         get { return m_ViewPopupCount; }
         set { m_ViewPopupCount = value; }
     }

@@ -83,7 +83,7 @@ public class PlayerData
 	public bool OpenRewarded { get; set; }
 	public long LastLogoutTime { get; set; }
 
-	public int ComboRatio_Duble { get; set; }
+	public int ComboRatio_Double { get; set; }
 	public int ComboRatio_Triple { get; set; }
 	public int ComboRatio_Quadruple { get; set; }
 	public int ComboRatio_Excellent { get; set; }

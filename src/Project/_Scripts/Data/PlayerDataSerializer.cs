@@ -67,7 +67,7 @@ public class PlayerDataSerializer
 		dataDict.Add(KEY_BANNERRWDED,		playerData.BannerRewarded);
 		dataDict.Add(KEY_LOGOUTTIME,		playerData.LastLogoutTime);
 		dataDict.Add(KEY_OPENRWDED,			playerData.OpenRewarded);
-		dataDict.Add(KEY_COMBO_2,			playerData.ComboRatio_Duble);
+		dataDict.Add(KEY_COMBO_2,			playerData.ComboRatio_Double);
 		dataDict.Add(KEY_COMBO_3,			playerData.ComboRatio_Triple);
 		dataDict.Add(KEY_COMBO_4,			playerData.ComboRatio_Quadruple);
 		dataDict.Add(KEY_COMBO_5,			playerData.ComboRatio_Excellent);
@@ -103,7 +103,7 @@ public class PlayerDataSerializer
 		playerData.BannerRewarded	= JsonUtil.GetBoolValue(dataDict, KEY_BANNERRWDED);
 		playerData.LastLogoutTime	= JsonUtil.GetLongValue(dataDict, KEY_LOGOUTTIME);
 		playerData.OpenRewarded     = JsonUtil.GetBoolValue(dataDict, KEY_OPENRWDED);
-		playerData.ComboRatio_Duble		 = JsonUtil.GetIntValue(dataDict, KEY_COMBO_2);
+		playerData.ComboRatio_Double		 = JsonUtil.GetIntValue(dataDict, KEY_COMBO_2);
 		playerData.ComboRatio_Triple	 = JsonUtil.GetIntValue(dataDict, KEY_COMBO_3);
 		playerData.ComboRatio_Quadruple  = JsonUtil.GetIntValue(dataDict, KEY_COMBO_4);
 		playerData.ComboRatio_Excellent  = JsonUtil.GetIntValue(dataDict, KEY_COMBO_5);

@@ -9,11 +9,11 @@ public class ThemeShopItemData
 	private int m_ChocoPaymentCountIndex;
 	private byte[] m_ChocoPaymentCountBuffer;
 
-	private int m_Lvl;
-	private byte[] mLvlCountBuffer;
+	private int m_SetLvlIndex;
+	private byte[] m_SetLvlBuffer;
 
-	private int m_SetTheme;
-	private byte[] m_SetThemeCountBuffer;
+	private int m_SetThemeIndex;
+	private byte[] m_SetThemeBuffer;
 
 	private string m_Title;
 	private string m_Description;
@@ -22,15 +22,15 @@ public class ThemeShopItemData
 	{
 	}
 
-	public ThemeShopItemData(int itemType, int ChcopaymentCnt, int paymentCnt, int setLevel, int setThemeItem,string title, string desctiption)
+	public ThemeShopItemData(int itemType, int chocoPaymentCnt, int paymentCnt, int setLevel, int setThemeItem,string title, string description)
 	{
 		this.ItemType = itemType;
-		this.ChocoPaymentCount = ChcopaymentCnt;
+		this.ChocoPaymentCount = chocoPaymentCnt;
 		this.PaymentCount = paymentCnt;
 		this.SetLvl = setLevel;
 		this.SetTheme = setThemeItem;
 		this.Title = title;
-		this.Description = desctiption;
+		this.Description = description;
 	}
 	
 	public int ItemType
@@ -80,12 +80,12 @@ public class ThemeShopItemData
 		get
 		{
 			int tmp = 0;
-			UnityMemoryProtector.Decrypt( ref tmp, mLvlCountBuffer, m_Lvl );
+			UnityMemoryProtector.Decrypt( ref tmp, m_SetLvlBuffer, m_SetLvlIndex );
 			return tmp;
 		}
 		set
 		{
-			UnityMemoryProtector.Encrypt( value , ref mLvlCountBuffer, ref m_Lvl );
+			UnityMemoryProtector.Encrypt( value , ref m_SetLvlBuffer, ref m_SetLvlIndex );
 		}
 	}
 
@@ -94,12 +94,12 @@ public class ThemeShopItemData
 		get
 		{
 			int tmp = 0;
-			UnityMemoryProtector.Decrypt( ref tmp, m_SetThemeCountBuffer, m_SetTheme );
+			UnityMemoryProtector.Decrypt( ref tmp, m_SetThemeBuffer, m_SetThemeIndex );
 			return tmp;
 		}
 		set
 		{
-			UnityMemoryProtector.Encrypt( value , ref m_SetThemeCountBuffer, ref m_SetTheme );
+			UnityMemoryProtector.Encrypt( value , ref m_SetThemeBuffer, ref m_SetThemeIndex );
 		}
 	}
 

@@ -345,7 +345,7 @@ public class EventManager : MonoBehaviour
 	}
 	
 	
-	private void EventLevelClient(int flag)
+	private void EventLevelClient(int rewardType)
 	{
 		string UUID = string.Empty;
 		if(GL.Inst.SceneMgr.CurrSceneType == SceneType.GameScene)
@@ -395,11 +395,11 @@ public class EventManager : MonoBehaviour
 				GL.Inst.LoadingUI.Show(false);
 				if(resultMsg == "True")
 				{
-					if(flag == 1)
+					if(rewardType == 1)
 					{
 						DoOpenReward();	
 					}
-					else if(flag == 2)
+					else if(rewardType == 2)
 					{
 						DoLevelReward();	
 					}

@@ -174,7 +174,7 @@ public int Probability {
 
     private void CreateItemDataInst()
     {
-        int count = 3;
+        int count = (int) CollectionItemType.Max;
         m_ItemData = new CollectionItemData[count];
         for (int i = 0; i < count; i++) {
             m_ItemData[i] = new CollectionItemData();

@@ -188,7 +188,7 @@ public class FriendData
             UnityMemoryProtector.Decrypt(ref value, m_GiftUpdatedTimeBuffer, m_GiftUpdatedTimeIndex);
             return Int64.Parse(value);
         }
-        set { string buffer = value.ToString(); UnityMemoryProtector.Encrypt(buffer, ref m_GiftUpdatedTimeBuffer, ref m_GiftUpdatedTimeIndex); }
+        set { UnityMemoryProtector.Encrypt(value.ToString(), ref m_GiftUpdatedTimeBuffer, ref m_GiftUpdatedTimeIndex); }
     }
     public Int64 InviteUpdatedTime
     {
@@ -198,7 +198,7 @@ public class FriendData
             UnityMemoryProtector.Decrypt(ref value, m_InviteUpdatedTimeBuffer, m_InviteUpdatedTimeIndex);
             return Int64.Parse(value);
         }
-        set { string buffer = value.ToString(); UnityMemoryProtector.Encrypt(buffer, ref m_InviteUpdatedTimeBuffer, ref m_InviteUpdatedTimeIndex); }
+        set { UnityMemoryProtector.Encrypt(value.ToString(), ref m_InviteUpdatedTimeBuffer, ref m_InviteUpdatedTimeIndex); }
     }  
 
     public void LoadProfileImage(SimpleSprite imageSprite, WWW www, bool resize)

@@ -35,7 +35,7 @@ public class GiftMessageData
             UnityMemoryProtector.Decrypt(ref value, m_MsgIDBuffer, m_MsgIDIndex);
             return Int64.Parse(value);
         }
-        set { string buffer = value.ToString(); UnityMemoryProtector.Encrypt(buffer, ref m_MsgIDBuffer, ref m_MsgIDIndex); }
+        set { UnityMemoryProtector.Encrypt(value.ToString(), ref m_MsgIDBuffer, ref m_MsgIDIndex); }
     }
     public Int64 SenderID
     {
@@ -45,7 +45,7 @@ public class GiftMessageData
             UnityMemoryProtector.Decrypt(ref value, m_SenderIDBuffer, m_SenderIDIndex);
             return Int64.Parse(value);
         }
-        set { string buffer = value.ToString(); UnityMemoryProtector.Encrypt(buffer, ref m_SenderIDBuffer, ref m_SenderIDIndex); }
+        set { UnityMemoryProtector.Encrypt(value.ToString(), ref m_SenderIDBuffer, ref m_SenderIDIndex); }
     }
     public GiftMessageType GiftType
     {

@@ -160,7 +160,7 @@ public class AdsManager : MonoBehaviour
 			DM.Inst.SavePlayerDataToFile();
 			
 			m_GameScene.GameUIMgr.UpdateCoinUI();
-			DM.Inst.PlayerData.SetMission( 12, 1);
+			DM.Inst.PlayerData.SetMission( (int)Mission.AdView, 1);
 			m_GameScene.GameUIMgr.UpdateCoinUI();
 			m_GameScene.GameUIMgr.UpdateCacaoUI();
 		}
@@ -178,7 +178,7 @@ public class AdsManager : MonoBehaviour
 			DM.Inst.SavePlayerDataToFile();
 			
 			m_GameScene.GameUIMgr.UpdateCoinUI  ();
-			DM.Inst.PlayerData.SetMission( 12, 1);
+			DM.Inst.PlayerData.SetMission( (int)Mission.AdView, 1);
 			m_GameScene.GameUIMgr.UpdateCoinUI();
 			m_GameScene.GameUIMgr.UpdateCacaoUI();
 			m_nAdsEvent = 0;
@@ -188,7 +188,7 @@ public class AdsManager : MonoBehaviour
 	private void AdsMissionView()
 	{
 		m_GameScene.GameUIMgr.UpdateCoinUI();
-		DM.Inst.PlayerData.SetMission( 12, 1);
+		DM.Inst.PlayerData.SetMission( (int)Mission.AdView, 1);
 	}
 
 	

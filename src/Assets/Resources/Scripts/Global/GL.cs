@@ -236,7 +236,7 @@ public class GL
 
 		sprite.SetSize(texSizeX, texSizeY);
 		sprite.SetUVs(new Rect(0, 0, 1, 1));
-		sprite.renderer.material.mainTexture = tex as Texture;
+		sprite.renderer.material.mainTexture = tex;
 
 	}
 
@@ -248,7 +248,7 @@ public class GL
 		
 		sprite.SetSize(texSizeX, texSizeY);
 		sprite.SetUVs(new Rect(0, 0, 1, 1)); // set the texture UV's for uniform textures, the (0,0) and (1,1) should be the corner UV's of your atlased texture. 
-		sprite.renderer.material.mainTexture = tex as Texture;
+		sprite.renderer.material.mainTexture = tex;
 	}
 
 	public void SetScrollKnobSize(UIScrollList listControl, UISlider slider)

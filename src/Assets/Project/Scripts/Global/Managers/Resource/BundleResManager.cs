@@ -43,8 +43,7 @@ public class BundleResManager : MonoBehaviour, IResourceManager
             return null;
         }
         
-        AudioClip audio = m_AudioClipBundle.Load(clipName, typeof(AudioClip)) as AudioClip;
-        return audio;
+        return m_AudioClipBundle.Load(clipName, typeof(AudioClip)) as AudioClip;
     }
 
     // 에셋 번들 다운로드.

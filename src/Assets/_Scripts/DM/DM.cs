@@ -7,7 +7,7 @@ using System.IO;
 
 public class DM
 {
-    private class FileSysTem
+    private class FileSystem
     {
         private static string GAMEDATA_DIR = Application.persistentDataPath + "/";
         private static string INGAMEDATA_FILENAME = "ChocodozerData_{0}";
@@ -666,7 +666,7 @@ public class DM
     }
 
     public int UserDataState;
-    // 백업 서버 주소 : CHOCO_BACKUP_SERVER 설정이 없으면 원래 주소.
+    // 백업 서버 주소 : CHOCO_BACKUP_SERVER 설정이 없으면 기본 주소.
     static string BackupServer
     {
         get { return Environment.GetEnvironmentVariable("CHOCO_BACKUP_SERVER") ?? "http://203.0.113.10:80"; }
@@ -676,32 +676,32 @@ public class DM
     {
         GL.Inst.LoadingUI.Show(true);
 
-        Encoding Encod = Encoding.Default;
         Encoding encodResNum = Encoding.Default;
         Encoding encodMarketId = Encoding.Default;
+        Encoding encodNation = Encoding.Default;
         Encoding encodSaveData = Encoding.Default;
 
         string resNum = Inst.ConfigData.GAMEID;
-        byte[] byrresNum = Encod.GetBytes(resNum);
-        resNum = Convert.ToBase64String(byrresNum);
+        byte[] bytes = encodResNum.GetBytes(resNum);
+        resNum = Convert.ToBase64String(bytes);
 
         string marketId = "1";
-        byrresNum = encodResNum.GetBytes(marketId);
-        marketId = Convert.ToBase64String(byrresNum);
+        bytes = encodMarketId.GetBytes(marketId);
+        marketId = Convert.ToBase64String(bytes);
 
         byte[] gameData = PlayerDataSerializer.DoJsonSerialize(this.PlayerData);
 
-        string password;
-        ASCIIEncoding String = new ASCIIEncoding();
+        string saveData;
+        ASCIIEncoding asciiEncoding = new ASCIIEncoding();
         string nation = "01";
-        byrresNum = encodMarketId.GetBytes(nation);
-        nation = Convert.ToBase64String(byrresNum);
+        bytes = encodNation.GetBytes(nation);
+        nation = Convert.ToBase64String(bytes);
 
-        password = String.GetString(gameData);
-        byrresNum = encodSaveData.GetBytes(password);
-        password = Convert.ToBase64String(byrresNum);
+        saveData = asciiEncoding.GetString(gameData);
+        bytes = encodSaveData.GetBytes(saveData);
+        saveData = Convert.ToBase64String(bytes);
 
-        string postData = "phone_number=" + resNum + "&market_id=" + marketId + "&save_data=" + password + "&nation=" + nation;
+        string postData = "phone_number=" + resNum + "&market_id=" + marketId + "&save_data=" + saveData + "&nation=" + nation;
         
         try
         {
@@ -753,16 +753,16 @@ public class DM
 
         Encoding Encod = Encoding.Default;
         string resNum = Inst.ConfigData.GAMEID;
-        byte[] byrresNum = Encod.GetBytes(resNum);
-        resNum = Convert.ToBase64String(byrresNum);
+        byte[] bytes = Encod.GetBytes(resNum);
+        resNum = Convert.ToBase64String(bytes);
         
         string marketId = "1";
-        byrresNum = Encod.GetBytes(marketId);
-        marketId = Convert.ToBase64String(byrresNum);
+        bytes = Encod.GetBytes(marketId);
+        marketId = Convert.ToBase64String(bytes);
 
         string nation = "01";
-        byrresNum = Encod.GetBytes(nation);
-        nation = Convert.ToBase64String(byrresNum);
+        bytes = Encod.GetBytes(nation);
+        nation = Convert.ToBase64String(bytes);
 
         string postData = "phone_number=" + resNum + "&market_id=" + marketId +  "&nation=" + nation;
 
@@ -805,8 +805,8 @@ public class DM
                     popup.SetMessageText("Data load success.");
                     byte[] data = Convert.FromBase64String(saveDataValue);
                     saveDataValue = Encod.GetString(data);
-                    ASCIIEncoding JsonString = new ASCIIEncoding();
-                    byte[] gameData = JsonString.GetBytes(saveDataValue);
+                    ASCIIEncoding asciiEncoding = new ASCIIEncoding();
+                    byte[] gameData = asciiEncoding.GetBytes(saveDataValue);
                     PlayerDataSerializer.DoJsonDeserialize(this.PlayerData, gameData);
                 }
                 else if (resultValue == "False")
@@ -828,24 +828,24 @@ public class DM
 
     public void GetUserLevel()
     {
-        string load = "Save Level {0}\nGame Level {1}.\nSave Data?";
-        string save = "Save Level {0}\nGame Level {1}.\nLoad Data?";
+        string saveQuestion = "Save Level {0}\nGame Level {1}.\nSave Data?";
+        string loadQuestion = "Save Level {0}\nGame Level {1}.\nLoad Data?";
         string noneData = "Server Data is none.\nSave Data?";
         GL.Inst.LoadingUI.Show(true);
 
         Encoding Encod = Encoding.Default;
         string resNum = Inst.ConfigData.GAMEID;
         Debug.Log("phone_number//" + resNum);
-        byte[] byrresNum = Encod.GetBytes(resNum);
-        resNum = Convert.ToBase64String(byrresNum);
+        byte[] bytes = Encod.GetBytes(resNum);
+        resNum = Convert.ToBase64String(bytes);
 
         string marketId = "1";
-        byrresNum = Encod.GetBytes(marketId);
-        marketId = Convert.ToBase64String(byrresNum);
+        bytes = Encod.GetBytes(marketId);
+        marketId = Convert.ToBase64String(bytes);
 
         string nation = "01";
-        byrresNum = Encod.GetBytes(nation);
-        nation = Convert.ToBase64String(byrresNum);
+        bytes = Encod.GetBytes(nation);
+        nation = Convert.ToBase64String(bytes);
 
 
         string postData = "phone_number=" + resNum + "&market_id=" + marketId + "&nation=" + nation;
@@ -895,7 +895,7 @@ public class DM
                         {
                             ConfirmPopup popup = (GL.Inst.PopupMgr.ShowPopup(PopupType.Confirm) as ConfirmPopup);
                             popup.SetDelegate(this.ConfirmLevelDele);
-                            popup.SetMessageText(string.Format(load, gameLevelValue, DM.Inst.PlayerData.Level));
+                            popup.SetMessageText(string.Format(saveQuestion, gameLevelValue, DM.Inst.PlayerData.Level));
                         }
                         else
                         {
@@ -910,7 +910,7 @@ public class DM
                     {
                         ConfirmPopup popup = (GL.Inst.PopupMgr.ShowPopup(PopupType.Confirm) as ConfirmPopup);
                         popup.SetDelegate(this.ConfirmLevelDele);
-                        popup.SetMessageText(string.Format(save, gameLevelValue, DM.Inst.PlayerData.Level));
+                        popup.SetMessageText(string.Format(loadQuestion, gameLevelValue, DM.Inst.PlayerData.Level));
                     }
                 }
                 else if (resultValue == "False") //fail
@@ -974,13 +974,13 @@ public class DM
             AndroidJavaClass playerClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject currentActivity = playerClass.GetStatic<AndroidJavaObject>("currentActivity");
 
-            String gg = currentActivity.Call<String>("GetPhoneNumber");
+            String phoneNumber = currentActivity.Call<String>("GetPhoneNumber");
             String prefix = String.Empty;
-            if (gg != null && gg.Length >= 3)
-                prefix = gg.Substring(0, 3);
+            if (phoneNumber != null && phoneNumber.Length >= 3)
+                prefix = phoneNumber.Substring(0, 3);
             if (prefix == "+82")
-                gg = "0" + gg.Substring(3, gg.Length - 3);
-            return gg;
+                phoneNumber = "0" + phoneNumber.Substring(3, phoneNumber.Length - 3);
+            return phoneNumber;
         }
         return String.Empty;
     }

@@ -11,7 +11,7 @@ public class WWWGoodsItemDrop : WWWProtocolBase
 
     protected override byte[] MakeSendingPacket()
     {
-        m_HeaderID = 410;
+        m_HeaderID = WWWHeaderID.GOODS_ITEMDROP;
 
         // Add Values
         Dictionary<string, object> jsonObject = new Dictionary<string, object>();
@@ -40,7 +40,7 @@ public class WWWGoodsItemDrop : WWWProtocolBase
 
         GoodsItemDropCBData cbData = new GoodsItemDropCBData();
         cbData.Result.Code = JsonUtil.GetIntValue(jsonObject, RESCODE_KEYSTRING);
-        if (cbData.Result.Code == 99)
+        if (cbData.Result.Code == ResultCode.SERVER_ERROR)
         {
             cbData.Result.Message = JsonUtil.GetStringValue(jsonObject, RESMSG_KEYSTRING);
             ProcessServerError(cbData.Result);

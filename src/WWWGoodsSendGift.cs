@@ -12,7 +12,7 @@ public class WWWGoodsSendGift : WWWProtocolBase
 
     protected override byte[] MakeSendingPacket()
     {
-        m_HeaderID = 414;
+        m_HeaderID = WWWHeaderID.GOODS_SENDGIFT;
 
         // Add Values
         Dictionary<string, object> jsonObject = new Dictionary<string, object>();
@@ -43,7 +43,7 @@ public class WWWGoodsSendGift : WWWProtocolBase
 
         GoodsSendGiftCBData cbData = new GoodsSendGiftCBData();
         cbData.Result.Code = JsonUtil.GetIntValue(jsonObject, RESCODE_KEYSTRING);
-        if (cbData.Result.Code == 99)
+        if (cbData.Result.Code == ResultCode.SERVER_ERROR)
         {
             cbData.Result.Message = JsonUtil.GetStringValue(jsonObject, RESMSG_KEYSTRING);
             ProcessServerError(cbData.Result);

@@ -10,7 +10,7 @@ public class WWWHeartFriendList : WWWProtocolBase
 
     protected override byte[] MakeSendingPacket()
     {
-        m_HeaderID = 301;
+        m_HeaderID = WWWHeaderID.HEARTFRIEND_LIST;
 
         // Add Values
         Dictionary<string, object> jsonObject = new Dictionary<string, object>();
@@ -45,7 +45,7 @@ public class WWWHeartFriendList : WWWProtocolBase
 
         HeartFriendListCBData cbData = new HeartFriendListCBData();
         cbData.Result.Code = JsonUtil.GetIntValue(jsonObject, RESCODE_KEYSTRING);
-        if (cbData.Result.Code == 99)
+        if (cbData.Result.Code == ResultCode.SERVER_ERROR)
         {
             cbData.Result.Message = JsonUtil.GetStringValue(jsonObject, RESMSG_KEYSTRING);
             ProcessServerError(cbData.Result);

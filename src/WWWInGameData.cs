@@ -10,7 +10,7 @@ public class WWWInGameData : WWWProtocolBase
 
     protected override byte[] MakeSendingPacket()
     {
-        m_HeaderID = 400;
+        m_HeaderID = WWWHeaderID.INGAMEDATA;
 
         // Add Values
         Dictionary<string, object> jsonObject = new Dictionary<string, object>();
@@ -38,7 +38,7 @@ public class WWWInGameData : WWWProtocolBase
 
         InGameDataCBData cbData = new InGameDataCBData();
         cbData.Result.Code = JsonUtil.GetIntValue(jsonObject, RESCODE_KEYSTRING);
-        if (cbData.Result.Code == 99)
+        if (cbData.Result.Code == ResultCode.SERVER_ERROR)
         {
             cbData.Result.Message = JsonUtil.GetStringValue(jsonObject, RESMSG_KEYSTRING);
             ProcessServerError(cbData.Result);

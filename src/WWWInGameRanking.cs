@@ -10,7 +10,7 @@ public class WWWInGameRanking : WWWProtocolBase
 
     protected override byte[] MakeSendingPacket()
     {
-        m_HeaderID = 403;
+        m_HeaderID = WWWHeaderID.INGAME_RANKING_LIST;
 
         // Add Values
         Dictionary<string, object> jsonObject = new Dictionary<string, object>();
@@ -44,7 +44,7 @@ public class WWWInGameRanking : WWWProtocolBase
 
         InGameRankingCBData cbData = new InGameRankingCBData();
         cbData.Result.Code = JsonUtil.GetIntValue(jsonObject, RESCODE_KEYSTRING);
-        if (cbData.Result.Code == 99)
+        if (cbData.Result.Code == ResultCode.SERVER_ERROR)
         {
             cbData.Result.Message = JsonUtil.GetStringValue(jsonObject, RESMSG_KEYSTRING);
             ProcessServerError(cbData.Result);

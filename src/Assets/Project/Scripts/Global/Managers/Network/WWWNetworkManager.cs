@@ -89,7 +89,7 @@ public class WWWNetworkManager : MonoBehaviour, INetworkManager
     {
         GL.Inst.DebugLog( "WWWNetworkManager::WWWErrorMessage: " + www.error );
 		CommonCBData cbData;
-        cbData.Code = 99;
+        cbData.Code = ResultCode.SERVER_ERROR;
         cbData.Message = NTMSG.ERROR_NETWORK;
         return cbData;
     }
@@ -97,7 +97,7 @@ public class WWWNetworkManager : MonoBehaviour, INetworkManager
     public CommonCBData ProcessServerError( CommonCBData cbData )
     {
 		GL.Inst.DebugLog( "WWWNetworkManager::ServerErrorMessage: " + cbData.Message );
-		cbData.Code = 99;
+		cbData.Code = ResultCode.SERVER_ERROR;
         cbData.Message = NTMSG.ERROR_SERVER;
 
         return cbData;

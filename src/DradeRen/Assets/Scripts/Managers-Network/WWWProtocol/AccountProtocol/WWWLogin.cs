@@ -17,7 +17,7 @@ public class WWWLogin : WWWProtocolBase
 	
 	protected override byte[] MakeSendingPacket()
 	{
-		m_HeaderID = 101;
+		m_HeaderID = WWWHeaderID.LOGIN;
 		
 		Dictionary<string, object> dataDict = new Dictionary<string, object>();
 		
@@ -50,7 +50,7 @@ public class WWWLogin : WWWProtocolBase
 		cbData.Result.Code = JsonUtil.GetIntValue(dataDict, RESCODE_KEYSTRING);
 		
 		// 서버 처리 실패
-		if(cbData.Result.Code == 99)
+		if(cbData.Result.Code == ResultCode.SERVER_ERROR)
 		{
 			cbData.Result.Message = JsonUtil.GetStringValue(dataDict, RESMSG_KEYSTRING);
 			ProcessServerError(cbData.Result);

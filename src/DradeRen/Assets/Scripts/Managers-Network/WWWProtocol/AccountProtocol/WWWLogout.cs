@@ -14,7 +14,7 @@ public class WWWLogout : WWWProtocolBase
 	
 	protected override byte[] MakeSendingPacket()
 	{
-		m_HeaderID = 103;
+		m_HeaderID = WWWHeaderID.LOGOUT;
 		
 		Dictionary<string, object> dataDict = new Dictionary<string, object>();
 		
@@ -44,7 +44,7 @@ public class WWWLogout : WWWProtocolBase
 		cbData.Result.Code = JsonUtil.GetIntValue(dataDict, RESCODE_KEYSTRING);
 		
 		// 서버 처리 실패
-		if(cbData.Result.Code == 99)
+		if(cbData.Result.Code == ResultCode.SERVER_ERROR)
 		{
 			cbData.Result.Message = JsonUtil.GetStringValue(dataDict, RESMSG_KEYSTRING);
 			ProcessServerError(cbData.Result);

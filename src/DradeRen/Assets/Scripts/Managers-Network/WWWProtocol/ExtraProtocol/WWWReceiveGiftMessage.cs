@@ -15,7 +15,7 @@ public class WWWReceiveGiftMessage : WWWProtocolBase
 	
 	protected override byte[] MakeSendingPacket()
 	{
-		m_HeaderID = 308;
+		m_HeaderID = WWWHeaderID.RECV_GIFTMESSAGE;
 		
 		Dictionary<string, object> dataDict = new Dictionary<string, object>();
 		
@@ -54,7 +54,7 @@ public class WWWReceiveGiftMessage : WWWProtocolBase
 		cbData.Result.Code = JsonUtil.GetIntValue(dataDict, RESCODE_KEYSTRING);
 		
 		// 서버 처리 실패
-		if(cbData.Result.Code == 99)
+		if(cbData.Result.Code == ResultCode.SERVER_ERROR)
 		{
 			cbData.Result.Message = JsonUtil.GetStringValue(dataDict, RESMSG_KEYSTRING);
 			ProcessServerError(cbData.Result);

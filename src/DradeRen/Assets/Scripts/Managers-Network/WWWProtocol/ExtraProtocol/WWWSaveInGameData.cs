@@ -15,7 +15,7 @@ public class WWWSaveInGameData : WWWProtocolBase
 	
 	protected override byte[] MakeSendingPacket()
 	{
-		m_HeaderID = 401;
+		m_HeaderID = WWWHeaderID.SAVE_INGAMEDATA;
 		
 		Dictionary<string, object> dataDict = new Dictionary<string, object>();
 		
@@ -46,7 +46,7 @@ public class WWWSaveInGameData : WWWProtocolBase
 		cbData.Result.Code = JsonUtil.GetIntValue(dataDict, RESCODE_KEYSTRING);
 
 		// 서버 처리 실패
-		if(cbData.Result.Code == 99)
+		if(cbData.Result.Code == ResultCode.SERVER_ERROR)
 		{
 			cbData.Result.Message = JsonUtil.GetStringValue(dataDict, RESMSG_KEYSTRING);
 			ProcessServerError(cbData.Result);

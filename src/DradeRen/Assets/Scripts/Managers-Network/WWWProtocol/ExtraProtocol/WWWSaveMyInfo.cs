@@ -14,7 +14,7 @@ public class WWWSaveMyInfo : WWWProtocolBase
 	
 	protected override byte[] MakeSendingPacket()
 	{
-		m_HeaderID = 202;
+		m_HeaderID = WWWHeaderID.SAVE_MYINFO;
 		
 		Dictionary<string, object> dataDict = new Dictionary<string, object>();
 		
@@ -59,7 +59,7 @@ public class WWWSaveMyInfo : WWWProtocolBase
 		cbData.Result.Code = JsonUtil.GetIntValue(dataDict, RESCODE_KEYSTRING);
 		
 		// 서버 처리 실패
-		if(cbData.Result.Code == 99)
+		if(cbData.Result.Code == ResultCode.SERVER_ERROR)
 		{
 			cbData.Result.Message = JsonUtil.GetStringValue(dataDict, RESMSG_KEYSTRING);
 			ProcessServerError(cbData.Result);
@@ -94,8 +94,8 @@ public class WWWSaveMyInfo : WWWProtocolBase
 	
 	private void AddCollectionList(Dictionary<string, object> dataDict)
 	{
-		int collectionCount = 15;
-		int itemCount = 3;
+		int collectionCount = (int) CollectionType.Max;
+		int itemCount = (int) CollectionItemType.Max;
 		int itemValue = 0;
 		
 		List<object> collectionList = new List<object>();
@@ -121,7 +121,7 @@ public class WWWSaveMyInfo : WWWProtocolBase
 	
 	private void AddThemeList(Dictionary<string, object> dataDict)
 	{
-		int themeCount = 2;
+		int themeCount = (int) ThemeType.Max;
 		int themeItem = 0;
 
 		List<object> themeList = new List<object>();

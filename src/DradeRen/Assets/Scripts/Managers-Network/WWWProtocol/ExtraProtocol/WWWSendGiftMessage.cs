@@ -16,7 +16,7 @@ public class WWWSendGiftMessage : WWWProtocolBase
 	
 	protected override byte[] MakeSendingPacket()
 	{
-		m_HeaderID = 306;
+		m_HeaderID = WWWHeaderID.SEND_GIFTMESSAGE;
 		
 		Dictionary<string, object> dataDict = new Dictionary<string, object>();
 		
@@ -48,7 +48,7 @@ public class WWWSendGiftMessage : WWWProtocolBase
 		cbData.Result.Code = JsonUtil.GetIntValue(dataDict, RESCODE_KEYSTRING);
 		
 		// 서버 처리 실패
-		if(cbData.Result.Code == 99)
+		if(cbData.Result.Code == ResultCode.SERVER_ERROR)
 		{
 			cbData.Result.Message = JsonUtil.GetStringValue(dataDict, RESMSG_KEYSTRING);
 			ProcessServerError(cbData.Result);

@@ -16,7 +16,7 @@ public class WWWSendHeartScore : WWWProtocolBase
 	
 	protected override byte[] MakeSendingPacket()
 	{
-		m_HeaderID = 402;
+		m_HeaderID = WWWHeaderID.SEND_HEARTSCORE;
 		
 		Dictionary<string, object> dataDict = new Dictionary<string, object>();
 		
@@ -48,7 +48,7 @@ public class WWWSendHeartScore : WWWProtocolBase
 		cbData.Result.Code = JsonUtil.GetIntValue(dataDict, RESCODE_KEYSTRING);
 		
 		// 서버 처리 실패
-		if(cbData.Result.Code == 99)
+		if(cbData.Result.Code == ResultCode.SERVER_ERROR)
 		{
 			cbData.Result.Message = JsonUtil.GetStringValue(dataDict, RESMSG_KEYSTRING);
 			ProcessServerError(cbData.Result);

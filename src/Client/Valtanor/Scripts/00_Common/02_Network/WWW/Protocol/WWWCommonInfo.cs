@@ -10,7 +10,7 @@ public class WWWCommonInfo : WWWProtocolBase
 
 	protected override byte[] MakeSendingPacket()
 	{
-		m_HeaderID = 200;
+		m_HeaderID = WWWHeaderID.COMMONINFO;
 
 		Dictionary<string, object> dataDict = new Dictionary<string, object>();
 		dataDict.Add( PROTOCOLID_KEYSTRING, m_HeaderID );

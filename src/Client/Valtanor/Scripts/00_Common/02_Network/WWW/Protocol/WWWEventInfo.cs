@@ -12,7 +12,7 @@ public class WWWEventInfo : WWWProtocolBase
 
 	protected override byte[] MakeSendingPacket()
 	{
-		m_HeaderID = 204;
+		m_HeaderID = WWWHeaderID.EVENTINFO;
 
 
 		Dictionary<string, object> dataDict = new Dictionary<string, object>();

@@ -12,7 +12,7 @@ public class WWWFriendList : WWWProtocolBase
 
 	protected override byte[] MakeSendingPacket()
 	{
-		m_HeaderID = 300;
+		m_HeaderID = WWWHeaderID.FRIEND_LIST;
 
 
 		Dictionary<string, object> dataDict = new Dictionary<string, object>();

@@ -12,7 +12,7 @@ public class WWWGiftMessageList : WWWProtocolBase
 
 	protected override byte[] MakeSendingPacket()
 	{
-		m_HeaderID = 303;
+		m_HeaderID = WWWHeaderID.GIFTMESSAGE_LIST;
 
 
 		Dictionary<string, object> dataDict = new Dictionary<string, object>();

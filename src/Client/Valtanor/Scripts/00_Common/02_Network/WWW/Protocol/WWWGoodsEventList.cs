@@ -13,7 +13,7 @@ public class WWWGoodsEventList : WWWProtocolBase
 
 	protected override byte[] MakeSendingPacket()
 	{
-		m_HeaderID = 205;
+		m_HeaderID = WWWHeaderID.GOODS_EVENTLIST;
 
 
 		Dictionary<string, object> dataDict = new Dictionary<string, object>();

@@ -173,7 +173,7 @@ public class WholeRankingListCBData
 	}
 
 	public CommonCBData			Result;
-	public int					MyTotlaScore;
+	public int					MyTotalScore;
 	public int					MyRanking;
 	public List<RankingData>	RankingList;
 }

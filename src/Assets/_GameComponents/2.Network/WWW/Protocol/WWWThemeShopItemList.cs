@@ -82,7 +82,7 @@ public class WWWThemeShopItemList : WWWProtocolBase {
 			itemData = (Dictionary<string, object>) listData[i];
 			eType = (ThemeType) JsonUtil.GetShortValue(itemData, "themetype");
 
-			iType = (int) JsonUtil.GetShortValue(itemData, "themeitemtype");
+			iType = JsonUtil.GetShortValue(itemData, "themeitemtype");
 			
 			themeData = new ThemeShopItemData();
 			

@@ -49,7 +49,7 @@ public class WWWWholeRankingList : WWWProtocolBase {
 			return;
 		}
 		
-		cbData.MyTotlaScore = JsonUtil.GetIntValue(dataDict,"mytotalscore");
+		cbData.MyTotalScore = JsonUtil.GetIntValue(dataDict,"mytotalscore");
 		cbData.MyRanking 	= JsonUtil.GetIntValue(dataDict,"myranking");
 
 		cbData.RankingList  = new List<WholeRankingListCBData.RankingData>();

@@ -261,11 +261,11 @@ public class DummyNetworkManager : MonoBehaviour, INetworkManager
 
         this.MakeDummyEventInfoData();
 
-        EventInfoCBData evnetInfoCBData = new EventInfoCBData();
-        evnetInfoCBData.Result.Code = 0;
-        evnetInfoCBData.Result.Message = string.Empty;
+        EventInfoCBData eventInfoCBData = new EventInfoCBData();
+        eventInfoCBData.Result.Code = 0;
+        eventInfoCBData.Result.Message = string.Empty;
 
-        StartCoroutine(DoEventInfoCallBack(callBack, evnetInfoCBData));
+        StartCoroutine(DoEventInfoCallBack(callBack, eventInfoCBData));
     }
 
     IEnumerator DoEventInfoCallBack(Action<EventInfoCBData> callBack, EventInfoCBData cbData)
@@ -279,11 +279,11 @@ public class DummyNetworkManager : MonoBehaviour, INetworkManager
     {
         GL.Inst.DebugLog("DummyNetworkManager::GoodsEventList");
 
-        GoodsEventListCBData evnetInfoCBData = new GoodsEventListCBData();
-        evnetInfoCBData.Result.Code = 0;
-        evnetInfoCBData.Result.Message = string.Empty;
+        GoodsEventListCBData goodsEventListCBData = new GoodsEventListCBData();
+        goodsEventListCBData.Result.Code = 0;
+        goodsEventListCBData.Result.Message = string.Empty;
 
-        StartCoroutine(DoGoodsEventListCallBack(callBack, evnetInfoCBData));
+        StartCoroutine(DoGoodsEventListCallBack(callBack, goodsEventListCBData));
     }
 
     IEnumerator DoGoodsEventListCallBack(Action<GoodsEventListCBData> callBack, GoodsEventListCBData cbData)
@@ -658,7 +658,7 @@ public class DummyNetworkManager : MonoBehaviour, INetworkManager
         WholeRankingListCBData wholeRankingListCBData = new WholeRankingListCBData();
         wholeRankingListCBData.Result.Code = 0;
         wholeRankingListCBData.Result.Message = string.Empty;
-        wholeRankingListCBData.MyTotlaScore = UnityEngine.Random.Range(1, 1000000);
+        wholeRankingListCBData.MyTotalScore = UnityEngine.Random.Range(1, 1000000);
         wholeRankingListCBData.MyRanking = UnityEngine.Random.Range(1, 1000000);
         wholeRankingListCBData.RankingList = new List<WholeRankingListCBData.RankingData>();
 
@@ -1767,9 +1767,9 @@ public class DummyNetworkManager : MonoBehaviour, INetworkManager
         DM.Inst.PlayerData.ReviewRewarded = false;
         DM.Inst.PlayerData.BannerRewarded = false;
         DM.Inst.PlayerData.OpenRewarded = false;
-        for (int i = 0; i < 15; ++i)
+        for (int i = 0; i < (int) CollectionType.Max; ++i)
         {
-            for (int j = 0; j < 3; ++j)
+            for (int j = 0; j < (int) CollectionItemType.Max; ++j)
             {
                 DM.Inst.PlayerData.SetCollection((CollectionType)i, (CollectionItemType)j, 0);
             }
@@ -1897,8 +1897,8 @@ public class DummyNetworkManager : MonoBehaviour, INetworkManager
     {
         int itemCount = itemList.Count;
         ShopItemData shopItemData;
-        float baseLineOne = 0.0f;
-        float tempRate = 0.0f;
+        float baseRate = 0.0f;
+        float itemRate = 0.0f;
         for (int i = 0; i < itemCount; ++i)
         {
             shopItemData = itemList[i];
@@ -1910,13 +1910,13 @@ public class DummyNetworkManager : MonoBehaviour, INetworkManager
 
             if (i == 0)
             {
-                baseLineOne = (float)shopItemData.ItemCount / (float)shopItemData.PaymentCount;
+                baseRate = (float)shopItemData.ItemCount / (float)shopItemData.PaymentCount;
                 shopItemData.BonusRate = 0;
             }
             else
             {
-                tempRate = (float)shopItemData.ItemCount / (float)shopItemData.PaymentCount;
-                shopItemData.BonusRate = Mathf.RoundToInt(((tempRate / baseLineOne) - 1.0f) * 100.0f);
+                itemRate = (float)shopItemData.ItemCount / (float)shopItemData.PaymentCount;
+                shopItemData.BonusRate = Mathf.RoundToInt(((itemRate / baseRate) - 1.0f) * 100.0f);
             }
         }
     }

@@ -560,7 +560,7 @@ public class GuestNetworkManager : MonoBehaviour, INetworkManager {
 		cbData.Result.Code = 0;// 처리 결과값 (0:성공, 1~99:관리자 정의 오류, 100~999:HTTP정의 오류, 1000~:기타 오류)
 		cbData.Result.Message = string.Empty;// 처리 결과 메시지
 		
-        cbData.MyTotlaScore = DM.Inst.PlayerData.Score; // 내 든 점
+        cbData.MyTotalScore = DM.Inst.PlayerData.Score; // 내 든 점
 
         cbData.MyRanking = 1; // 내 전체 순위
 
@@ -1316,8 +1316,8 @@ public class GuestNetworkManager : MonoBehaviour, INetworkManager {
 		DM.Inst.PlayerData.OpenRewarded = false; // 오픈 보상 여부
 
 		// CollectionType
-		for (int i = 0; i < 15; i++) {
-			for (int j = 0; j < 3; j++) {
+		for (int i = 0; i < (int) CollectionType.Max; i++) {
+			for (int j = 0; j < (int) CollectionItemType.Max; j++) {
 				DM.Inst.PlayerData.SetCollection((CollectionType)i, (CollectionItemType)j, 0);
 			}
 		}
@@ -1344,8 +1344,8 @@ public class GuestNetworkManager : MonoBehaviour, INetworkManager {
 
 		ShopItemData itemData = null;
 
-		float lastRateIndex = 0.0f;
-		float rateIndex = 0.0f;
+		float baseRate = 0.0f;
+		float itemRate = 0.0f;
 
 		for (int i = 0; i < itemCount; ++i) {
 			itemData = itemList[i];
@@ -1354,11 +1354,11 @@ public class GuestNetworkManager : MonoBehaviour, INetworkManager {
 				itemData.BonusRate = 0;
 			} else {
 				if (i == 0) {
-					lastRateIndex = (float)itemData.ItemCount / (float)itemData.PaymentCount;
+					baseRate = (float)itemData.ItemCount / (float)itemData.PaymentCount;
 					itemData.BonusRate = 0;
 				} else {
-					rateIndex = (float)itemData.ItemCount / (float)itemData.PaymentCount;
-					itemData.BonusRate = Mathf.RoundToInt(((rateIndex / lastRateIndex) - 1.0f) * 100);;
+					itemRate = (float)itemData.ItemCount / (float)itemData.PaymentCount;
+					itemData.BonusRate = Mathf.RoundToInt(((itemRate / baseRate) - 1.0f) * 100);
 				}
 			}
 		}

@@ -109,7 +109,7 @@ public class WholeRankingPopup : MovablePopupBase
 	private void SetRankingList()
 	{
 		m_MyRankTextObj.GetComponent<SpriteText>().Text = string.Format(MY_RANK_TEXT, m_RankingListData.MyRanking);
-		m_MyScoreTextObj.GetComponent<SpriteText>().Text = string.Format(MY_SCORE_TEXT, m_RankingListData.MyTotlaScore);
+		m_MyScoreTextObj.GetComponent<SpriteText>().Text = string.Format(MY_SCORE_TEXT, m_RankingListData.MyTotalScore);
 
 		m_ListItemObj = NewListItemObj(m_ListCtrlObj);
 

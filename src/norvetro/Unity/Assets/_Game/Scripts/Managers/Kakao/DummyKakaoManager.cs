@@ -8,17 +8,17 @@ public class DummyKakaoManager : MonoBehaviour, IKakaoManager
 {
 	#region [Constants]
 	const float RESPONSE_DELAY_TIME = 0.1f;
-	private const long m_FrID = 998;
+	private const long FRIEND_ID = 998;
 	#endregion
 
 	#region [Methods]
 	void Start()
 	{
 		m_IsKakaoLogin = true;
-		m_UniqueIDstr = GL.Inst.GetUniqueUserID();
-		m_UniqueIDstr = Mathf.Abs(m_UniqueIDstr);
+		m_UniqueID = GL.Inst.GetUniqueUserID();
+		m_UniqueID = Mathf.Abs(m_UniqueID);
 
-		m_MyID = Convert.ToInt64(m_UniqueIDstr);
+		m_MyID = Convert.ToInt64(m_UniqueID);
     }
 
 	void Update()
@@ -69,24 +69,24 @@ public class DummyKakaoManager : MonoBehaviour, IKakaoManager
         Dictionary<string, object> info = null;
         List<object> friendsList = new List<object>();
         info = new Dictionary<string, object>();
-        info.Add("user_id", m_FrID);  // 카톡 id
+        info.Add("user_id", FRIEND_ID);  // 카톡 id
         info.Add("message_blocked", false); // 메시지 전송 제한 
         info.Add("hased_talk_user_id", "hased_talk_user_id999"); // 암호화 id -> character id로 사용하게 된다.
         info.Add("profile_image_url", string.Empty);
-        info.Add("nickname", "Friend" + m_FrID); // 닉네임
+        info.Add("nickname", "Friend" + FRIEND_ID); // 닉네임
         friendsList.Add(info);
         ret.Add("app_friends_info", friendsList);
 
         friendsList = new List<object>();
         for (long i = 20; i < 80; ++i)
         {
-            long frIid = 820 + i;
+            long friendID = 820 + i;
             info = new Dictionary<string, object>();
-            info.Add("user_id", frIid);  // 카톡 id
+            info.Add("user_id", friendID);  // 카톡 id
             info.Add("message_blocked", false); // 메시지 전송 제한 
-            info.Add("hased_talk_user_id", "hased_talk_user_id" + frIid); // 암호화 id -> character id로 사용하게 된다.
+            info.Add("hased_talk_user_id", "hased_talk_user_id" + friendID); // 암호화 id -> character id로 사용하게 된다.
             info.Add("profile_image_url", string.Empty);
-            info.Add("nickname", "NickName[" + frIid + "]"); // 닉네임
+            info.Add("nickname", "NickName[" + friendID + "]"); // 닉네임
             friendsList.Add(info);
         }
         ret.Add("friends_info", friendsList);
@@ -157,7 +157,7 @@ public class DummyKakaoManager : MonoBehaviour, IKakaoManager
 	}
 
 	bool m_IsKakaoLogin = false;
-	int m_UniqueIDstr = 0;
+	int m_UniqueID = 0;
 
 	public bool IsKakaoValid()
 	{

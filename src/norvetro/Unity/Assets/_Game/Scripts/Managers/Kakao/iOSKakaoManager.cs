@@ -25,7 +25,7 @@ public class iOSKakaoManager : MonoBehaviour, IKakaoManager
 		m_KakaoObj = new GameObject(KAKAO_GAMEOBJECT_NAME);
 		m_KakaoObj.transform.parent = gameObject.transform;
 
-		m_iOSKakao = m_KakaoObj.AddComponent<KakaoEventListener>() as KakaoEventListener;
+		m_iOSKakao = m_KakaoObj.AddComponent<KakaoEventListener>();
 		m_iOSKakao.Init();
 	}
 

@@ -63,8 +63,7 @@ public class SideBarrier : MonoBehaviour
     //----------------------------------------------------------
     public void InstallBarrier()
     {
-        bool stage = (m_IsMovingUp||m_IsStaying||m_IsMovingDown);
-        if (stage)
+        if (m_IsMovingUp||m_IsStaying||m_IsMovingDown)
         {
             if (m_IsMovingUp || m_IsStaying)
             {
@@ -153,14 +152,14 @@ public class SideBarrier : MonoBehaviour
 
     private int GetStayDuration()
     {
-		int ratio = 0; 
-		CoinData waveData = DM.Inst.GetCoinData(CoinType.Wall);
-		if (waveData == null)
+		int duration = 0; 
+		CoinData wallData = DM.Inst.GetCoinData(CoinType.Wall);
+		if (wallData == null)
 			return 1;
 
-		ratio = 10 + (int)DM.Inst.PlayerData.SetSkill(5);
+		duration = 10 + (int)DM.Inst.PlayerData.SetSkill(5);
 	
-		return ratio;
+		return duration;
     }
     //----------------------------------------------------------
 }

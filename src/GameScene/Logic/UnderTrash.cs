@@ -9,7 +9,7 @@ public class UnderTrash : MonoBehaviour
     //----------------------------------------------------------
     private IntData m_DropSpecialCoinCount = null;
     private IntData m_TrashCoinCount = null;
-    private IntData m_TrachDropBombCount = null; // 코인 받을때마다 +++
+    private IntData m_TrashDropBombCount = null; // 코인 받을때마다 +++
     private bool m_SetBomb = false;
     //----------------------------------------------------------
 
@@ -19,7 +19,7 @@ public class UnderTrash : MonoBehaviour
     {
         m_DropSpecialCoinCount = new IntData(20);
         m_TrashCoinCount = new IntData();
-        m_TrachDropBombCount = new IntData();
+        m_TrashDropBombCount = new IntData();
 
         m_SetBomb = false;
 
@@ -55,14 +55,14 @@ public class UnderTrash : MonoBehaviour
     private void CheckDropSpecialCoin()
     {
         m_TrashCoinCount.Data++;
-        m_TrachDropBombCount.Data++;
+        m_TrashDropBombCount.Data++;
         m_SetBomb = m_GameScene.m_BombSet;
 
         if (!DM.Inst.ConfigData.FirstBomb && !m_SetBomb)
         {
             if (50 <= DM.Inst.PlayerData.Level)
             {
-				if (100 <= m_TrachDropBombCount.Data)
+				if (100 <= m_TrashDropBombCount.Data)
                 {
                     if (Time.frameCount % 30 == 0) m_GameScene.GCManager();
 
@@ -71,7 +71,7 @@ public class UnderTrash : MonoBehaviour
                     {
                         DM.Inst.PlayerData.BombDeltaTime = UnityEngine.Random.Range(45f, 60f) + (int)DM.Inst.PlayerData.SetSkill(22);
                         m_GameScene.GameMgr.DropChocoBomb(1);
-                        m_TrachDropBombCount.Data = 0;
+                        m_TrashDropBombCount.Data = 0;
                         DM.Inst.PlayerData.UnderTrashBomb = 10;
                     }
                     else
@@ -79,7 +79,7 @@ public class UnderTrash : MonoBehaviour
                         if (DM.Inst.PlayerData.UnderTrashBomb != 100)
                         {
                             DM.Inst.PlayerData.UnderTrashBomb += 10;
-                            m_TrachDropBombCount.Data = 0;
+                            m_TrashDropBombCount.Data = 0;
                         }
                     }
                 }

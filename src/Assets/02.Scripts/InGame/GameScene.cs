@@ -115,7 +115,7 @@ public class GameScene : FadableScene
     int m_nMissionIdx;
     int m_nMissionCnt;
     int m_nMissionType;
-    int m_nMissiontGiftCnt;
+    int m_nMissionGiftCnt;
     int m_nMissionGrade;
     
     //============================================
@@ -631,10 +631,10 @@ public class GameScene : FadableScene
         }
     }
 
-    public void CacaoPlusEffectDele(int mCount)
+    public void CacaoPlusEffectDele(int count)
     {
         //-- 코고 추가.
-        DM.Inst.PlayerData.Cacao += mCount;
+        DM.Inst.PlayerData.Cacao += count;
         //-- 각종 UI 갱신.
         m_GameUIMgr.UpdateCacaoUI();
     }
@@ -671,7 +671,6 @@ public class GameScene : FadableScene
             
             case ChocoBoxOpenType.CollectionSet :
             {
-                bool bFlag = false;
                 int levelcnt = DM.Inst.PlayerData.Level / 4;
                 if(levelcnt > 9)
                     levelcnt = 9;
@@ -683,8 +682,8 @@ public class GameScene : FadableScene
                 
                 GL.Inst.EffectMgr.ShowEffect( EffectType.CollectionCompleteEffect, new System.Object[] { t } );
                 
-                DM.Inst.PlayerData.SetMission( 6, 3 );
-                DM.Inst.PlayerData.SetMission( 8, 1 );
+                DM.Inst.PlayerData.SetMission( (int)Mission.CollectionItemGet, 3 );
+                DM.Inst.PlayerData.SetMission( (int)Mission.CollectionSetComplete, 1 );
 
                 GL.Inst.SoundMgr.PlaySound( PlayType.OneShot, GameSceneSound.GainCollection );
             }
@@ -950,7 +949,7 @@ public class GameScene : FadableScene
         }
         else
         {
-            resultMessage = string.Format( "{0}", MSG_KAKAOSTORY_FAIL );
+            resultMessage = MSG_KAKAOSTORY_FAIL;
         }
 
         AlertPopup alertPopup = GL.Inst.PopupMgr.ShowPopup( PopupType.Alert ) as AlertPopup;
@@ -982,7 +981,7 @@ public class GameScene : FadableScene
         m_GameUIMgr.UpdateLevelUI();
 
         //-- 레벨업 Mission 지원.
-        DM.Inst.PlayerData.SetMission( 0, 1 );
+        DM.Inst.PlayerData.SetMission( (int)Mission.LevelUp, 1 );
         
 
         //-- 레벨업 효과.
@@ -1043,13 +1042,13 @@ public class GameScene : FadableScene
         {
             openType = DoOpenChocoBoxByProb();
             //-- 상자 탐콘 체크.
-            GL.Inst.EffectMgr.BosShowEffect( EffectType.ChocoBoxOpenEffect, new System.Object[] { openType, this } , 0);
+            GL.Inst.EffectMgr.BoxShowEffect( EffectType.ChocoBoxOpenEffect, new System.Object[] { openType, this } , 0);
         }
         else
         {
             openType = DoOpenChocoRedBoxByProb();
             //-- 상자 탐콘 체크.
-            GL.Inst.EffectMgr.BosShowEffect( EffectType.ChocoBoxOpenEffect, new System.Object[] { openType, this } , 1);
+            GL.Inst.EffectMgr.BoxShowEffect( EffectType.ChocoBoxOpenEffect, new System.Object[] { openType, this } , 1);
         }
     }
 
@@ -1087,7 +1086,7 @@ public class GameScene : FadableScene
         m_nMissionIdx = idx;
         m_nMissionCnt = cnt;
         m_nMissionType = type;
-        m_nMissiontGiftCnt = giftcnt;
+        m_nMissionGiftCnt = giftcnt;
         m_nMissionGrade = grade;
 
         
@@ -1123,7 +1122,7 @@ public class GameScene : FadableScene
         {
             RewardPopup rewardPopup = GL.Inst.PopupMgr.ShowPopup( PopupType.Reward ) as RewardPopup;
             rewardPopup.GiftType = (RewardGiftType)(m_nMissionType + 1);
-            rewardPopup.GiftCount = m_nMissiontGiftCnt;
+            rewardPopup.GiftCount = m_nMissionGiftCnt;
             rewardPopup.GiftFlag = true;
             rewardPopup.TitleText = "Mission Complete!";
             rewardPopup.MessageText = missionStr;
@@ -1133,7 +1132,7 @@ public class GameScene : FadableScene
             m_nMissionIdx = 0;
             m_nMissionCnt = 0;
             m_nMissionType = 0;
-            m_nMissiontGiftCnt = 0;
+            m_nMissionGiftCnt = 0;
 
         }
     }
@@ -1189,7 +1188,7 @@ public class GameScene : FadableScene
             m_GameMgr.SpecialEvtShake( Shaker.ShakeType.Item );
 
             //-- 미션 사용횟수 증가.
-            DM.Inst.PlayerData.SetMission( 11, 1 );
+            DM.Inst.PlayerData.SetMission( (int)Mission.ShakeUse, 1 );
         }
     }
 

@@ -17,7 +17,7 @@ public class HelpUI : MonoBehaviour
 	private void Start()
 	{
 		FindGameObjects();
-		infoSetPop();
+		ShowInfoPopup();
 	}
 	
 	// Update is called once per frame
@@ -46,7 +46,7 @@ public class HelpUI : MonoBehaviour
 		m_GameRuleBtnObj.SetActiveRecursively(false);
 	}
 	
-	private void infoSetPop()
+	private void ShowInfoPopup()
 	{
 		InfoPopup popup = GL.Inst.PopupMgr.ShowPopup( PopupType.Info ) as InfoPopup;
 		popup.SetDestroyDelegate( InitUIControls);

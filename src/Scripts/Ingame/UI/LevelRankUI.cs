@@ -48,18 +48,18 @@ public class LevelRankUI : MonoBehaviour
 	
 	public void SetLevelIcons()
 	{
-		int m_iLevelIndex = (int)DM.Inst.PlayerData.Level / 10;
+		int levelIndex = DM.Inst.PlayerData.Level / 10;
 		
 		try
 		{
-			m_LevelSprite.renderer.material.mainTexture = LevelTextures[ m_iLevelIndex ];
+			m_LevelSprite.renderer.material.mainTexture = LevelTextures[ levelIndex ];
 		}
 		catch ( System.IndexOutOfRangeException e )
 		{
 			e.ToString();
-			m_iLevelIndex = LevelTextures.Length - 1;
+			levelIndex = LevelTextures.Length - 1;
 			
-			m_LevelSprite.renderer.material.mainTexture = LevelTextures[ m_iLevelIndex ];
+			m_LevelSprite.renderer.material.mainTexture = LevelTextures[ levelIndex ];
 		}
 	}
 	

@@ -118,23 +118,23 @@ public class BombTimeUI : MonoBehaviour {
 	//-------------------------------
 	void TimeCallNum(){
 		SetTime = DM.Inst.PlayerData.BombDeltaTime ;
-		string ss = SetTime.ToString("0.0######", System.Globalization.CultureInfo.InvariantCulture);
-		int arrayLength =ss.Substring(ss.IndexOf('.')).Length;
-		char[] ch1={'.'};
-		string[] timeArray = ss.Split(ch1);
+		string timeText = SetTime.ToString("0.0######", System.Globalization.CultureInfo.InvariantCulture);
+		int arrayLength =timeText.Substring(timeText.IndexOf('.')).Length;
+		char[] separators={'.'};
+		string[] timeArray = timeText.Split(separators);
 		
 		string minute=string.Format("{00:00}", int.Parse(timeArray[0]));
 		string second=timeArray[1].PadRight(2, '0');
 		
-		int[] array=new int[4];
+		int[] digits=new int[4];
 		
-		array[0] = System.Convert.ToInt16(minute.Substring(0, 1));
-		array[1]=System.Convert.ToInt16(minute.Substring(1, 1));
+		digits[0] = System.Convert.ToInt16(minute.Substring(0, 1));
+		digits[1]=System.Convert.ToInt16(minute.Substring(1, 1));
 		
-		array[2]=System.Convert.ToInt16(second.Substring(0, 1));
-		array[3]=System.Convert.ToInt16(second.Substring(1, 1));
+		digits[2]=System.Convert.ToInt16(second.Substring(0, 1));
+		digits[3]=System.Convert.ToInt16(second.Substring(1, 1));
 		
-		TimeSetTexture(array[0], array[1], array[2], array[3]);
+		TimeSetTexture(digits[0], digits[1], digits[2], digits[3]);
 	}
 	
 	void TimeSetTexture(int T1, int T2, int T3, int T4){

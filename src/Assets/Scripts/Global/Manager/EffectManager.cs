@@ -26,9 +26,9 @@ public class EffectManager : MonoBehaviour
 	}
 	
 	
-	public void BosShowEffect(EffectType type, object[] param, int Box)
+	public void BoxShowEffect(EffectType type, object[] param, int boxType)
 	{
-		m_BoxType = Box;
+		m_BoxType = boxType;
 		ShowEffect(type, param, 0f, false);
 	}
 

@@ -49,7 +49,7 @@ public class CoinGenerator : MonoBehaviour
     private readonly Vector3 DROPPOS_LIMIT_MAX = new Vector3(1.25f, 4.5f, -52.6f);
     private readonly Vector3 DROP_POSITION_DOZER = new Vector3(-0.8f, 4.5f, -50.5f);
     private readonly Vector3 DROP_POSITION_DOZER_NEW = new Vector3(0.4f, 4.5f, -50.5f);
-    private readonly Vector3 DROP_POSITION_DOZER_BOBM = new Vector3(0.0f, 4.5f, -50.5f);
+    private readonly Vector3 DROP_POSITION_DOZER_BOMB = new Vector3(0.0f, 4.5f, -50.5f);
     private readonly Vector3 DROP_POSITION_BOXOPEN = new Vector3(0f, 6f, -46.5f);
     private readonly Vector3 DROP_VELOCITY_COIN = new Vector3(0, -3.5f, 0);
     private readonly Vector3 DROP_VELOCITY_DOZER = new Vector3(1, 0, 1.5f);
@@ -159,8 +159,7 @@ public class CoinGenerator : MonoBehaviour
             GL.Inst.DebugLogWarning("GoinGenerator::GetGoodsEventItem(" + coinName + "): GameObject is null!" );
             return null;   
         }
-        GameObject coinObj = Instantiate(prefab.gameObject) as GameObject;
-        return coinObj;
+        return Instantiate(prefab.gameObject) as GameObject;
     }
 
     void FindGameObjects() {
@@ -195,14 +194,14 @@ public class CoinGenerator : MonoBehaviour
             return;
         }
 
-        bool eventHndr = false;
+        bool handled = false;
         if (GL.Inst.IsAndroid() || GL.Inst.IsIPhone()) {
-            eventHndr = TouchEvent();
+            handled = TouchEvent();
         } else {
-            eventHndr = MouseEvent();
+            handled = MouseEvent();
         }
 
-        if (eventHndr) {
+        if (handled) {
             m_TouchEventDeltaTime = 0.0f;
             m_TouchComboCount++;
             m_GameScene.GameMgr.OnCoinDrop();
@@ -261,11 +260,11 @@ public class CoinGenerator : MonoBehaviour
                 ray = m_MainCamera.ScreenPointToRay((Vector3)pos);
             }
 
-            bool ootReach = false;
-            while (!ootReach) {    // 앞에 TPad.collider가 있는 경우를 대비한 코드
+            bool reachedTouchPad = false;
+            while (!reachedTouchPad) {    // 앞에 TPad.collider가 있는 경우를 대비한 코드
                 if (Physics.Raycast(ray, out hitInfo)) {
                     if (hitInfo.collider.gameObject == m_TouchPad) {
-                        ootReach = true;
+                        reachedTouchPad = true;
                     } else {
                         ray.origin = hitInfo.point + ray.direction * 0.01f;
                     }
@@ -274,7 +273,7 @@ public class CoinGenerator : MonoBehaviour
                 }
             }
 
-            if (ootReach) {
+            if (reachedTouchPad) {
                 if (DM.Inst.PlayerData.Coin > 0 || m_GameScene.IsHeartTime) {
                     float posX = hitInfo.point.x;
                     float posZ = hitInfo.point.z;
@@ -384,13 +383,13 @@ public class CoinGenerator : MonoBehaviour
 
     // 초코 박스 이벤트
     public void ChocoBoxTotalEvent(int count) {
-        StartCoroutine(ChocoBoxTotalEvent_1(1));
+        StartCoroutine(DoChocoBoxTotalEvent(1));
     }
 
     // 초코 박스 이벤트
-    IEnumerator ChocoBoxTotalEvent_1(int count) {
+    IEnumerator DoChocoBoxTotalEvent(int count) {
         if (count > 0) {
-            int num = 8 + (int)DM.Inst.PlayerData.SetSkill(GameEnum.Skill.SPECIAL_DROP);
+            int coinCount = 8 + (int)DM.Inst.PlayerData.SetSkill(GameEnum.Skill.SPECIAL_DROP);
             m_GameScene.GameMgr.SpecialEvtShake(Shaker.ShakeType.SpecialCoin);
             yield return new WaitForSeconds(3.0f);
 
@@ -399,7 +398,7 @@ public class CoinGenerator : MonoBehaviour
             yield return new WaitForSeconds(3.0f);
 
             // 초코 드랍
-            m_GameScene.GameMgr.DropBox_BasicCoinShower(num, true, 0);
+            m_GameScene.GameMgr.DropBox_BasicCoinShower(coinCount, true, 0);
             yield return new WaitForSeconds(3.0f);
 
             m_GameScene.GameMgr.SpecialEvtLongPush();       // 반둥이의 긴 혀 튀어나오는 이벤트
@@ -470,7 +469,7 @@ public class CoinGenerator : MonoBehaviour
 
     IEnumerator DoDropBomb(int count) {
         if (count > 0) {
-            DropCoin(CoinType.Bomb, DROP_POSITION_DOZER_BOBM, DROP_VELOCITY_BOXOPEN, true);
+            DropCoin(CoinType.Bomb, DROP_POSITION_DOZER_BOMB, DROP_VELOCITY_BOXOPEN, true);
             m_GameScene.m_BombSet = true;
             count--;
         }

@@ -69,8 +69,8 @@ public class CollectionEffector : MonoBehaviour {
     }
 
     void DropBasicCoin() {
-        int num = 8 + (int)DM.Inst.PlayerData.SetSkill(GameEnum.Skill.SPECIAL_DROP);
-        m_GameScene.GameMgr.DropBasicCoinShower(num, true);
+        int coinCount = 8 + (int)DM.Inst.PlayerData.SetSkill(GameEnum.Skill.SPECIAL_DROP);
+        m_GameScene.GameMgr.DropBasicCoinShower(coinCount, true);
     }
 
     void DropBasicXCoin(CoinType bigCoinType) {

@@ -5,7 +5,7 @@ using UnityEngine;
 [AddComponentMenu("Project/Scenes/GameScene/Logic/Bomb")]
 public class Bomb : MonoBehaviour
 {
-	private const float CurrTime_DURATION = 10f; //Bomb 터지는 시간 설정
+	private const float BOMB_DURATION = 10f; //Bomb 터지는 시간 설정
 	private const int PLANE_COUNT = 5;
 
 	public float m_UpdateDeltaTime;
@@ -27,7 +27,7 @@ public class Bomb : MonoBehaviour
 	SpriteText m_TimerTxt;
 	UnityEngine.ParticleSystem m_StarParticle;
 
-	bool SountSet;
+	bool m_SoundSet;
 
 	private UnityEngine.Color[] m_PlaneColor = { UnityEngine.Color.red, UnityEngine.Color.magenta, UnityEngine.Color.gray, UnityEngine.Color.cyan };
 
@@ -58,7 +58,7 @@ public class Bomb : MonoBehaviour
 	public void BombStart()
 	{
 		m_BombStart = true;
-		SountSet = false;
+		m_SoundSet = false;
 		
 		GL.Inst.SoundMgr.PlaySound(PlayType.Loop, GameSceneSound.Clock01);
 	}
@@ -67,12 +67,12 @@ public class Bomb : MonoBehaviour
 	{
 		m_UpdateDeltaTime = DM.Inst.PlayerData.BombDeltaTime;
 
-		if (m_UpdateDeltaTime <= 6f && !SountSet)
+		if (m_UpdateDeltaTime <= 6f && !m_SoundSet)
 		{
 			GL.Inst.SoundMgr.StopSound(GameSceneSound.Clock01);
 			GL.Inst.SoundMgr.PlaySound(PlayType.Loop, GameSceneSound.Clock02);
 
-			SountSet = true;
+			m_SoundSet = true;
 		}
 		
 		if (m_UpdateDeltaTime <= 0.0f)

@@ -36,7 +36,7 @@ public class Dozer : MonoBehaviour
         m_StartPos = m_DozerObj.transform.localPosition;
 
 		Vector3 skillUpDist = Vector3.zero;
-		skillUpDist.z = (MOVE_LONG_DISTANCE * ((float)DM.Inst.PlayerData.SetSkill(3))) / 100.0f;
+		skillUpDist.z = (MOVE_LONG_DISTANCE * DM.Inst.PlayerData.SetSkill(3)) / 100.0f;
 		
 		m_EndLongPos = m_StartPos + (MOVE_DIRECTION * MOVE_LONG_DISTANCE);
 		m_EndLongPos.z += skillUpDist.z;
@@ -99,7 +99,7 @@ public class Dozer : MonoBehaviour
 		else if (m_LongPushCount > 0)
 		{
 			Vector3 skillUpDist = Vector3.zero;
-			skillUpDist.z = (MOVE_LONG_DISTANCE * ((float)DM.Inst.PlayerData.SetSkill(3))) / 100.0f;
+			skillUpDist.z = (MOVE_LONG_DISTANCE * DM.Inst.PlayerData.SetSkill(3)) / 100.0f;
 			
 			m_EndLongPos = m_StartPos + (MOVE_DIRECTION * MOVE_LONG_DISTANCE);
 			m_EndLongPos.z += skillUpDist.z;

@@ -130,7 +130,7 @@ public class UnderGain : MonoBehaviour
 
     private void CheckComboCount()
     {
-        int mRatio = 0;
+        int baseRatio = 0;
      
         if (m_ComboCount > 1)
         {
@@ -141,21 +141,21 @@ public class UnderGain : MonoBehaviour
             {
                 case 2:
                     comboType = ComboType.Double;
-                    mRatio = 20;
+                    baseRatio = 20;
                     break;
                 case 3:
                     comboType = ComboType.Triple;
-                    mRatio = 20;
+                    baseRatio = 20;
                     break;
                 case 4:
                     comboType = ComboType.Quadruple;
                     soundMgr.PlaySound(PlayType.OneShot, GameSceneSound.GainChocoQuadruple);
-                    mRatio = 34;
+                    baseRatio = 34;
                     break;
                 default:
                     comboType = ComboType.Excellent;
                     soundMgr.PlaySound(PlayType.OneShot, GameSceneSound.GainChocoExcellent);
-                    mRatio = 34;
+                    baseRatio = 34;
                     break;
             }
 
@@ -170,16 +170,16 @@ public class UnderGain : MonoBehaviour
                 bonusCoinType = bonusCoinType + UnityEngine.Random.Range(1, 7);
             }
 
-            DropBonusCoin(bonusCoinType, mRatio, comboType);
+            DropBonusCoin(bonusCoinType, baseRatio, comboType);
 
 			// 득점 보너스 코인 획득(업적)
-			DM.Inst.PlayerData.SetMission(13, 1);
+			DM.Inst.PlayerData.SetMission((int)Mission.Combo, 1);
 
             AddBonusScore(comboData);
         }
     }
 
-    private void DropBonusCoin(CoinType coinType, int mRatio, ComboType comboType)
+    private void DropBonusCoin(CoinType coinType, int baseRatio, ComboType comboType)
     {
         float ratio = 0;
 
@@ -196,7 +196,7 @@ public class UnderGain : MonoBehaviour
 
             if (randCoinDrop < ratio)
             {
-                DM.Inst.PlayerData.ComboRatio_Double = mRatio;
+                DM.Inst.PlayerData.ComboRatio_Double = baseRatio;
                 m_GameScene.GameMgr.DropCoin(coinType, CoinGenerator.DropType.Dozer);
             }
             else
@@ -211,7 +211,7 @@ public class UnderGain : MonoBehaviour
 
             if (randCoinDrop < ratio)
             {
-                DM.Inst.PlayerData.ComboRatio_Triple = mRatio;
+                DM.Inst.PlayerData.ComboRatio_Triple = baseRatio;
                 m_GameScene.GameMgr.DropCoin(coinType, CoinGenerator.DropType.Dozer);
             }
             else
@@ -226,7 +226,7 @@ public class UnderGain : MonoBehaviour
 
             if (randCoinDrop < ratio)
             {
-                DM.Inst.PlayerData.ComboRatio_Quadruple = mRatio;
+                DM.Inst.PlayerData.ComboRatio_Quadruple = baseRatio;
                 m_GameScene.GameMgr.DropCoin(coinType, CoinGenerator.DropType.Dozer);
 
 				if (DM.Inst.ConfigData.FirstHelpPop7)
@@ -256,7 +256,7 @@ public class UnderGain : MonoBehaviour
 
             if (randCoinDrop < ratio)
             {
-                DM.Inst.PlayerData.ComboRatio_Excellent = mRatio;
+                DM.Inst.PlayerData.ComboRatio_Excellent = baseRatio;
                 m_GameScene.GameMgr.DropCoin(coinType, CoinGenerator.DropType.Dozer);
             }
             else

@@ -398,8 +398,8 @@ public class GameManager : MonoBehaviour
 	public void DoDropCollection()
 	{
 		PlayerData playerData = DM.Inst.PlayerData;
-		int collectionCount = 15;
-		int itemCount = 3;
+		int collectionCount = (int) CollectionType.Max;
+		int itemCount = (int) CollectionItemType.Max;
 		
 		CollectionData collData = null;
 		CollectionItemData itemData = null;

@@ -91,9 +91,7 @@ public class HeartUI : MonoBehaviour
 	private float AdjustGaugeUIValue(float value)
 	{
 		#region Adjusting View Value
-		float fViewerValue = value;
-		
-		fViewerValue = (value * 0.8f) + 0.12f;
+		float fViewerValue = (value * 0.8f) + 0.12f;
 		fViewerValue = Mathf.Clamp(fViewerValue, 0.12f, 0.92f);
 		#endregion
 		return fViewerValue;

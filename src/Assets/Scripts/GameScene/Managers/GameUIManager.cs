@@ -1,6 +1,6 @@
 /// <summary>
 /// 게임씬 UI 매니저 <br/>
-///任务：게임씬 UI 정보 갱신 <br/>
+/// Task : 게임씬 UI 정보 갱신 <br/>
 /// </summary>
 using System;
 using UnityEngine;

@@ -47,7 +47,7 @@ public class MenuButtons : MonoBehaviour {
 	}
 	
 	public void ShowSettingPopup () {
-		SettingPopup _Popup = GL.Inst.PopupMgr.ShowPopup(PopupType.Setting) as SettingPopup;
+		GL.Inst.PopupMgr.ShowPopup(PopupType.Setting);
 		this.m_GameScene.GameSaved();
 	}
 }

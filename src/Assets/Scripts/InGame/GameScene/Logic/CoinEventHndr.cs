@@ -97,10 +97,10 @@ public class CoinEventHndr : MonoBehaviour
 			case CoinType.Coin50Exp:
 			case CoinType.Coin75Exp:
 			case CoinType.Coin100Exp:
-				soundMgr.PlaySound(PlayType.OneShot, (GameSceneSound)((Random.Range(0, 10) % 2 == 0) ? 1 : 2));
+				soundMgr.PlaySound(PlayType.OneShot, (Random.Range(0, 10) % 2 == 0) ? GameSceneSound.DropChoco01 : GameSceneSound.DropChoco02);
 				break;
 			case CoinType.Box1:
-				soundMgr.PlaySound(PlayType.OneShot, (GameSceneSound)((Random.Range(0, 10) % 2 == 0) ? 1 : 2));
+				soundMgr.PlaySound(PlayType.OneShot, (Random.Range(0, 10) % 2 == 0) ? GameSceneSound.DropChoco01 : GameSceneSound.DropChoco02);
 				break;
 			case CoinType.Shake:
 			case CoinType.LongPush:
@@ -150,7 +150,7 @@ public class CoinEventHndr : MonoBehaviour
 		int exp = coinData.Exp;
 
 		// 코코아는 보정이 적용됨
-		if ((int)m_CoinType >= 7 && (int)m_CoinType <= 14)
+		if (m_CoinType >= CoinType.Shake && m_CoinType <= CoinType.Shower)
 		{
 			exp += exp * (int)DM.Inst.PlayerData.SetSkill((int)SkillType.CocoaExpRateIncrease);
 		}
@@ -212,15 +212,15 @@ public class CoinEventHndr : MonoBehaviour
 		// 드랍된 코인 타입에 따른 액션 판단
 		this.CheckGainCoinType();
 		
-		if ((int)m_CoinType >= 0 && (int)m_CoinType <= 3)
+		if (m_CoinType >= CoinType.Basic && m_CoinType <= CoinType.Basicx10)
 		{
 			DM.Inst.PlayerData.SetMission((int)Mission.ChocoGet, 1);
 		}
-		else if ((int)m_CoinType >= 4 && (int)m_CoinType <= 5)
+		else if (m_CoinType >= CoinType.Box && m_CoinType <= CoinType.Box1)
 		{
 			DM.Inst.PlayerData.SetMission((int)Mission.BigCoinGet, 1);
 		}
-		else if ((int)m_CoinType >= 6 && (int)m_CoinType <= 14)
+		else if (m_CoinType >= CoinType.LongPush && m_CoinType <= CoinType.Shower)
 		{
 			DM.Inst.PlayerData.SetMission((int)Mission.SpecialCoinGet, 1);
 		}
@@ -299,15 +299,15 @@ public class CoinEventHndr : MonoBehaviour
 		}
 		m_GameScene.EarnHeartGauge(0.01f);
 
-		if ((int)m_CoinType >= 0 && (int)m_CoinType <= 3)
+		if (m_CoinType >= CoinType.Basic && m_CoinType <= CoinType.Basicx10)
 		{
 			DM.Inst.PlayerData.SetMission((int)Mission.ChocoRemove, 1);
 		}
-		else if ((int)m_CoinType >= 4 && (int)m_CoinType <= 5)
+		else if (m_CoinType >= CoinType.Box && m_CoinType <= CoinType.Box1)
 		{
 			DM.Inst.PlayerData.SetMission((int)Mission.BigCoinRemove, 1);
 		}
-		else if ((int)m_CoinType >= 6 && (int)m_CoinType <= 14)
+		else if (m_CoinType >= CoinType.LongPush && m_CoinType <= CoinType.Shower)
 		{
 			DM.Inst.PlayerData.SetMission((int)Mission.SpecialCoinRemove, 1);
 		}
@@ -339,7 +339,7 @@ public class CoinEventHndr : MonoBehaviour
 				gameUIMgr.PunchCoinUI();
 				effectMgr.ShowEffect(EffectType.SpecialChocoEffect, SpecialChocoType.Choco01);
 
-				soundMgr.PlaySound(PlayType.OneShot, (GameSceneSound)((Random.Range(0, 10) % 2 == 0) ? 4 : 5));
+				soundMgr.PlaySound(PlayType.OneShot, (Random.Range(0, 10) % 2 == 0) ? GameSceneSound.GainChoco01 : GameSceneSound.GainChoco02);
 				break;
 
 			case CoinType.Basicx2:	// 초코 x2
@@ -348,7 +348,7 @@ public class CoinEventHndr : MonoBehaviour
 				gameUIMgr.PunchCoinUI();
 				effectMgr.ShowEffect(EffectType.SpecialChocoEffect, SpecialChocoType.Choco02);
 
-				soundMgr.PlaySound(PlayType.OneShot, (GameSceneSound)((Random.Range(0, 10) % 2 == 0) ? 4 : 5));
+				soundMgr.PlaySound(PlayType.OneShot, (Random.Range(0, 10) % 2 == 0) ? GameSceneSound.GainChoco01 : GameSceneSound.GainChoco02);
 				break;
 
 			case CoinType.Basicx5:	// 초코 x5
@@ -357,7 +357,7 @@ public class CoinEventHndr : MonoBehaviour
 				gameUIMgr.PunchCoinUI();
 				effectMgr.ShowEffect(EffectType.SpecialChocoEffect, SpecialChocoType.Choco05);
 
-				soundMgr.PlaySound(PlayType.OneShot, (GameSceneSound)((Random.Range(0, 10) % 2 == 0) ? 4 : 5));
+				soundMgr.PlaySound(PlayType.OneShot, (Random.Range(0, 10) % 2 == 0) ? GameSceneSound.GainChoco01 : GameSceneSound.GainChoco02);
 				break;
 
 			case CoinType.Basicx10:	// 초코 x10
@@ -366,7 +366,7 @@ public class CoinEventHndr : MonoBehaviour
 				gameUIMgr.PunchCoinUI();
 				effectMgr.ShowEffect(EffectType.SpecialChocoEffect, SpecialChocoType.Choco10);
 
-				soundMgr.PlaySound(PlayType.OneShot, (GameSceneSound)((Random.Range(0, 10) % 2 == 0) ? 4 : 5));
+				soundMgr.PlaySound(PlayType.OneShot, (Random.Range(0, 10) % 2 == 0) ? GameSceneSound.GainChoco01 : GameSceneSound.GainChoco02);
 				break;
 
 			case CoinType.Box:		// 초코 상자
@@ -375,7 +375,7 @@ public class CoinEventHndr : MonoBehaviour
 				gameUIMgr.PunchChocoBoxUI();
 				effectMgr.ShowEffect(EffectType.SpecialChocoEffect, SpecialChocoType.ChocoBox);
 
-				soundMgr.PlaySound(PlayType.OneShot, (GameSceneSound)((Random.Range(0, 10) % 2 == 0) ? 4 : 5));
+				soundMgr.PlaySound(PlayType.OneShot, (Random.Range(0, 10) % 2 == 0) ? GameSceneSound.GainChoco01 : GameSceneSound.GainChoco02);
 				break;
 			case CoinType.Box1:		// 초코 상자
 				
@@ -383,7 +383,7 @@ public class CoinEventHndr : MonoBehaviour
 				gameUIMgr.PunchChocoBoxUI();
 				effectMgr.ShowEffect(EffectType.SpecialChocoEffect, SpecialChocoType.ChocoBox);
 
-				soundMgr.PlaySound(PlayType.OneShot, (GameSceneSound)((Random.Range(0, 10) % 2 == 0) ? 4 : 5));
+				soundMgr.PlaySound(PlayType.OneShot, (Random.Range(0, 10) % 2 == 0) ? GameSceneSound.GainChoco01 : GameSceneSound.GainChoco02);
 				break;
 
 			case CoinType.Wall:		// 사이드 월 생성
@@ -417,7 +417,7 @@ public class CoinEventHndr : MonoBehaviour
 				gameUIMgr.PunchCoinUI();
 				effectMgr.ShowEffect(EffectType.ExpEffect, ExpCoinType.Coin25Exp);
 
-				soundMgr.PlaySound(PlayType.OneShot, (GameSceneSound)((Random.Range(0, 10) % 2 == 0) ? 4 : 5));
+				soundMgr.PlaySound(PlayType.OneShot, (Random.Range(0, 10) % 2 == 0) ? GameSceneSound.GainChoco01 : GameSceneSound.GainChoco02);
 				break;
 
 			case CoinType.Coin50Exp:	// 50% 증가 된 코인
@@ -426,7 +426,7 @@ public class CoinEventHndr : MonoBehaviour
 				gameUIMgr.PunchCoinUI();
 				effectMgr.ShowEffect(EffectType.ExpEffect, ExpCoinType.Coin50Exp);
 
-				soundMgr.PlaySound(PlayType.OneShot, (GameSceneSound)((Random.Range(0, 10) % 2 == 0) ? 4 : 5));
+				soundMgr.PlaySound(PlayType.OneShot, (Random.Range(0, 10) % 2 == 0) ? GameSceneSound.GainChoco01 : GameSceneSound.GainChoco02);
 				break;
 			case CoinType.Coin75Exp:	// 75% 증가 된 코인
 				
@@ -434,7 +434,7 @@ public class CoinEventHndr : MonoBehaviour
 				gameUIMgr.PunchCoinUI();
 				effectMgr.ShowEffect(EffectType.ExpEffect, ExpCoinType.Coin75Exp);
 
-				soundMgr.PlaySound(PlayType.OneShot, (GameSceneSound)((Random.Range(0, 10) % 2 == 0) ? 4 : 5));
+				soundMgr.PlaySound(PlayType.OneShot, (Random.Range(0, 10) % 2 == 0) ? GameSceneSound.GainChoco01 : GameSceneSound.GainChoco02);
 				break;
 
 			case CoinType.Coin100Exp:	// 100% 증가 된 코인
@@ -443,7 +443,7 @@ public class CoinEventHndr : MonoBehaviour
 				gameUIMgr.PunchCoinUI();
 				effectMgr.ShowEffect(EffectType.ExpEffect, ExpCoinType.Coin100Exp);
 
-				soundMgr.PlaySound(PlayType.OneShot, (GameSceneSound)((Random.Range(0, 10) % 2 == 0) ? 4 : 5));
+				soundMgr.PlaySound(PlayType.OneShot, (Random.Range(0, 10) % 2 == 0) ? GameSceneSound.GainChoco01 : GameSceneSound.GainChoco02);
 				break;
 
 			case CoinType.Special:	// 무작위 스페셜 코인
@@ -486,10 +486,10 @@ public class CoinEventHndr : MonoBehaviour
 				effectMgr.ShowEffect(EffectType.SpecialCoinEffect, SpecialCoinType.CoinShower);
 				soundMgr.PlaySound(PlayType.OneShot, GameSceneSound.ChocoShower);
 
-				int likeCount = 8;
-				likeCount += (int)DM.Inst.PlayerData.SetSkill((int)SkillType.CocoaDropIncrease);
+				int showerCount = 8;
+				showerCount += (int)DM.Inst.PlayerData.SetSkill((int)SkillType.CocoaDropIncrease);
 
-				m_GameScene.GameMgr.DropBasicCoinShower(likeCount, true); break;
+				m_GameScene.GameMgr.DropBasicCoinShower(showerCount, true); break;
 		}
 	}
 }

@@ -66,7 +66,7 @@ public class CollectionCompEffect : EffectBase
         titleSpriteObj.renderer.material.mainTexture = Resources.Load(texturePath) as Texture2D;
 
         // 상자 오픈 당첨될 짜투리 아이템은 배경이 없으므로 Item00 ~ Item02만 Textures
-        int count = 3;
+        int count = (int) CollectionItemType.Max;
         for (int i = 0; i < count; i++)
         {
             itemSpriteObj = m_ItemObj.transform.FindChild(string.Format("Items/Item{0:00}", i)).gameObject;

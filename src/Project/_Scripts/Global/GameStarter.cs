@@ -6,13 +6,13 @@ public class GameStarter : MonoBehaviour
 	private const string QUITGAME_MESSAGE_WITH_COINGEN = "Exit Game?\n\n(게임 종료 시 초코 항아리가 부족 하면\n{0:0}분에 1개씩 초코가 생성됩니다.)";
 	private const string QUITGAME_MESSAGE = "Exit Game?";
 	private float SetDeltaTimes;
-	private bool SetExChangerAd;
+	private bool m_IsAdSceneLoaded;
 	// Use this for initialization
 	void Start () 
 	{
 		GL.Inst.Start();
 		SetDeltaTimes = 5.0f;
-		SetExChangerAd = false;
+		m_IsAdSceneLoaded = false;
 	}
 	
 	// Update is called once per frame
@@ -54,7 +54,7 @@ public class GameStarter : MonoBehaviour
 					if(GL.Inst.SceneMgr.CurrSceneType == SceneType.StartScene)
 					{
 						var confirm = GL.Inst.PopupMgr.ShowPopup(PopupType.Confirm) as ConfirmPopup;
-						confirm.SetMessageText(string.Format(QUITGAME_MESSAGE));
+						confirm.SetMessageText(QUITGAME_MESSAGE);
 						confirm.SetDelegate(JustQuitGame);
 					}
 					else if(GL.Inst.SceneMgr != null && GL.Inst.SceneMgr.CurrSceneType != SceneType.ResultScene)
@@ -78,12 +78,12 @@ public class GameStarter : MonoBehaviour
 		case ExitPopup.ChoiceType.Exit:
 			
 			GL.Inst.LoadingUI.Show(true);
-			GameScene gamescene1 = GL.Inst.SceneMgr.CurrScene as GameScene;
+			GameScene gameScene = GL.Inst.SceneMgr.CurrScene as GameScene;
 			
-			if(gamescene1 != null)
+			if(gameScene != null)
 			{
-				gamescene1.GameMgr.SaveRuntimeData();
-				gamescene1.CheckLevelUpData();
+				gameScene.GameMgr.SaveRuntimeData();
+				gameScene.CheckLevelUpData();
 			}
 			DM.Inst.SavePlayerInGameData(SaveInGameDataCallBack);
 			break;
@@ -147,9 +147,9 @@ public class GameStarter : MonoBehaviour
 	void ExchangerSet()
 	{
 		#if UNITY_ANDROID
-		if(SetExChangerAd == false)
+		if(m_IsAdSceneLoaded == false)
 		{
-			SetExChangerAd = true;
+			m_IsAdSceneLoaded = true;
 			Application.LoadLevel("AdScene");
 		}
 		#endif

@@ -211,7 +211,7 @@ public class FriendScene : FadableScene
 	// 선물 보내기 버튼 타입별 텍스쳐를 돌려준다
 	public Texture2D GetGiftBtnTexture(GiftBtnType type)
 	{
-		return m_GiftBtnTextures[(int) type] as Texture2D;
+		return m_GiftBtnTextures[(int) type];
 	}
 
 	// 리스트 타입을 결정한다
@@ -231,7 +231,7 @@ public class FriendScene : FadableScene
 			HideListUIObj(m_HeartListUIObj, m_HeartListUIPos);
 			m_FriendListUIObj.transform.localPosition = m_FriendListUIPos;
 			
-			m_MenuBtnUI.IsFriendListEmpty(false);
+			m_MenuBtnUI.SetFriendListEmpty(false);
 		}
 		else if(type == RankType.Heart)
 		{
@@ -242,7 +242,7 @@ public class FriendScene : FadableScene
 			HideListUIObj(m_FriendListUIObj, m_FriendListUIPos);
 			m_HeartListUIObj.transform.localPosition = m_HeartListUIPos;
 			
-			m_MenuBtnUI.IsFriendListEmpty(DM.Inst.PlayerData.AppFriendHeartList.Count == 0);
+			m_MenuBtnUI.SetFriendListEmpty(DM.Inst.PlayerData.AppFriendHeartList.Count == 0);
 			
 			ShowHelpPopup();
 		}
@@ -346,14 +346,13 @@ public class FriendScene : FadableScene
 		Dictionary<string, object> dict = JsonUtil.JsonDeserialize(resultMsg);
 		string msg = string.Empty;
 		
-		bool result = KakaoUtil.CheckStatusCode(dict, out msg);
-		if(result)
+		if(KakaoUtil.CheckStatusCode(dict, out msg))
 		{
 			msg = MSG_KAKAOSTORY_SUCCESS;
 		}
 		else
 		{
-			msg = string.Format("{0}", MSG_KAKAOSTORY_FAIL);
+			msg = MSG_KAKAOSTORY_FAIL;
 		}
 		
 		AlertPopup alert = GL.Inst.PopupMgr.ShowPopup(PopupType.Alert) as AlertPopup;
@@ -593,7 +592,7 @@ public class FriendScene : FadableScene
 		if(loginData.TodayFirst == true && loginData.GiftType != RewardGiftType.None)
 		{
 			RewardPopup popup = GL.Inst.PopupMgr.ShowPopup(PopupType.Reward) as RewardPopup;
-			popup.MessageText = string.Format(FIRST_LOGIN_MESSAGE);
+			popup.MessageText = FIRST_LOGIN_MESSAGE;
 			popup.GiftType = loginData.GiftType;
 			popup.GiftCount = loginData.GiftCount;
 			

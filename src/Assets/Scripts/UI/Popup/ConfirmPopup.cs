@@ -86,8 +86,7 @@ public class ConfirmPopup : PopupBase
 		m_MessageText = m_MessageTextObj.GetComponent<UITextField>();
 		m_MessageText.spriteText.maxWidth = m_MessageText.width;
 
-		SimpleButtonDele dele = m_YesBtnObj.AddComponent<SimpleButtonDele>();
-		dele.m_OnButtonClick = OnYesBtnClick;
+		m_YesBtnObj.AddComponent<SimpleButtonDele>().m_OnButtonClick = OnYesBtnClick;
 
 		m_NoBtnObj.AddComponent<SimpleButtonDele>().m_OnButtonClick = OnNoBtnClick;
 	}

@@ -71,7 +71,7 @@ public class AlertPopup : PopupBase {
 	// 입력되어진 Action 을 + 한다.
 	public void AddDelegate(Action dele)
 	{
-		m_AlertCallBack = m_AlertCallBack + dele;
+		m_AlertCallBack += dele;
 	}
 
 	// Message 를 변경한다.

@@ -190,7 +190,7 @@ public class SettingPopup : MovablePopupBase
 		m_Provis2_BtnObj = m_SettingPopup.transform.FindChild("Provis2_Btn").gameObject;
 		m_Provis3_BtnObj = m_SettingPopup.transform.FindChild("Provis3_Btn").gameObject;
 
-        if ((GL.Inst.KakaoMgr.IsKakaoGuest()))
+        if (GL.Inst.KakaoMgr.IsKakaoGuest())
         {
             m_QuitBtnObj.SetActiveRecursively(false);
             m_LogoutBtnObj.SetActiveRecursively(false);

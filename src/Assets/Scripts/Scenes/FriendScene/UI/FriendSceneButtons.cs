@@ -30,7 +30,7 @@ public class FriendSceneButtons : MonoBehaviour
 	#endregion
 	#region PUBLIC
 
-	public void IsFriendListEmpty(bool empty)
+	public void SetFriendListEmpty(bool empty)
 	{
 		m_EmptyTextObj.SetActiveRecursively(empty);
 	}

@@ -64,12 +64,12 @@ public class ExitPopup : MovablePopupBase
 		m_ExitBtnObj = m_ExitPopup.transform.FindChild("Popup/BtnExit").gameObject;
 		m_CloseBtnObj  = m_ExitPopup.transform.FindChild("CloseBtn").gameObject;
 		
-		m_SaveBtnObj.AddComponent<SimpleButtonDele>().m_OnButtonClick = OnYesBtnClick;
-		m_ExitBtnObj.AddComponent<SimpleButtonDele>().m_OnButtonClick = OnNoBtnClick;
+		m_SaveBtnObj.AddComponent<SimpleButtonDele>().m_OnButtonClick = OnSaveBtnClick;
+		m_ExitBtnObj.AddComponent<SimpleButtonDele>().m_OnButtonClick = OnExitBtnClick;
 		m_CloseBtnObj.AddComponent<SimpleButtonDele>().m_OnButtonClick = OnLaterBtnClick;
 	}
 	
-	private void OnYesBtnClick()
+	private void OnSaveBtnClick()
 	{
 		if( m_ExitCallBack != null )
 		{
@@ -80,7 +80,7 @@ public class ExitPopup : MovablePopupBase
         GL.Inst.PopupMgr.DestroyPopup(this);
 	}
 	
-	private void OnNoBtnClick()
+	private void OnExitBtnClick()
 	{
 		if( m_ExitCallBack != null )
 		{

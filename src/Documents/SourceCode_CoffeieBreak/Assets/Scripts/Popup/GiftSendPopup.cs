@@ -215,11 +215,7 @@ public class GiftSendPopup : MovablePopupBase
 	private float GetGiftLeftSec()
 	{
 		TimeSpan span = DateTime.Now - DateTime.FromBinary( m_FriendData.GiftUpdatedTime );
-		float leftSec = (float)span.TotalSeconds;
-		
-		leftSec = m_FriendData.GiftResetSec - leftSec;
-		
-		return leftSec;			
+		return m_FriendData.GiftResetSec - (float)span.TotalSeconds;
 	}
 	
 	

@@ -94,10 +94,10 @@ public class GoodsEventPopup : MovablePopupBase
 
 	private void LoadTextures()
 	{
-		string pathFormat = string.Format(TEX_RES_PATH, m_EventData.Type.ToString());
-		m_TitleTexture = Resources.Load(pathFormat + "title") as Texture2D;
-		m_ImageTexture = Resources.Load(pathFormat + "image") as Texture2D;
-		m_GiftImageBGTexture = Resources.Load(pathFormat + "giftimagebg") as Texture2D;
+		string texFolderPath = string.Format(TEX_RES_PATH, m_EventData.Type.ToString());
+		m_TitleTexture = Resources.Load(texFolderPath + "title") as Texture2D;
+		m_ImageTexture = Resources.Load(texFolderPath + "image") as Texture2D;
+		m_GiftImageBGTexture = Resources.Load(texFolderPath + "giftimagebg") as Texture2D;
 	}
 	
 	private void InitUIControls()
@@ -129,9 +129,9 @@ public class GoodsEventPopup : MovablePopupBase
 	
 	private void OnGetBtnClick()
 	{
-		ConfirmPopup ConfirmPopup = (ConfirmPopup)GL.Inst.PopupMgr.ShowPopup(PopupType.Confirm);
-		ConfirmPopup.SetMessageText( EXCHANGE_CONFIRM );
-		ConfirmPopup.SetDelegate( ItemExchangeConfirmCallBack);
+		ConfirmPopup confirmPopup = (ConfirmPopup)GL.Inst.PopupMgr.ShowPopup(PopupType.Confirm);
+		confirmPopup.SetMessageText( EXCHANGE_CONFIRM );
+		confirmPopup.SetDelegate( ItemExchangeConfirmCallBack);
 	}
 
 	private void OnSeeBtnClick()

@@ -316,7 +316,7 @@ public class ThemeShopPopup : MovablePopupBase
 		m_ChocoBuyBtn		= m_ChocoBuyBtnObj.GetComponent<UIButton>();
 
 		m_CloseBtnObj.AddComponent<SimpleButtonDele>().m_OnButtonClick = OnCloseBtnClick;
-		m_GoCoinBtnObj.AddComponent<SimpleButtonDele>().m_OnButtonClick = OnGoGoinBtnClick;
+		m_GoCoinBtnObj.AddComponent<SimpleButtonDele>().m_OnButtonClick = OnGoCoinBtnClick;
 		m_GoCastleBtnObj.AddComponent<SimpleButtonDele>().m_OnButtonClick = OnCastleBtnClick;
 		m_BuyBtnObj.AddComponent<SimpleButtonDele>().m_OnButtonClick = OnBuyBtnClick;
 		m_UseBtnObj.AddComponent<SimpleButtonDele>().m_OnButtonClick = OnUseBtnClick;
@@ -346,7 +346,7 @@ public class ThemeShopPopup : MovablePopupBase
 		GL.Inst.PopupMgr.DestroyPopup(this);
 	}
 
-	private void OnGoGoinBtnClick()
+	private void OnGoCoinBtnClick()
 	{
 		SetUI(ThemeType.Coin);
 	}
@@ -395,11 +395,11 @@ public class ThemeShopPopup : MovablePopupBase
 	private void SetItemList()
 	{
 		Dictionary<int,ThemeShopItemData> dicItemData = DM.Inst.GetThemeShopItemList(m_CurrType);
-		int hasmyTheme = DM.Inst.PlayerData.GetUsedThemeItem(m_CurrType);
+		int usedItemType = DM.Inst.PlayerData.GetUsedThemeItem(m_CurrType);
 		m_ListCtrl.ClearList(true);
 
 		GameObject listControl = Instantiate(m_ListItemObj) as GameObject;
-		m_CurrScroller = listControl.AddComponent<ListControlScroller>() as ListControlScroller;
+		m_CurrScroller = listControl.AddComponent<ListControlScroller>();
 		m_CurrScroller.m_ListCtrl = m_ListCtrl;
 		m_CurrScroller.m_ScrollUnit = ITEM_WIDTH;
 		m_CurrScroller.m_InitialChildIndex = 0;
@@ -438,7 +438,7 @@ public class ThemeShopPopup : MovablePopupBase
 			listItem.m_ThemeType 		= m_CurrType;
 			listItem.m_ItemData 		= itemData;
 
-			if(hasmyTheme == itemData.ItemType)
+			if(usedItemType == itemData.ItemType)
 				m_CurrScroller.m_InitialChildIndex = i;
 		}
 
